@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIScreenLoadingIcon
+    : UIScreen 
+{
+    private void Start () {
+    
+    }
+    
+    private void Update ()
+    {
+    
+    }
+}
