@@ -1,0 +1,29 @@
+using UnityEngine;
+
+//! The interface over the world and region maps: the user account buttons (incognito warning or exit) and the sale badge on the shop button.
+public class UIScreenWorldMap : UIScreen
+{
+    public SimpleButton m_btnUserWarning = null;
+    public SimpleButton m_btnUserExit = null;
+    public GameObject m_shopSpecial = null;
+
+    //____________________________________________________________________________________________________
+    public void setCallbacks(System.Action _userWarning, System.Action _userExit)
+    {
+        m_btnUserWarning.setCallback(_userWarning);
+        m_btnUserExit.setCallback(_userExit);
+    }
+
+    //____________________________________________________________________________________________________
+    public void showSpecialOnShop(bool _show)
+    {
+        m_shopSpecial.SetActive(_show);
+    }
+
+    //____________________________________________________________________________________________________
+    public void showUserAccountBtn(bool _userIncognito)
+    {
+        m_btnUserWarning.gameObject.SetActive(_userIncognito);
+        m_btnUserExit.gameObject.SetActive(!_userIncognito);
+    }
+}
