@@ -15,6 +15,9 @@ public abstract class ISPluginUserInterface
 	public abstract void export(ref Dictionary<string, string> _data);
 	public abstract void load(Dictionary<string, string> _data);
 	public abstract string mergeConflict(string _keySuffix, string _remoteValue);
+
+	// after a sync, the plugin may read the synced data
+	public virtual void updateAfterSync(Dictionary<string, string> _data) {}
 	
 	public ISPluginUserInterface(ISPluginInterface _plugin)
 	{

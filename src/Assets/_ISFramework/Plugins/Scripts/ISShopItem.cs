@@ -20,7 +20,7 @@ public class ISShopItem : IComparable<ISShopItem>
     public ISShopItem() {}
 
     // Follow definition into Shop Config Script: loadDataFromXML, overrideData, getCode, getCategory, getName, getType, getSubType, toString 
-    public void loadDataFromXML(XmlNode _node)
+    public virtual void loadDataFromXML(XmlNode _node)
     {
         // Attributes
         __code = _node.Attributes["code"].Value;
@@ -41,7 +41,7 @@ public class ISShopItem : IComparable<ISShopItem>
     }
 
     // Override data for shop setup specially (or give the opportunity to override default data from code/resources)
-    public void overrideData(Dictionary<string, string> _attributes)
+    public virtual void overrideData(Dictionary<string, string> _attributes)
     {
         foreach (KeyValuePair<string, string> kp in _attributes)
         {
@@ -130,5 +130,16 @@ public class ISShopItem : IComparable<ISShopItem>
     public string getURL()
     {
         return __url;
+    }
+
+    // Kind of item, overridden by the specialized items (1 quiver, 2 bundle, 3 magazine, 4 movie)
+    public virtual int getItemType()
+    {
+        return 0;
+    }
+
+    public virtual string getSecondaryCompareCode()
+    {
+        return __brand;
     }
 }
