@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using ISUtils;
+using static ISUtils;
 public class YRGameEngine
 {
 	public enum EngineState

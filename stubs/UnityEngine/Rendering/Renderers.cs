@@ -79,6 +79,7 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Vector3[] normals = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
+        public Vector4[] tangents = new Vector4[0];
         public int[] triangles = new int[0];
 
         public void MarkDynamic() {}

@@ -16,7 +16,7 @@ public class YRGamePlayView : MonoBehaviour
 	void Update()
     {
         YRSwipeDirection direction = __swipeCtrl.checkForSwipe();
-        if (direction != YRSwipeDirection.None)
+        if (direction != YRSwipeDirection.NONE)
             __ctrl.onSwipeTrick(direction);
     }
 

@@ -1,0 +1,6 @@
+public enum YRCameraSide
+{
+	LEFT,
+	RIGHT,
+	BOTH
+}

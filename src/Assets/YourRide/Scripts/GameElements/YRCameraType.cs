@@ -1,0 +1,6 @@
+public enum YRCameraType
+{
+	UNDEFINED,
+	CAM_MAIN,
+	CAM_GOPRO
+}

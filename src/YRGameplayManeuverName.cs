@@ -1,0 +1,8 @@
+public enum YRGameplayManeuverName
+{
+	BOTTOM_TAKEOFF,
+	CUTBACK_SPEEDCHECK,
+	TUBE,
+	STALL,
+	CAMERA
+}

@@ -1,0 +1,12 @@
+public enum YRSwipeDirection
+{
+	NONE,
+	N,
+	NE,
+	E,
+	SE,
+	S,
+	SW,
+	W,
+	NW
+}
