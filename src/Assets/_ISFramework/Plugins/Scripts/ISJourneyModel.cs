@@ -57,9 +57,10 @@ public class ISJourneyModel : ISPluginModelInterface
 	public string getNextRegionCode(string _code)
 	{
 		ISJourneyRegion region = findRegion(_code);
+		if (region == null) return string.Empty;
 		foreach (KeyValuePair<string, ISJourneyRegion> pair in __regions)
 		{
-			if (region != null && pair.Value.getIndex() == region.getIndex() + 1) return pair.Key;
+			if (pair.Value.getIndex() == region.getIndex() + 1) return pair.Key;
 		}
 		return string.Empty;
 	}
