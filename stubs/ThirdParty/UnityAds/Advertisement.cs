@@ -1,0 +1,19 @@
+// Unity Ads stand-in (UnityEngine.Advertisements): initialises, never has an ad ready; a video shown anyway ends at once as skipped.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions { public Action<ShowResult> resultCallback; }
+
+    public static class Advertisement
+    {
+        public static bool isSupported { get { return true; } }
+        public static bool isInitialized { get; private set; }
+
+        public static void Initialize(string appId) { isInitialized = true; Debug.Log("[UnityAds] initialised " + appId); }
+        public static bool IsReady() { return false; }
+        public static void Show(string placementId, ShowOptions options) { options?.resultCallback?.Invoke(ShowResult.Skipped); }
+    }
+}
