@@ -158,7 +158,7 @@ namespace UnityEngine
             GameObject root = cloneNode(null, map);
             root.name = name + "(Clone)";
             foreach (var pair in map.ToList())
-                if (pair.Key is Component src && !(src is Transform)) copyFields(src, (Component)pair.Value, map);
+                if (pair.Key is Component src) copyFields(src, (Component)pair.Value, map);
             foreach (GameObject go in root.hierarchy().ToList())
                 if (go.activeInHierarchy) foreach (Behaviour b in go.components.OfType<Behaviour>().ToList()) b.wake();
             return wanted == null ? root : map[wanted];
@@ -186,13 +186,28 @@ namespace UnityEngine
         static void copyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
             if (src is Behaviour sb) ((Behaviour)dst).m_enabled = sb.m_enabled;
-            for (Type t = src.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = src.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Transform); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    object v = f.GetValue(src);
-                    if (v is Object o && map.TryGetValue(o, out Object mapped)) v = mapped;
-                    f.SetValue(dst, v);
-                }
+                    f.SetValue(dst, remap(f.GetValue(src), map));
+        }
+
+        //! Like Unity's serialization, arrays and lists are copied, and references into the cloned hierarchy point at the clones.
+        static object remap(object v, Dictionary<Object, Object> map)
+        {
+            if (v is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : v;
+            if (v is Array a)
+            {
+                Array copy = (Array)a.Clone();
+                for (int i = 0; i < a.Length; i++) copy.SetValue(remap(a.GetValue(i), map), i);
+                return copy;
+            }
+            if (v is System.Collections.IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (System.Collections.IList)Activator.CreateInstance(v.GetType());
+                foreach (object e in list) copy.Add(remap(e, map));
+                return copy;
+            }
+            return v;
         }
     }
 }
