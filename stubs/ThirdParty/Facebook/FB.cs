@@ -1,0 +1,41 @@
+// Facebook SDK for Unity (Facebook.Unity) stand-in: init, sign-in of a fixed test user (id, token, name, email), sign-out, and the graph's /me fields; no network.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Facebook.Unity
+{
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; internal set; }
+        public string TokenString { get; internal set; }
+        public string UserId { get; internal set; }
+    }
+
+    public static class FB
+    {
+        public const string TEST_USER_ID = "100000000000001";
+        public const string TEST_USER_TOKEN = "EAATestUserToken100000000000001";
+        public static readonly Dictionary<string, object> TestUser = new Dictionary<string, object> { { "id", TEST_USER_ID }, { "name", "Test User" }, { "email", "test.user@example.com" } };
+
+        public static bool IsInitialized { get; private set; }
+        public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
+
+        public static void Init(Action onInitComplete) { IsInitialized = true; onInitComplete(); }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action callback)
+        {
+            AccessToken.CurrentAccessToken = new AccessToken { UserId = TEST_USER_ID, TokenString = TEST_USER_TOKEN };
+            callback();
+        }
+
+        public static void LogOut() { AccessToken.CurrentAccessToken = null; }
+
+        //! "/me?fields=a,b": the signed-in user's fields asked for (null when signed out).
+        public static void API(string query, Action<Dictionary<string, object>> callback)
+        {
+            string[] fields = query.Substring(query.IndexOf('=') + 1).Split(',');
+            callback(IsLoggedIn ? TestUser.Where(f => fields.Contains(f.Key)).ToDictionary(f => f.Key, f => f.Value) : null);
+        }
+    }
+}
