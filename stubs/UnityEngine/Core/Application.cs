@@ -1,4 +1,4 @@
-// Unity engine stand-in: Application, Screen and SystemInfo with fixed plain values; OpenURL only logs the address.
+// Unity engine stand-in: Application (an Android device), Screen and SystemInfo with fixed plain values; OpenURL only logs the address.
 using System;
 using System.IO;
 
@@ -11,9 +11,9 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
         public static bool isWebPlayer { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static string version { get { return "1.0"; } }
