@@ -1,5 +1,5 @@
 // Unity engine stand-in: the player loop. Not part of Unity's API: the start (the player) and the tests call step()
-// to run one frame: time advances by a fixed delta, then Start, Invoke, Update, coroutines, LateUpdate, end of frame, destroys.
+// to run one frame: time advances by a fixed delta, then Start, FixedUpdate (every 0.02 s of game time), Invoke, Update, coroutines, LateUpdate, end of frame, destroys.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -18,6 +18,7 @@ namespace UnityEngine
         public const float FRAME_DELTA = 1f / 30f;
         internal static readonly List<GameObject> gameObjects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
+        static float s_fixedTime;
         static readonly List<(Object obj, float at)> s_toDestroy = new List<(Object, float)>();
 
         //! Runs one frame.
@@ -27,6 +28,8 @@ namespace UnityEngine
             List<MonoBehaviour> scripts = behaviours.OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour b in scripts)
                 if (!b.m_started && b.isActiveAndEnabled && !b.m_destroyed) { b.m_started = true; b.callMessage("Start"); }
+            for (; s_fixedTime + Time.fixedDeltaTime <= Time.time; s_fixedTime += Time.fixedDeltaTime)
+                foreach (MonoBehaviour b in scripts) if (b.m_started && b.isActiveAndEnabled && !b.m_destroyed) b.callMessage("FixedUpdate");
             foreach (MonoBehaviour b in scripts)
                 foreach (PendingInvoke i in b.invokes.ToList())
                 {
@@ -97,7 +100,7 @@ namespace UnityEngine
         public static void reset()
         {
             foreach (GameObject go in gameObjects.Where(g => g.transform.parent == null).ToList()) destroyNow(go);
-            gameObjects.Clear(); behaviours.Clear(); s_toDestroy.Clear();
+            gameObjects.Clear(); behaviours.Clear(); s_toDestroy.Clear(); s_fixedTime = 0f;
             Time.reset();
             Input.endFrame();
         }
