@@ -94,7 +94,7 @@ public class YRWaveLip : MonoBehaviour
 				boneId = m_boneIndexMax - Mathf.RoundToInt((m_boneIndexMax - m_boneIndexMin) * _stateAndTimes[i] / 5f);
 
 				// get 3d position of this breaking point
-				v = m_waveMesh.getVerticePosition(i, boneId);
+				v = m_waveMesh.GetVerticePosition(i, boneId);
 
 				// try to add this point to chunk
 				addSucceeded = __currentChunk.tryToAddPoint(_stateAndTimes[i], v);

@@ -154,6 +154,11 @@ public class YRWaveMeshCtrl : MonoBehaviour
 		__vertices[_id] = tmpVector3;
 	}
 
+	public int getNbColumns()
+	{
+		return __nbColumns;
+	}
+
 	public bool IsMeshReady()
 	{
 		return __vertices != null && __vertices.Length > 0;
