@@ -10,7 +10,7 @@ public class JourneyTests
 
 	public JourneyTests()
 	{
-		app = PluginFixture.Load(journey, new ISShop(), new ISSurfAtlas());
+		app = PluginFixture.Load(journey, new ISShop(), new ISSurfAtlas(), new ISSurfEngine(), new ISTutorial());
 		user = (ISJourneyUser)journey.getUser();
 	}
 
