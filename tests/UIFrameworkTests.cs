@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-//! The NGUI-era screen framework: the screen stack, the popup, SimpleButton
+//! The NGUI-era screen framework: the screen stack, the popup, SimpleButton, a tutorial sequence
+[Collection("scene")]
 public class UIFrameworkTests : IDisposable
 {
     public UIFrameworkTests() { EngineLoop.reset(); }
@@ -30,6 +31,13 @@ public class UIFrameworkTests : IDisposable
         return b;
     }
 
+    //! The fades end at once, then a frame runs.
+    static void settle()
+    {
+        UIController.Instance.SkipFadeInOuts();
+        EngineLoop.step();
+    }
+
     [Fact]
     public void screenStackPushesPopsAndClears()
     {
@@ -38,18 +46,18 @@ public class UIFrameworkTests : IDisposable
 
         home.PushScreen();
         buyLives.PushScreen();
-        ui.SkipFadeInOuts();
+        settle();
         Assert.Same(buyLives, ui.GetCurrentScreen());
         Assert.False(home.IsDisplayed());
 
         buyLives.PopScreen();
-        ui.SkipFadeInOuts();
+        settle();
         Assert.Same(home, ui.GetCurrentScreen());
         Assert.True(home.IsDisplayed());
         Assert.False(buyLives.IsDisplayed());
 
         ui.ClearScreenStack();
-        ui.SkipFadeInOuts();
+        settle();
         Assert.Null(ui.GetCurrentScreen());
         Assert.False(home.IsDisplayed());
     }
@@ -95,5 +103,59 @@ public class UIFrameworkTests : IDisposable
 
         UICamera.Click(b.gameObject);
         Assert.Equal(1, clicks);
+    }
+
+    //! The app with its plug-ins only: the tutorial plug-in keeps the tutorials done.
+    class TutorialApp : YRJourneyApp
+    {
+        public TutorialApp() { initPlugins(); }
+    }
+
+    static TutorialStep step(Component _sequence, string _messageKey, params SimpleButton[] _buttons)
+    {
+        TutorialStep s = child<TutorialStep>(_sequence, "Step");
+        s.TutorialMessageKey = _messageKey;
+        s.Highlights = new System.Collections.Generic.List<DeepLinkHighlight>();
+        s.Buttons = new System.Collections.Generic.List<SimpleButton>(_buttons);
+        return s;
+    }
+
+    [Fact]
+    public void tutorialSequenceStepsToItsEndAndStoresItsKey()
+    {
+        new TutorialApp();
+        new GameObject("Analytics").AddComponent<AnalyticsManager>();
+        TutorialGUIManager gui = new GameObject("Tutorial GUI").AddComponent<TutorialGUIManager>();
+        gui.m_camera = new GameObject("Camera").AddComponent<Camera>();
+        foreach (string side in new[] { "TOP RIGHT", "TOP LEFT" })
+        {
+            GameObject panel = child<Transform>(gui, side).gameObject;
+            child<UILocalize>(panel.transform, "Label - Text");
+            child<Transform>(panel.transform, "Button - OK");
+        }
+        SimpleButton play = new GameObject("Play").AddComponent<SimpleButton>();
+        SimpleButton shop = new GameObject("Shop").AddComponent<SimpleButton>();
+        int plays = 0, shops = 0;
+        play.setCallback(() => plays++);
+        shop.setCallback(() => shops++);
+        TutorialSequence sequence = child<TutorialSequence>(new GameObject("Tutorials").AddComponent<TutorialManager>(), "Sequence");
+        sequence.TutorialSequenceId = "challenge_welcome";
+        sequence.TutorialSteps = new System.Collections.Generic.List<TutorialStep> { step(sequence, "tuto_play", play), step(sequence, "tuto_ok") };
+        EngineLoop.step();
+
+        TutorialManager.StartTutorialSequence("challenge_welcome");
+        Assert.True(TutorialManager.InTutorial());
+        UICamera.Click(shop.gameObject);
+        UICamera.Click(play.gameObject);
+        Assert.Equal(0, shops);
+        Assert.Equal(1, plays);
+
+        TutorialManager.TutorialNextStep();
+        Assert.True(gui.OKButtonRight.activeSelf);
+        TutorialManager.TutorialNextStep();
+        Assert.False(TutorialManager.InTutorial());
+        Assert.True(YRJourneyApp.Instance.isTutorialDoneByUser("challenge_welcome"));
+        UICamera.Click(shop.gameObject);
+        Assert.Equal(1, shops);
     }
 }

@@ -45,7 +45,7 @@ public class UIScreenPopup : UIScreen
     //____________________________________________________________________________________________________
     protected void setButton(SimpleButton _btn, string _key, Action _callback)
     {
-        setText(_btn.GetComponentInChildren<UILocalize>(), _key);
+        setText(_btn.GetComponentInChildren<UILocalize>(true), _key);
         _btn.setCallback(() =>
         {
             PopScreen();
