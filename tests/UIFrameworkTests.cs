@@ -124,7 +124,9 @@ public class UIFrameworkTests : IDisposable
     public void tutorialSequenceStepsToItsEndAndStoresItsKey()
     {
         new TutorialApp();
-        new GameObject("Analytics").AddComponent<AnalyticsManager>();
+        AnalyticsManager analytics = new GameObject("Analytics").AddComponent<AnalyticsManager>();
+        analytics.googleAnalytics = analytics.gameObject.AddComponent<GoogleAnalyticsV4>();
+        new GameObject("Swrve").AddComponent<SwrveComponent>();
         TutorialGUIManager gui = new GameObject("Tutorial GUI").AddComponent<TutorialGUIManager>();
         gui.m_camera = new GameObject("Camera").AddComponent<Camera>();
         foreach (string side in new[] { "TOP RIGHT", "TOP LEFT" })
