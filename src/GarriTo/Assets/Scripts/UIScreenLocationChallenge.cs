@@ -7,14 +7,12 @@ public class UIScreenLocationChallenge : UIScreen
 {
     public const string PATH_RIDER_IMG = "Textures/Riders/";
 
-    //____________________________________________________________________________________________________
     public SimpleButton m_btnPlay = null;
     public SimpleButton m_btnTip = null;
     public SimpleButton m_btnNext = null;
     public SimpleButton m_btnReplay = null;
     public SimpleButton m_btnEventMoreInfos = null;
     public SimpleButton m_btnClose = null;
-    //____________________________________________________________________________________________________
     public UILabel m_spotName = null;
     public UILabel m_levelIndex = null;
     public UITexture m_riderImg = null;
@@ -23,26 +21,22 @@ public class UIScreenLocationChallenge : UIScreen
     public GameObject[] m_stars = null;
     public UIChallengeDisplayer m_challenges = null;
     public UIBoosterCostWidget m_boosts = null;
-    //____________________________________________________________________________________________________
     public GameObject m_result = null;
     public GameObject m_success = null;
     public GameObject m_failure = null;
     public UILabel m_score = null;
     public UILabel m_highscore = null;
 
-    //____________________________________________________________________________________________________
     public static Texture GetRiderTextureRaw(string _riderId)
     {
         return Resources.Load(PATH_RIDER_IMG + _riderId, typeof(Texture2D)) as Texture;
     }
 
-    //____________________________________________________________________________________________________
     public static bool RiderTextureExists(string _riderId)
     {
         return GetRiderTextureRaw(_riderId) != null;
     }
 
-    //____________________________________________________________________________________________________
     public void setCallbacks(Action _play, Action _showTip, Action _next, Action _watchReplay, Action _eventMoreInfos, Action _close)
     {
         m_btnPlay.setCallback(_play);
@@ -53,39 +47,33 @@ public class UIScreenLocationChallenge : UIScreen
         m_btnClose.setCallback(_close);
     }
 
-    //____________________________________________________________________________________________________
     public void ShowChallengePresentation()
     {
         gameObject.SetActive(true);
         PushScreen();
     }
 
-    //____________________________________________________________________________________________________
     public void hide()
     {
         gameObject.SetActive(false);
         PopScreen();
     }
 
-    //____________________________________________________________________________________________________
     public void setLevelIndex(int _index)
     {
         m_levelIndex.text = _index.ToString();
     }
 
-    //____________________________________________________________________________________________________
     public void displayNextBtn(bool _show)
     {
         m_btnNext.gameObject.SetActive(_show);
     }
 
-    //____________________________________________________________________________________________________
     public void setName(string _name)
     {
         m_spotName.text = _name;
     }
 
-    //____________________________________________________________________________________________________
     public void setLocalTip(ISSurfAtlasRider _rider, string _tipKey)
     {
         m_riderImg.mainTexture = GetRiderTextureRaw(_rider.getCode());
@@ -93,26 +81,22 @@ public class UIScreenLocationChallenge : UIScreen
         m_tip.Localize();
     }
 
-    //____________________________________________________________________________________________________
     public void showSpecialEvent(bool _show)
     {
         m_specialEvent.SetActive(_show);
     }
 
-    //____________________________________________________________________________________________________
     public void setStars(int _nbStars)
     {
         for (int i = 0; i < m_stars.Length; i++)
             m_stars[i].SetActive(i < _nbStars);
     }
 
-    //____________________________________________________________________________________________________
     public void setChallenge(ISJourneyChallenge _challenge, ISJourneyChallengeResult _result)
     {
         m_challenges.setChallenge(_challenge, _result);
     }
 
-    //____________________________________________________________________________________________________
     public void initForPresentation(int _highscore)
     {
         m_result.SetActive(false);
@@ -120,7 +104,6 @@ public class UIScreenLocationChallenge : UIScreen
         m_highscore.text = _highscore.ToString();
     }
 
-    //____________________________________________________________________________________________________
     public void initForResult(bool _success, int _score, int _highscore, bool _videoAvailable)
     {
         m_result.SetActive(true);
@@ -131,7 +114,6 @@ public class UIScreenLocationChallenge : UIScreen
         m_highscore.text = _highscore.ToString();
     }
 
-    //____________________________________________________________________________________________________
     //! A new selection of boosters for the next run.
     public void updateBoosts()
     {

@@ -10,19 +10,16 @@ public class UIScreenPopup : UIScreen
     public SimpleButton m_btnNo = null;
     public SimpleButton m_btnYes = null;
 
-    //____________________________________________________________________________________________________
     public static void ShowPopupInformation(string _titleKey, string _contentKey, string _okKey, Action _ok = null)
     {
         UIController.Instance.m_Popup.show(_titleKey, _contentKey, null, null, _okKey, _ok);
     }
 
-    //____________________________________________________________________________________________________
     public static void ShowPopupConfirmation(string _titleKey, string _contentKey, string _noKey, Action _no, string _yesKey, Action _yes)
     {
         UIController.Instance.m_Popup.show(_titleKey, _contentKey, _noKey, _no, _yesKey, _yes);
     }
 
-    //____________________________________________________________________________________________________
     //! No key: an information, with the OK button.
     protected void show(string _titleKey, string _contentKey, string _noKey, Action _no, string _yesKey, Action _yes)
     {
@@ -42,7 +39,6 @@ public class UIScreenPopup : UIScreen
         PushScreen();
     }
 
-    //____________________________________________________________________________________________________
     protected void setButton(SimpleButton _btn, string _key, Action _callback)
     {
         setText(_btn.GetComponentInChildren<UILocalize>(true), _key);
@@ -54,14 +50,12 @@ public class UIScreenPopup : UIScreen
         });
     }
 
-    //____________________________________________________________________________________________________
     protected void setText(UILocalize _text, string _key)
     {
         _text.key = _key;
         _text.Localize();
     }
 
-    //____________________________________________________________________________________________________
     public override bool IsPopUp()
     {
         return true;

@@ -8,7 +8,6 @@ public class UIScreenTricks : UIScreen
     public SimpleButton m_btnClose = null;
     public UIDraggablePanel m_tableContainer = null;
     public UITable m_table = null;
-    //____________________________________________________________________________________________________
     public UILabel m_trickName = null;
     public UITexture m_trickImg = null;
     public GameObject m_control = null;
@@ -20,28 +19,24 @@ public class UIScreenTricks : UIScreen
     protected List<TrickItem> __items = new List<TrickItem>();
     protected Action<string> __onSelect;
 
-    //____________________________________________________________________________________________________
     public void setCallbacks(Action<string> _trickSelected, Action _close)
     {
         __onSelect = _trickSelected;
         m_btnClose.setCallback(_close);
     }
 
-    //____________________________________________________________________________________________________
     public void show()
     {
         gameObject.SetActive(true);
         PushScreen();
     }
 
-    //____________________________________________________________________________________________________
     public void hide()
     {
         gameObject.SetActive(false);
         PopScreen();
     }
 
-    //____________________________________________________________________________________________________
     public void emptyTrickList()
     {
         __items.Clear();
@@ -51,13 +46,11 @@ public class UIScreenTricks : UIScreen
         }
     }
 
-    //____________________________________________________________________________________________________
     public void addDelimiter()
     {
         YRMaterialFactory.Instance.createGameObjectAndAdd(YRMaterialFactory.GAMEOBJECT_TABLE_DELIMITER, m_table.gameObject);
     }
 
-    //____________________________________________________________________________________________________
     public void addTrick(ISSurfEngineTrick _trick, bool _unlocked)
     {
         GameObject go = YRMaterialFactory.Instance.createGameObjectAndAdd(YRMaterialFactory.GAMEOBJECT_TABLE_TRICK_ITEM, m_table.gameObject);
@@ -75,14 +68,12 @@ public class UIScreenTricks : UIScreen
         __items.Add(item);
     }
 
-    //____________________________________________________________________________________________________
     public void repositionTable()
     {
         m_table.Reposition();
         m_tableContainer.ResetPosition();
     }
 
-    //____________________________________________________________________________________________________
     public void selectInList(string _code)
     {
         foreach (TrickItem item in __items)
@@ -91,14 +82,12 @@ public class UIScreenTricks : UIScreen
         }
     }
 
-    //____________________________________________________________________________________________________
     public void setTrickInfos(string _name, string _image)
     {
         m_trickName.text = _name;
         m_trickImg.mainTexture = YRMaterialFactory.Instance.getTexture(YRMaterialFactory.PATH_TRICK_IMG, _image);
     }
 
-    //____________________________________________________________________________________________________
     //! An unlocked trick: its type (air, flat, turn) and its swipe.
     public void setTrickControl(string _type, string _control)
     {
@@ -109,7 +98,6 @@ public class UIScreenTricks : UIScreen
         m_controlSwipe.text = _control;
     }
 
-    //____________________________________________________________________________________________________
     //! A locked trick: the region where it is unlocked.
     public void setTrickUnlockedGoal(string _regionName)
     {

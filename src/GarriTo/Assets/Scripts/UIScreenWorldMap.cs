@@ -7,20 +7,17 @@ public class UIScreenWorldMap : UIScreen
     public SimpleButton m_btnUserExit = null;
     public GameObject m_shopSpecial = null;
 
-    //____________________________________________________________________________________________________
     public void setCallbacks(System.Action _userWarning, System.Action _userExit)
     {
         m_btnUserWarning.setCallback(_userWarning);
         m_btnUserExit.setCallback(_userExit);
     }
 
-    //____________________________________________________________________________________________________
     public void showSpecialOnShop(bool _show)
     {
         m_shopSpecial.SetActive(_show);
     }
 
-    //____________________________________________________________________________________________________
     public void showUserAccountBtn(bool _userIncognito)
     {
         m_btnUserWarning.gameObject.SetActive(_userIncognito);
