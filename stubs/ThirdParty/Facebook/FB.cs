@@ -16,7 +16,7 @@ namespace Facebook.Unity
     {
         public const string TEST_USER_ID = "100000000000001";
         public const string TEST_USER_TOKEN = "EAATestUserToken100000000000001";
-        public static readonly Dictionary<string, object> TestUser = new Dictionary<string, object> { { "id", TEST_USER_ID }, { "name", "Test User" }, { "email", "test.user@example.com" } };
+        static readonly Dictionary<string, object> TestUser = new Dictionary<string, object> { { "id", TEST_USER_ID }, { "name", "Test User" }, { "email", "test.user@example.com" } };
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }

@@ -239,7 +239,7 @@ public class ISAWS
 		return __dbContext;
 	}
 
-	//! creates the tables of the schema that are missing, and waits until they are active
+	//! creates the tables of the schema that are missing, and waits until they are all active
 	protected void createTables()
 	{
 		List<string> l_tables = __dbClient.ListTablesAsync().GetAwaiter().GetResult().TableNames;
@@ -251,21 +251,26 @@ public class ISAWS
 		{
 			string l_name = l_table.GetAttribute("name");
 
-			if (l_tables.Contains(l_name))
+			if (!l_tables.Contains(l_name))
 			{
-				continue;
+				CreateTableRequest l_request = new CreateTableRequest { TableName = l_name, BillingMode = BillingMode.PAY_PER_REQUEST, AttributeDefinitions = new List<AttributeDefinition>() };
+				l_request.KeySchema = dbKeys(l_table, l_request.AttributeDefinitions);
+
+				foreach (XmlElement l_index in l_table.SelectNodes("index"))
+				{
+					l_request.GlobalSecondaryIndexes ??= new List<GlobalSecondaryIndex>();
+					l_request.GlobalSecondaryIndexes.Add(new GlobalSecondaryIndex { IndexName = l_index.GetAttribute("name"), KeySchema = dbKeys(l_index, l_request.AttributeDefinitions), Projection = new Projection { ProjectionType = ProjectionType.ALL } });
+				}
+
+				try
+				{
+					__dbClient.CreateTableAsync(l_request).GetAwaiter().GetResult();
+				}
+				catch (ResourceInUseException)
+				{
+					//! created meanwhile by another client
+				}
 			}
-
-			CreateTableRequest l_request = new CreateTableRequest { TableName = l_name, BillingMode = BillingMode.PAY_PER_REQUEST, AttributeDefinitions = new List<AttributeDefinition>() };
-			l_request.KeySchema = dbKeys(l_table, l_request.AttributeDefinitions);
-
-			foreach (XmlElement l_index in l_table.SelectNodes("index"))
-			{
-				l_request.GlobalSecondaryIndexes ??= new List<GlobalSecondaryIndex>();
-				l_request.GlobalSecondaryIndexes.Add(new GlobalSecondaryIndex { IndexName = l_index.GetAttribute("name"), KeySchema = dbKeys(l_index, l_request.AttributeDefinitions), Projection = new Projection { ProjectionType = ProjectionType.ALL } });
-			}
-
-			__dbClient.CreateTableAsync(l_request).GetAwaiter().GetResult();
 
 			while (__dbClient.DescribeTableAsync(l_name).GetAwaiter().GetResult().Table.TableStatus != TableStatus.ACTIVE)
 			{
