@@ -1,0 +1,14 @@
+using System;
+
+//! The start: builds the main scene, then reads commands on standard input, one a line, until the end or "quit".
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        var player = new Commands(Console.Out);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+            if (!player.run(line)) break;
+        return 0;
+    }
+}
