@@ -9,12 +9,10 @@ public class UIFrameworkTests : IDisposable
     public UIFrameworkTests() { EngineLoop.reset(); }
     public void Dispose() { EngineLoop.reset(); }
 
+    //! A screen as the start builds it: hidden, its inspector fields filled with child objects.
     static T screen<T>(string _name) where T : UIScreen
     {
-        GameObject go = new GameObject(_name);
-        go.AddComponent<UIPanel>();
-        go.SetActive(false);
-        return go.AddComponent<T>();
+        return SceneBuilder.build<T>(_name, null, false, typeof(UIPanel));
     }
 
     static T child<T>(Component _parent, string _name) where T : Component
@@ -22,13 +20,6 @@ public class UIFrameworkTests : IDisposable
         GameObject go = new GameObject(_name);
         go.transform.parent = _parent.transform;
         return go.AddComponent<T>();
-    }
-
-    static SimpleButton button(Component _parent, string _name)
-    {
-        SimpleButton b = child<SimpleButton>(_parent, _name);
-        child<UILocalize>(b, "Label");
-        return b;
     }
 
     //! The fades end at once, then a frame runs.
@@ -65,13 +56,7 @@ public class UIFrameworkTests : IDisposable
     [Fact]
     public void popupButtonsCloseItAndCallTheirCallbacks()
     {
-        UIScreenPopup popup = screen<UIScreenPopup>("Popup");
-        popup.m_title = child<UILocalize>(popup, "Title");
-        popup.m_content = child<UILocalize>(popup, "Content");
-        popup.m_btnOk = button(popup, "OK");
-        popup.m_btnNo = button(popup, "No");
-        popup.m_btnYes = button(popup, "Yes");
-        UIController.Instance.m_Popup = popup;
+        UIScreenPopup popup = UIController.Instance.m_Popup = screen<UIScreenPopup>("Popup");
         UIScreen home = screen<UIScreen>("Home");
         home.PushScreen();
         string answer = null;

@@ -21,7 +21,10 @@ public class UIController : Singleton<UIController>
     public UITexture m_RiderTipPicture;
     public UILocalize m_RiderTipText;
     public UILabel m_RiderTipName;
-    public SimpleButton[] m_RiderTipLinks;          //!< instagram, facebook, twitter, web
+    public SimpleButton m_RiderTipInstagram;
+    public SimpleButton m_RiderTipFacebook;
+    public SimpleButton m_RiderTipTwitter;
+    public SimpleButton m_RiderTipWeb;
     public UIScreen m_SkipBotWaveScreen;
     public UILabel m_SkipBotWavePrice;
     public SimpleButton m_SkipBotWaveButton;
@@ -148,15 +151,19 @@ public class UIController : Singleton<UIController>
         m_RiderTipText.Localize();
         m_RiderTipName.text = _firstName + " " + _lastName;
 
-        string[] links = { _linkInsta, _linkFb, _linkTwitter, _linkWeb };
-        for (int i = 0; i < links.Length; i++)
-        {
-            string link = links[i];
-            m_RiderTipLinks[i].gameObject.SetActive(link != string.Empty);
-            m_RiderTipLinks[i].setCallback(() => ISUtils.OpenUrl(link));
-        }
+        setLink(m_RiderTipInstagram, _linkInsta);
+        setLink(m_RiderTipFacebook, _linkFb);
+        setLink(m_RiderTipTwitter, _linkTwitter);
+        setLink(m_RiderTipWeb, _linkWeb);
 
         m_RiderTipScreen.PushScreen();
+    }
+
+    //! No link, no button.
+    protected void setLink(SimpleButton _button, string _url)
+    {
+        _button.gameObject.SetActive(_url != string.Empty);
+        _button.setCallback(() => ISUtils.OpenUrl(_url));
     }
 
     //! The player pays for the bot to ride its next wave now.

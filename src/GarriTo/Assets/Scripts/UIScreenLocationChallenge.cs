@@ -18,7 +18,9 @@ public class UIScreenLocationChallenge : UIScreen
     public UITexture m_riderImg = null;
     public UILocalize m_tip = null;
     public GameObject m_specialEvent = null;
-    public GameObject[] m_stars = null;
+    public GameObject m_star1 = null;
+    public GameObject m_star2 = null;
+    public GameObject m_star3 = null;
     public UIChallengeDisplayer m_challenges = null;
     public UIBoosterCostWidget m_boosts = null;
     public GameObject m_result = null;
@@ -88,8 +90,9 @@ public class UIScreenLocationChallenge : UIScreen
 
     public void setStars(int _nbStars)
     {
-        for (int i = 0; i < m_stars.Length; i++)
-            m_stars[i].SetActive(i < _nbStars);
+        m_star1.SetActive(_nbStars >= 1);
+        m_star2.SetActive(_nbStars >= 2);
+        m_star3.SetActive(_nbStars >= 3);
     }
 
     public void setChallenge(ISJourneyChallenge _challenge, ISJourneyChallengeResult _result)

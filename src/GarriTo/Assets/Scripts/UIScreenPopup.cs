@@ -9,6 +9,9 @@ public class UIScreenPopup : UIScreen
     public SimpleButton m_btnOk = null;
     public SimpleButton m_btnNo = null;
     public SimpleButton m_btnYes = null;
+    public UILocalize m_txtOk = null;
+    public UILocalize m_txtNo = null;
+    public UILocalize m_txtYes = null;
 
     public static void ShowPopupInformation(string _titleKey, string _contentKey, string _okKey, Action _ok = null)
     {
@@ -20,7 +23,7 @@ public class UIScreenPopup : UIScreen
         UIController.Instance.m_Popup.show(_titleKey, _contentKey, _noKey, _no, _yesKey, _yes);
     }
 
-    //! No key: an information, with the OK button.
+    //! Without a No key: an information, with the OK button.
     protected void show(string _titleKey, string _contentKey, string _noKey, Action _no, string _yesKey, Action _yes)
     {
         bool confirmation = _noKey != null;
@@ -32,16 +35,20 @@ public class UIScreenPopup : UIScreen
         m_btnNo.gameObject.SetActive(confirmation);
         m_btnYes.gameObject.SetActive(confirmation);
 
-        setButton(confirmation ? m_btnYes : m_btnOk, _yesKey, _yes);
         if (confirmation)
-            setButton(m_btnNo, _noKey, _no);
+        {
+            setButton(m_btnYes, m_txtYes, _yesKey, _yes);
+            setButton(m_btnNo, m_txtNo, _noKey, _no);
+        }
+        else
+            setButton(m_btnOk, m_txtOk, _yesKey, _yes);
 
         PushScreen();
     }
 
-    protected void setButton(SimpleButton _btn, string _key, Action _callback)
+    protected void setButton(SimpleButton _btn, UILocalize _text, string _key, Action _callback)
     {
-        setText(_btn.GetComponentInChildren<UILocalize>(true), _key);
+        setText(_text, _key);
         _btn.setCallback(() =>
         {
             PopScreen();

@@ -1,16 +1,19 @@
 using UnityEngine ;
 using System.Collections.Generic ;
 
-//! The booster buttons of a level screen: m_Buttons[i] selects BoosterManager.Boosters[i], shown by m_Marks[i]; one booster
-//! of each kind (tube, trick), a second tap unselects it. The selector of the screen shown is the Instance.
+//! The boosters of a level screen: a tap on the tube (trick) button selects the next tube (trick) booster of
+//! BoosterManager.Boosters, then none again. The selector of the screen shown is the Instance.
 public class UIBoosterSelector : MonoBehaviour
 {
 	public static UIBoosterSelector Instance ;
 
-	public SimpleButton[] m_Buttons ;
-	public GameObject[] m_Marks ;
+	public SimpleButton m_Tube ;
+	public SimpleButton m_Trick ;
+	public UILabel m_TubeName ;
+	public UILabel m_TrickName ;
 
-	protected List<Booster> __selected = new List<Booster>() ;
+	protected Booster __tube ;
+	protected Booster __trick ;
 
 	void OnEnable ()
 	{
@@ -20,34 +23,34 @@ public class UIBoosterSelector : MonoBehaviour
 	//! Nothing selected.
 	public void InitializeBoosterSelector ()
 	{
-		for (int i = 0 ; i < m_Buttons.Length ; i++)
-		{
-			Booster booster = BoosterManager.Boosters[i] ;
-			m_Buttons[i].setCallback(() => select(booster)) ;
-		}
-		__selected.Clear() ;
+		m_Tube.setCallback(() => { __tube = next(__tube, true) ; updateSelection() ; }) ;
+		m_Trick.setCallback(() => { __trick = next(__trick, false) ; updateSelection() ; }) ;
+		__tube = null ;
+		__trick = null ;
 		updateSelection() ;
 	}
 
-	protected void select (Booster _booster)
+	protected Booster next (Booster _current, bool _tube)
 	{
-		bool wasSelected = __selected.Contains(_booster) ;
-		__selected.RemoveAll(b => b.IsTube() == _booster.IsTube()) ;
-		if (!wasSelected)
-			__selected.Add(_booster) ;
-		updateSelection() ;
+		List<Booster> kind = BoosterManager.Boosters.FindAll(b => b.IsTube() == _tube) ;
+		int i = kind.IndexOf(_current) + 1 ;
+		return i < kind.Count ? kind[i] : null ;
 	}
 
 	protected void updateSelection ()
 	{
-		for (int i = 0 ; i < m_Marks.Length ; i++)
-			m_Marks[i].SetActive(__selected.Contains(BoosterManager.Boosters[i])) ;
+		m_TubeName.text = __tube != null ? Localization.Localize(__tube.BoosterId) : "" ;
+		m_TrickName.text = __trick != null ? Localization.Localize(__trick.BoosterId) : "" ;
 		UpdateGameManagerSelectedBoosterList() ;
 	}
 
 	//! The selection becomes the one that the next run buys.
 	public void UpdateGameManagerSelectedBoosterList ()
 	{
-		BoosterManager.CurrentlySelectedBoosters = new List<Booster>(__selected) ;
+		BoosterManager.CurrentlySelectedBoosters = new List<Booster>() ;
+		if (__tube != null)
+			BoosterManager.CurrentlySelectedBoosters.Add(__tube) ;
+		if (__trick != null)
+			BoosterManager.CurrentlySelectedBoosters.Add(__trick) ;
 	}
 }
