@@ -19,6 +19,7 @@ public class YRLauncher : MonoBehaviour
 	public string   m_configPathWaves			= "Engine/Waves/";
 	public string   m_configPathSky				= "Engine/Sky/";
 	public string   m_configPathRiderTextures	= "Engine/Rider/";
+	public string   m_configPathEnvironmentMeshes	= "Engine/Environment/";
 	
 	protected YRGameEngine __engine;
 	
@@ -181,6 +182,12 @@ public class YRLauncher : MonoBehaviour
 		
         return l_skyboxTexture;
     }
+
+	//! Resources path of an environment mesh prefab (YREnvironmentMesh)
+	public static string PathToEnvironmentMesh(string _meshName)
+	{
+		return Instance.m_configPathEnvironmentMeshes + _meshName;
+	}
 
     public static Texture2D GetRiderTexture(string _textureName)
     {

@@ -1,4 +1,4 @@
-// Unity engine stand-in: colliders hold their shape and there is no physics world, so every raycast misses.
+// Unity engine stand-in: colliders hold their shape and there is no physics world: Physics.Raycast misses, a box collider's own Raycast hits its box.
 namespace UnityEngine
 {
     public struct RaycastHit
@@ -33,7 +33,7 @@ namespace UnityEngine
         public bool isTrigger;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
+        public virtual bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
     }
 
     public class BoxCollider : Collider
@@ -41,6 +41,26 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size = Vector3.one;
         public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
+
+        //! The ray in the box's local space, clipped by its three slabs
+        public override bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default;
+            Vector3 o = transform.InverseTransformPoint(ray.origin), d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+            float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, lo = { center.x - size.x / 2f, center.y - size.y / 2f, center.z - size.z / 2f };
+            float[] hi = { lo[0] + size.x, lo[1] + size.y, lo[2] + size.z };
+            float tMin = 0f, tMax = maxDistance;
+            for (int i = 0; i < 3; i++)
+            {
+                if (ds[i] == 0f) { if (os[i] < lo[i] || os[i] > hi[i]) return false; continue; }
+                float t1 = (lo[i] - os[i]) / ds[i], t2 = (hi[i] - os[i]) / ds[i];
+                tMin = System.Math.Max(tMin, System.Math.Min(t1, t2));
+                tMax = System.Math.Min(tMax, System.Math.Max(t1, t2));
+                if (tMin > tMax) return false;
+            }
+            hitInfo.point = ray.GetPoint(tMin);
+            return true;
+        }
     }
 
     public class MeshCollider : Collider {}

@@ -95,6 +95,11 @@ public class ISJourneyChallengeResult : YREngineRunListener
 		}
 	}
 	
+	public ISJourneyChallenge getChallenge()
+	{
+		return __challenge;
+	}
+	
 	public List<ISJourneyChallengeGoalResult> getGoals()
 	{
 		return __goalResults;
