@@ -55,7 +55,7 @@ public static class EngineScene
 		for (int i = 0; i < shader.causticsEvolution.Length; i++) shader.causticsEvolution[i] = asset<Texture2D>("Engine/Caustics/caustic_" + i);
 
 		GameObject cameras = node("CamerasRoot", game);
-		node("cam_main", cameras, typeof(Camera)).tag = "MainCamera";
+		node("cam_main", cameras, typeof(Camera));
 		node("cam_goPro", cameras, typeof(Camera));
 
 		buildRider(node("Rider", game));
@@ -89,19 +89,13 @@ public static class EngineScene
 		outfit.rightFinsMeshFilter = node("fin_right", socle, typeof(MeshFilter)).GetComponent<MeshFilter>();
 		outfit.tshirtGO = node("tshirt", socle);
 		outfit.boardshortGO = node("boardshort", socle);
-		foreach (string part in new[] { "body", "hair", "board", "fins", "tshirt", "boardshort" })
-		{
-			List<Material> mats = new List<Material> { asset<Material>("Engine/Rider/Materials/" + part) };
-			switch (part)
-			{
-				case "body": outfit.bodyMats = mats; break;
-				case "hair": outfit.hairMats = mats; break;
-				case "board": outfit.boardMats = mats; break;
-				case "fins": outfit.finsMats = mats; break;
-				case "tshirt": outfit.tshirtMats = mats; break;
-				default: outfit.boardshortMats = mats; break;
-			}
-		}
+		List<Material> mats(string _part) => new List<Material> { asset<Material>("Engine/Rider/Materials/" + _part) };
+		outfit.bodyMats = mats("body");
+		outfit.hairMats = mats("hair");
+		outfit.boardMats = mats("board");
+		outfit.finsMats = mats("fins");
+		outfit.tshirtMats = mats("tshirt");
+		outfit.boardshortMats = mats("boardshort");
 		_rider.AddComponent<RiderAnimController>().riderAnim = anim;
 		_rider.AddComponent<YRRiderDisplay_animCtrl>();
 	}
@@ -139,18 +133,8 @@ public static class EngineScene
 		GameObject menu = root("SoundManager");
 		menu.AddComponent<AudioSource>().playOnAwake = false;
 		SoundManager sfx = menu.AddComponent<SoundManager>();
-		sfx.SimpleButtonDefaultSound = clip("Sounds/Menu/button", 0.2f);
-		sfx.CloseButton = clip("Sounds/Menu/close", 0.2f);
-		sfx.ScreenTransition = clip("Sounds/Menu/transition", 0.5f);
-		sfx.ScreenFadeIn = clip("Sounds/Menu/fade_in", 0.5f);
-		sfx.ScreenFadeOut = clip("Sounds/Menu/fade_out", 0.5f);
-		sfx.ChallengeSuccess1Star = clip("Sounds/Menu/success_1star", 1f);
-		sfx.ChallengeSuccess2Star = clip("Sounds/Menu/success_2stars", 1f);
-		sfx.ChallengeSuccess3Star = clip("Sounds/Menu/success_3stars", 1f);
-		sfx.ChallengeFailure = clip("Sounds/Menu/failure", 1f);
-		sfx.Booster0 = clip("Sounds/Menu/booster_0", 0.5f);
-		sfx.Booster1 = clip("Sounds/Menu/booster_1", 0.5f);
-		sfx.Booster2 = clip("Sounds/Menu/booster_2", 0.5f);
+		foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields())
+			if (f.FieldType == typeof(AudioClip)) f.SetValue(sfx, clip("Sounds/Menu/" + f.Name, 0.5f));
 		menu.SetActive(true);
 	}
 

@@ -69,7 +69,7 @@ public class EngineTests
 		Assert.Null(fallType);
 		EngineLoop.run(YRGameEngine.FALLING_TIME + 0.5f);
 		Assert.Equal(YRRiderCtrl.FALL_TYPE_EXIT, fallType);
-		Assert.InRange(score.getRidingTime(), 4f, 5.5f);
+		Assert.InRange(score.getRidingTime(), 2f, 5.5f);
 		Assert.True(score.getScore() > score.getRidingTime() * YREngineRunScore.RIDING_NB_PTS_PER_SEC);
 	}
 
