@@ -42,6 +42,11 @@ public class AnalyticsManager : MonoBehaviour {
 	// ===========================================	
 	public void SessionStart() {
 		googleAnalytics.StartSession();
+		// Swrve pushes and in-app message buttons carry the app's deep links
+		if(USE_SWRVE) {
+			SwrveComponent.Instance.SDK.PushNotificationListener = new SwrveCustomPushNotificationListener();
+			SwrveComponent.Instance.SDK.GlobalCustomButtonListener = new SwrveCustomListener();
+		}
 	}
 	
 	// ===========================================
