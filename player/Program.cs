@@ -5,6 +5,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        MainScene.build();
         var player = new Commands(Console.Out);
         string line;
         while ((line = Console.ReadLine()) != null)
