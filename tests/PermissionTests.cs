@@ -8,6 +8,7 @@ public class PermissionTests
 
 	public PermissionTests()
 	{
+		new App();
 		app = PluginFixture.Load(permission, new ISShop());
 	}
 

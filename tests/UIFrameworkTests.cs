@@ -12,7 +12,9 @@ public class UIFrameworkTests : IDisposable
     //! A screen as the start builds it: hidden, its inspector fields filled with child objects.
     static T screen<T>(string _name) where T : UIScreen
     {
-        return SceneBuilder.build<T>(_name, null, false, typeof(UIPanel));
+        T s = SceneBuilder.build<T>(_name, null, null, typeof(UIPanel));
+        s.gameObject.SetActive(false);
+        return s;
     }
 
     static T child<T>(Component _parent, string _name) where T : Component
