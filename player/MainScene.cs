@@ -37,12 +37,15 @@ public static class MainScene
             });
             ui.m_audio = ui.gameObject.AddComponent<AudioListener>();
             UIController framework = ui.gameObject.AddComponent<UIController>();
-            framework.m_BuyLivesScreen = packs<SB_BuyLivesPack>("BuyLives", root, (b, i) => { b.packId = new[] { "lives_1", "lives_10", "lives_25", "lives_100" }[i]; });
+            framework.m_BuyLivesScreen = packs<SB_BuyLivesPack>("BuyLives", root, livesPack);
             framework.m_BuyYRDScreen = packs<SB_BuyYRDPack>("BuyYRC", root, (b, i) => { b.ProductId = "yrc_pack_" + (i + 1); });
+            livesParts();
             SceneBuilder.fill(framework, 0);
+            livesScreens(root, framework);
             foreach (var f in typeof(UIController).GetFields())
                 if (f.GetValue(framework) is UIScreen s) s.gameObject.SetActive(false);
         });
+        SceneBuilder.build<IAPManager>("IAPManager");
         return SceneBuilder.build<YRJourneyAppLauncher>("App");
     }
 
@@ -106,5 +109,45 @@ public static class MainScene
                 s.TutorialSequenceId = key;
                 s.TutorialSteps = new System.Collections.Generic.List<TutorialStep> { SceneBuilder.build<TutorialStep>("step", s.transform, t => t.TutorialMessageKey = key + "_txt_1") };
             });
+    }
+
+    //! A localized text's label (NGUI's UILocalize requires one); the lives widget (count and timer) with its labels.
+    static void livesParts()
+    {
+        SceneBuilder.parts[typeof(UILocalize)] = c => c.gameObject.AddComponent<UILabel>();
+        SceneBuilder.parts[typeof(LifeWidget)] = c =>
+        {
+            SceneBuilder.child(c.transform, "Label - Lives Count", typeof(UILabel));
+            SceneBuilder.child(c.transform, "Label - Lives Timer", typeof(UILabel));
+        };
+    }
+
+    //! The lives widget over the maps opens the buy-lives screen, a button there the buy-YRC screen (the editor's UIButtonMessages
+    //! calling YRUIController); the no-more-lives screen shows the widget and a button to the buy-lives screen; the three screens close.
+    static void livesScreens(Transform ui, UIController framework)
+    {
+        Transform maps = framework.m_WorldMapInterface.transform, noLives = framework.m_NoMoreLivesScreen.transform;
+        message(SceneBuilder.child(maps, "Lives", typeof(LifeWidget)), ui, "openBuyLives");
+        message(SceneBuilder.child(maps, "btnBuyYRC"), ui, "openBuyYRC");
+        SceneBuilder.child(noLives, "Lives", typeof(LifeWidget));
+        message(SceneBuilder.child(noLives, "btnBuyLives"), framework, "ShowBuyLives");
+        foreach (UIScreen s in new[] { framework.m_NoMoreLivesScreen, framework.m_BuyLivesScreen, framework.m_BuyYRDScreen })
+            message(SceneBuilder.child(s.transform, "btnClose"), s, "PopScreen");
+    }
+
+    //! A lives pack button, its labels saying the lives and the price.
+    static void livesPack(SB_BuyLivesPack b, int i)
+    {
+        b.packId = new[] { "lives_1", "lives_10", "lives_25", "lives_100" }[i];
+        b.nbLives = GameConfig.LivesGetNbLives(b.packId);
+        foreach (UILabel label in b.GetComponentsInChildren<UILabel>(true))
+            label.text = b.nbLives + " lives: " + GameConfig.LivesGetPrice(b.packId) + " YRC";
+    }
+
+    static void message(Component button, Component target, string function)
+    {
+        UIButtonMessage m = button.gameObject.AddComponent<UIButtonMessage>();
+        m.target = target.gameObject;
+        m.functionName = function;
     }
 }

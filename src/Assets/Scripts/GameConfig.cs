@@ -43,7 +43,9 @@ public static class GameConfig
 	public static bool IsAndroid() { return Application.platform == RuntimePlatform.Android; }
 	public static bool IsEditor() { return Application.isEditor; }
 	public static bool IsOnline() { return Application.internetReachability != NetworkReachability.NotReachable; }
-	public static DateTime Now() { return DateTime.Now; }
+	//! the device's clock: the time at the start, gone on with the engine's real time
+	static readonly DateTime START = DateTime.Now;
+	public static DateTime Now() { return START.AddSeconds(Time.realtimeSinceStartup); }
 
 	//! the device id (kept in the keychain on iOS)
 	public static void InitThirdPartyTools()

@@ -18,12 +18,13 @@ namespace UnityEngine
         public float minDistance = 1f;
 
         bool playing;
-        float startTime, startedAt;
+        float startTime, startedAt, oneShotEnd;
 
         float Elapsed => (Time.time - startedAt) * Mathf.Abs(pitch);
         bool Finished => !loop && (clip == null || startTime + Elapsed >= clip.length);
 
-        public bool isPlaying => playing && !Finished;
+        //! a one-shot plays beside the clip: playing until its end too
+        public bool isPlaying => playing && !Finished || Time.time < oneShotEnd;
 
         public float time
         {
@@ -38,8 +39,8 @@ namespace UnityEngine
         }
 
         public void Play() { playing = true; startedAt = Time.time; }
-        public void Stop() { playing = false; startTime = 0f; }
-        public void PlayOneShot(AudioClip clip) {}
+        public void Stop() { playing = false; startTime = oneShotEnd = 0f; }
+        public void PlayOneShot(AudioClip clip) { if (clip != null) oneShotEnd = Mathf.Max(oneShotEnd, Time.time + clip.length); }
     }
 
     public class AudioListener : Behaviour {}

@@ -1,9 +1,14 @@
 using UnityEngine;
 
-//! Gives the user his regenerated lives: once started, it checks every second (the journey plug-in counts the time).
+//! Gives the user his regenerated lives: it checks every second from the start, the user signed in (the journey plug-in counts the time).
 public class LifeManager : Singleton<LifeManager>
 {
 	public const float CHECK_PERIOD = 1.0f;
+
+	void Start()
+	{
+		startCheck();
+	}
 
 	public void startCheck()
 	{
@@ -13,6 +18,7 @@ public class LifeManager : Singleton<LifeManager>
 
 	protected void checkLives()
 	{
-		YRJourneyApp.Instance.checkToGiveNewLivesToUser();
+		if (YRJourneyApp.Instance.isUserSignedIn())
+			YRJourneyApp.Instance.checkToGiveNewLivesToUser();
 	}
 }
