@@ -5,7 +5,6 @@ namespace SA.Services { internal class Placeholder { } }
 namespace MelleBex.Shared.Data { internal class Placeholder { } }
 namespace YRTools.Unity { internal class Placeholder { } }
 namespace ISShared { internal class Placeholder { } }
-namespace MatchableSDK { internal class Placeholder { } }
 namespace YorRClassicVersionJalriDex { internal class Placeholder { } }
 namespace YorRClassicVersionStore { internal class Placeholder { } }
 namespace YorRPlayerProfile { internal class Placeholder { } }
