@@ -20,8 +20,17 @@ public class Commands
         {
             case "wait": EngineLoop.run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "click":
+                arg = string.Join(" ", words.Skip(1));
                 GameObject target = find(arg);
                 if (target == null || !UICamera.Click(target)) m_out.WriteLine("nothing to click: " + arg);
+                EngineLoop.step();
+                break;
+            case "press":
+                GameObject button = find(words.Length > 1 ? words[1] : "");
+                if (button == null) { m_out.WriteLine("nothing to press: " + arg); break; }
+                UICamera.Notify(button, "OnPress", true);
+                EngineLoop.run(words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : EngineLoop.FRAME_DELTA);
+                UICamera.Notify(button, "OnPress", false);
                 EngineLoop.step();
                 break;
             case "key":
@@ -34,7 +43,7 @@ public class Commands
             case "swipe": swipe((YRSwipeDirection)Enum.Parse(typeof(YRSwipeDirection), arg, true)); break;
             case "show": show(); break;
             case "quit": return false;
-            default: m_out.WriteLine("commands: wait SECONDS | click OBJECT | key KEYCODE [SECONDS] | swipe DIRECTION | show | quit"); break;
+            default: m_out.WriteLine("commands: wait SECONDS | click OBJECT | press OBJECT [SECONDS] | key KEYCODE [SECONDS] | swipe DIRECTION | show | quit"); break;
         }
         return !Application.isQuitting;
     }
@@ -62,17 +71,57 @@ public class Commands
         EngineLoop.step();
     }
 
-    //! Each active screen (an object holding a UIScreen) with its shown labels and buttons (SimpleButtons).
+    //! Each active screen (an object holding a UIScreen, outside any other, or the tutorial's message) with what it shows:
+    //! labels with text and icons (shown sprites and marker objects), a line for each widget in it; then its buttons (objects answering a click).
     void show()
     {
-        foreach (Component screen in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => isA(c, "UIScreen")))
+        var screens = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => isA(c, "UIScreen") || c is TutorialGUIManager && c.GetComponentInChildren<UILabel>() != null).ToList();
+        foreach (Component screen in screens.Where(s => !screens.Any(o => o.transform != s.transform && s.transform.IsChildOf(o.transform))))
         {
             m_out.WriteLine("[" + screen.name + "]");
-            foreach (UILabel label in screen.GetComponentsInChildren<UILabel>())
-                if (!string.IsNullOrEmpty(label.text)) m_out.WriteLine("  " + label.name + ": " + label.text);
-            foreach (Component button in screen.GetComponentsInChildren<MonoBehaviour>().Where(c => isA(c, "SimpleButton")))
-                m_out.WriteLine("  (" + button.name + ")");
+            var shown = screen.GetComponentsInChildren<Transform>().Where(t => t != screen.transform && (text(t) != null || isIcon(t)));
+            foreach (var widget in shown.GroupBy(t => widgetOf(t, screen.transform)))
+            {
+                var texts = widget.Where(t => text(t) != null).Select(t => t.name + ": " + text(t));
+                string icons = widget.Any(isIcon) ? "{" + string.Join(" ", widget.Where(isIcon).Select(t => t.name)) + "}" : null;
+                if (widget.Key == screen.transform)
+                    foreach (string line in texts.Append(icons).Where(l => l != null)) m_out.WriteLine("  " + line);
+                else
+                    m_out.WriteLine("  " + widget.Key.name + (texts.Any() ? ": " + string.Join(" | ", texts) : "") + (icons != null ? " " + icons : ""));
+            }
+            var buttons = screen.GetComponentsInChildren<Transform>().Where(clickable).ToList();
+            foreach (Transform button in buttons)
+                m_out.WriteLine("  (" + (buttons.Count(b => b.name == button.name) > 1 ? button.parent.name + "/" : "") + button.name + ")");
         }
+    }
+
+    static string text(Transform t)
+    {
+        UILabel label = t.GetComponent<UILabel>();
+        return label != null && !string.IsNullOrEmpty(label.text) ? label.text : null;
+    }
+
+    //! The widget of the screen that holds an object: its nearest parent with a component of the game's own, other than a screen or a button
+    static Transform widgetOf(Transform t, Transform screen)
+    {
+        for (t = t.parent; t != screen && !t.GetComponents<MonoBehaviour>().Any(c => c.GetType().Assembly.GetName().Name == "Journey" && !isA(c, "UIScreen") && !isA(c, "SimpleButton")); t = t.parent) ;
+        return t;
+    }
+
+    static bool isIcon(Transform t)
+    {
+        UISprite sprite = t.GetComponent<UISprite>();
+        return sprite != null ? sprite.enabled && !t.name.Contains("Background") && !clickable(t) && !clickable(t.parent)
+            : t.childCount == 0 && t.GetComponents<Component>().Length == 1;
+    }
+
+    static bool clickable(Transform t) { return t.GetComponents<MonoBehaviour>().Any(c => answers(c.GetType(), "OnClick")); }
+
+    static bool answers(Type type, string message)
+    {
+        for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            if (t.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null) return true;
+        return false;
     }
 
     static bool isA(Component c, string typeName)

@@ -19,14 +19,14 @@ public static class MainScene
         SceneBuilder.build<LifeManager>("LifeManager");
         YRLauncher engine = EngineScene.build();
         prefabs();
-        SceneBuilder.build<TutorialManager>("TutorialManager", null, t => tutorials(t.transform));
+        tutorialGUI(SceneBuilder.build<TutorialManager>("TutorialManager", null, t => tutorials(t.transform)));
         SceneBuilder.build<YRUIController>("UI", null, ui =>
         {
             Transform root = ui.transform;
             ui.m_ScreenHome = screen<YRHomeView>("Home", root);
             ui.m_ScreenShop = screen<YRShopView>("Shop", root);
             ui.m_ScreenWorldMap = screen<YRWorldMapView>("WorldMap", root);
-            ui.m_ScreenRegionMap = screen<YRRegionMapView>("RegionMap", root);
+            ui.m_ScreenRegionMap = screen<YRRegionMapView>("RegionMap", root, regionMap);
             ui.m_ScreenLevelInfos = screen<YRLevelInfosView>("LevelInfos", root);
             ui.m_ScreenLevelBoss = screen<YRLevelBossView>("LevelBoss", root);
             ui.m_ScreenTricks = screen<YRTricksView>("Tricks", root);
@@ -35,11 +35,14 @@ public static class MainScene
                 v.m_engine = engine;
                 v.m_riderDisplay = engine.GetComponentInChildren<YRRiderDisplay>(true);
             });
+            gameplayHUD(ui.m_ScreenGameplay.GetComponent<YRGamePlayView>());
             ui.m_audio = ui.gameObject.AddComponent<AudioListener>();
             UIController framework = ui.gameObject.AddComponent<UIController>();
             framework.m_BuyLivesScreen = packs<SB_BuyLivesPack>("BuyLives", root, (b, i) => { b.packId = new[] { "lives_1", "lives_10", "lives_25", "lives_100" }[i]; });
             framework.m_BuyYRDScreen = packs<SB_BuyYRDPack>("BuyYRC", root, (b, i) => { b.ProductId = "yrc_pack_" + (i + 1); });
+            comingSoon(framework);
             SceneBuilder.fill(framework, 0);
+            mapInterface(ui, framework);
             foreach (var f in typeof(UIController).GetFields())
                 if (f.GetValue(framework) is UIScreen s) s.gameObject.SetActive(false);
         });
@@ -57,7 +60,6 @@ public static class MainScene
     {
         return SceneBuilder.build<UIScreen>(name, parent, s =>
         {
-            s.gameObject.AddComponent<UIPanel>();
             for (int i = 0; i < 4; i++)
                 SceneBuilder.build<B>("Pack" + (i + 1), s.transform, b => setup(b, i));
         });
@@ -66,6 +68,7 @@ public static class MainScene
     //! What the prefabs of these types hold beside their inspector fields.
     static void prefabParts()
     {
+        SceneBuilder.parts[typeof(UIScreen)] = c => { if (c.GetComponent<UIPanel>() == null) c.gameObject.AddComponent<UIPanel>(); };
         SceneBuilder.empty.Add("TutorialSequence.RequiredScreenToStart");
         SceneBuilder.parts[typeof(HUDAlert)] = c =>
         {
@@ -85,6 +88,7 @@ public static class MainScene
     //! The objects the code loads from Resources or instantiates.
     static void prefabs()
     {
+        journeyParts();
         SceneBuilder.prefab<YRRegionMapSpotWidget>("RegionMapSpotWidget", "Prefabs/WorldMap/RegionMapSpotWidget");
         SceneBuilder.prefab<YRWorldMapRegionWidget>("WorldMapRegionWidget", "Prefabs/WorldMap/WorldMapRegionWidget");
         SceneBuilder.prefab<ShopItem>("Shop Item Prefab", "Shop Item Prefab").gameObject.AddComponent<UIDragPanelContents>();
@@ -95,6 +99,120 @@ public static class MainScene
         SceneBuilder.child(challenge.transform, "FAILURE");
         SceneBuilder.child(challenge.transform, "Label - Challenge Text", typeof(UILabel));
         SceneBuilder.child(challenge.transform, "Sprite - Challenge Icon", typeof(UISprite));
+    }
+
+    //! The on-screen buttons of a gameplay layout ("field:pressFunction[:releaseFunction]"): each a visual input button whose
+    //! press and release messages go to the gameplay view (set by gameplayHUD); the layout's fields (GameObject and its UIButton) set.
+    static void inputButtons(Component layout, string buttons)
+    {
+        foreach (string spec in buttons.Split(' '))
+        {
+            string[] p = spec.Split(':');
+            YRVisualInputButton b = (YRVisualInputButton)SceneBuilder.child(layout.transform, p[0], typeof(YRVisualInputButton));
+            b.gameObject.AddComponent<BoxCollider>();
+            b.button = b.gameObject.AddComponent<UIButton>();
+            b.gameObject.AddComponent<UIButtonMessage>().functionName = p[1];
+            b.gameObject.AddComponent<UIButtonMessage>().functionName = p.Length > 2 ? p[2] : "";
+            SceneBuilder.fill(b, 1);
+            layout.GetType().GetField(p[0])?.SetValue(layout, b.gameObject);
+            layout.GetType().GetField(p[0].Replace("Bottom", "Bot") + "_btn")?.SetValue(layout, b.button);
+        }
+    }
+
+    //! The gameplay HUD: its buttons' messages sent to the view, the cutback gauge.
+    static void gameplayHUD(YRGamePlayView view)
+    {
+        foreach (UIButtonMessage m in view.GetComponentsInChildren<UIButtonMessage>(true)) m.target = view.gameObject;
+        SceneBuilder.fill((UICutbackInfo)SceneBuilder.child(view.transform, "CutbackInfo", typeof(UICutbackInfo)), 1);
+    }
+
+    //! The coming soon screen: the region's date, a button that closes it.
+    static void comingSoon(UIController framework)
+    {
+        nest(framework, "ComingSoonScreen", "ComingSoonDate");
+        UIButtonMessage close = (UIButtonMessage)SceneBuilder.child(framework.m_ComingSoonScreen.transform, "btnClose", typeof(UIButtonMessage));
+        close.target = framework.m_ComingSoonScreen.gameObject;
+        close.functionName = "PopScreen";
+    }
+
+    //! One interface over the world and region maps: the framework's, which the two map views share.
+    static void mapInterface(YRUIController ui, UIController framework)
+    {
+        ui.m_ScreenWorldMap.GetComponent<YRWorldMapView>().m_worldMap = ui.m_ScreenRegionMap.GetComponent<YRRegionMapView>().m_worldMap = framework.m_WorldMapInterface;
+    }
+
+    //! What the map, spot and level widgets hold: the region's clickable overlay, the icons that a state shows under one holder.
+    static void journeyParts()
+    {
+        SceneBuilder.empty.UnionWith(new[] { "YRWorldMapView.m_worldMap", "YRRegionMapView.m_worldMap" });
+        SceneBuilder.parts[typeof(UILocalize)] = c => { if (c.GetComponent<UILabel>() == null) c.gameObject.AddComponent<UILabel>(); };
+        SceneBuilder.parts[typeof(UIScreenPopup)] = c =>
+        {
+            foreach (string b in new[] { "Ok", "No", "Yes" }) nest(c, "btn" + b, "txt" + b);
+        };
+        SceneBuilder.parts[typeof(YRWaveStartInputLayout)] = c => inputButtons(c, "startLeft:onTakeoffLeft startRight:onTakeoffRight startBottomLeft:onTakeoffBottomLeft startBottomRight:onTakeoffBottomRight");
+        SceneBuilder.parts[typeof(YRGameplayInputLayout)] = c => inputButtons(c, "upBtn:onRidingDirectionUp:onRidingDirectionStop downBtn:onRidingDirectionDown:onRidingDirectionStop "
+            + "stallBtn:onStallStart:onStallStop tubeBtn:onClaimStart:onClaimStop cutbackBtn:onCutbackStart:onTurnStop cameraBtn:onChangeCamera exitBtn:onDoExit");
+        SceneBuilder.parts[typeof(UITubeInfo)] = c => nest(c, "tubeinfo", "longSprite", "superLongSprite", "timeBonusLbl", "deepSprite", "superDeepSprite", "depthBonusLbl", "claimSprite", "claimBonusLbl", "ScoreLbl");
+        SceneBuilder.parts[typeof(UICutbackInfo)] = c => nest(c, "cutbackInfo", "progressBarRootTr", "speedCheck", "fullCutback", "currentValue");
+        SceneBuilder.parts[typeof(UITrickWheel)] = c =>
+        {
+            UITrickWheel wheel = (UITrickWheel)c;
+            for (int i = 0; i < 8; i++)
+            {
+                wheel.m_active[i] = SceneBuilder.child(c.transform, "active_" + (YRSwipeDirection)(i + 1)).gameObject;
+                wheel.m_disabled[i] = SceneBuilder.child(c.transform, "disabled_" + (YRSwipeDirection)(i + 1)).gameObject;
+            }
+        };
+        SceneBuilder.parts[typeof(YRWorldMapBtnRegion)] = c => c.gameObject.AddComponent<UISprite>();
+        SceneBuilder.parts[typeof(YRWorldMapRegionWidget)] = c => nest(c, "Infos", "IconLocked", "IconUnlocked", "IconStar", "StarsUnlocked");
+        SceneBuilder.parts[typeof(YRRegionMapSpotWidget)] = c => nest(c, "StatusUnlocked", "Star1", "Star2", "Star3", "StarBackground", "WaveIcon", "BossIcon");
+        SceneBuilder.parts[typeof(UIScreenLocationChallenge)] = c =>
+        {
+            nest(c, "result", "success", "failure", "score");
+            nest(c, "specialEvent", "btnEventMoreInfos");
+        };
+    }
+
+    //! The inspector fields (m_NAME or NAME) set with children of their type under the holder (itself a field), as the prefab nests them.
+    static void nest(Component c, string holder, params string[] fields)
+    {
+        Transform h = field(c, holder, c.transform);
+        foreach (string f in fields) field(c, f, h);
+    }
+
+    static Transform field(Component c, string name, Transform parent)
+    {
+        var f = c.GetType().GetField("m_" + name) ?? c.GetType().GetField(name);
+        Component child = SceneBuilder.child(parent, name, f.FieldType == typeof(GameObject) ? null : f.FieldType);
+        f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)child.gameObject : child);
+        return child.transform;
+    }
+
+    //! The region map's background: a quad showing the region's texture; the art of the dotted lines to the spots.
+    static void regionMap(YRRegionMapView view)
+    {
+        Resources.Register("Interface/DashedLine/DotLineMat", Resources.Load<Material>("Interface/DashedLine/DotLineMat"));
+        Resources.Register("Interface/DashedLine/Dot", Resources.Load<Texture2D>("Interface/DashedLine/Dot"));
+        view.m_Background = SceneBuilder.child(view.transform, "Background", typeof(MeshRenderer)).gameObject;
+    }
+
+    //! The tutorial's message panels (right and left), each with its text and an OK button that moves the tutorial on.
+    static void tutorialGUI(TutorialManager manager)
+    {
+        foreach (string field in "MessageLocalizeRight MessageLocalizeLeft OKButtonRight OKButtonLeft PanelRight PanelLeft".Split(' '))
+            SceneBuilder.empty.Add("TutorialGUIManager." + field);
+        SceneBuilder.build<TutorialGUIManager>("TutorialGUI", null, g =>
+        {
+            foreach (string side in new[] { "TOP RIGHT", "TOP LEFT" })
+            {
+                Transform panel = SceneBuilder.child(g.transform, side).transform;
+                SceneBuilder.child(panel, "Label - Text", typeof(UILabel)).gameObject.AddComponent<UILocalize>();
+                UIButtonMessage ok = (UIButtonMessage)SceneBuilder.child(panel, "Button - OK", typeof(UIButtonMessage));
+                ok.target = manager.gameObject;
+                ok.functionName = "TutorialNextStep";
+            }
+        });
     }
 
     //! One sequence of one step for each tutorial the main screens start.

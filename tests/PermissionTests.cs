@@ -19,8 +19,7 @@ public class PermissionTests
 		Assert.Equal(-2, permission.userCanAccessItemStatus("locationregion", "r02_caribbean"));
 		permission.setUserLevel(100);
 		Assert.Equal(0, permission.userCanAccessItemStatus("locationregion", "r02_caribbean"));
-		permission.setUserLevel(300);
-		Assert.Equal(-3, permission.userCanAccessItemStatus("locationregion", "r04_usa_socal"));
+		Assert.Equal(-3, permission.userCanAccessItemStatus("locationregion", "r03_usa_norcal"));
 	}
 
 	[Fact]
