@@ -20,6 +20,7 @@ public static class MainScene
         YRLauncher engine = EngineScene.build();
         prefabs();
         SceneBuilder.build<TutorialManager>("TutorialManager", null, t => tutorials(t.transform));
+        tutorialGUI(camera);
         SceneBuilder.build<YRUIController>("UI", null, ui =>
         {
             Transform root = ui.transform;
@@ -57,7 +58,6 @@ public static class MainScene
     {
         return SceneBuilder.build<UIScreen>(name, parent, s =>
         {
-            s.gameObject.AddComponent<UIPanel>();
             for (int i = 0; i < 4; i++)
                 SceneBuilder.build<B>("Pack" + (i + 1), s.transform, b => setup(b, i));
         });
@@ -67,6 +67,16 @@ public static class MainScene
     static void prefabParts()
     {
         SceneBuilder.empty.Add("TutorialSequence.RequiredScreenToStart");
+        SceneBuilder.parts[typeof(UIScreen)] = c => { if (c.GetComponent<UIPanel>() == null) c.gameObject.AddComponent<UIPanel>(); };
+        SceneBuilder.parts[typeof(UILocalize)] = c => c.gameObject.AddComponent<UILabel>();
+        SceneBuilder.parts[typeof(UIScreenPopup)] = c =>
+        {
+            UIScreenPopup p = (UIScreenPopup)c;
+            p.m_txtOk = buttonText(p.m_btnOk = SceneBuilder.child(c.transform, "btnOk", typeof(SimpleButton)) as SimpleButton);
+            p.m_txtNo = buttonText(p.m_btnNo = SceneBuilder.child(c.transform, "btnNo", typeof(SimpleButton)) as SimpleButton);
+            p.m_txtYes = buttonText(p.m_btnYes = SceneBuilder.child(c.transform, "btnYes", typeof(SimpleButton)) as SimpleButton);
+        };
+        SceneBuilder.parts[typeof(YRWorldMapBtnRegion)] = c => c.gameObject.AddComponent<UISprite>();
         SceneBuilder.parts[typeof(HUDAlert)] = c =>
         {
             c.gameObject.AddComponent<TweenScale>();
@@ -81,6 +91,9 @@ public static class MainScene
                 SceneBuilder.child(SceneBuilder.child(c.transform, look).transform, "Label", typeof(UILabel));
         };
     }
+
+    //! A button's text, its child.
+    static UILocalize buttonText(Component button) { return SceneBuilder.child(button.transform, "txt", typeof(UILocalize)) as UILocalize; }
 
     //! The objects the code loads from Resources or instantiates.
     static void prefabs()
@@ -106,5 +119,20 @@ public static class MainScene
                 s.TutorialSequenceId = key;
                 s.TutorialSteps = new System.Collections.Generic.List<TutorialStep> { SceneBuilder.build<TutorialStep>("step", s.transform, t => t.TutorialMessageKey = key + "_txt_1") };
             });
+    }
+
+    //! The tutorial's message panels, right and left, each with its text and OK button.
+    static void tutorialGUI(Camera camera)
+    {
+        SceneBuilder.build<TutorialGUIManager>("TutorialGUI", null, g =>
+        {
+            g.m_camera = camera;
+            foreach (string side in new[] { "TOP RIGHT", "TOP LEFT" })
+            {
+                Component panel = SceneBuilder.child(g.transform, side);
+                SceneBuilder.child(panel.transform, "Label - Text", typeof(UILocalize));
+                SceneBuilder.child(panel.transform, "Button - OK");
+            }
+        });
     }
 }

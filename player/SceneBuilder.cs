@@ -56,7 +56,8 @@ public static class SceneBuilder
         return c;
     }
 
-    //! Fills the component's empty inspector fields (of the game's own classes) with objects of their type.
+    //! Fills the component's empty inspector fields (of the game's own classes) with objects of their type; lists and arrays
+    //! are never null (empty), as Unity's serialization gives them.
     public static void fill(Component c, int depth)
     {
         if (depth > 6) return;
@@ -65,7 +66,9 @@ public static class SceneBuilder
             {
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || f.GetValue(c) is UnityEngine.Object o && o != null || empty.Contains(t.Name + "." + f.Name)) continue;
                 string name = f.Name.StartsWith("m_") ? f.Name.Substring(2) : f.Name;
-                if (f.FieldType == typeof(GameObject))
+                if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                else if (f.FieldType == typeof(GameObject))
                     f.SetValue(c, child(c.transform, name).gameObject);
                 else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
                 {

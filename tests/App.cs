@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 
@@ -5,10 +6,14 @@ using UnityEngine;
 public class App
 {
 	readonly StringWriter __output = new StringWriter();
+	readonly StringWriter __log = new StringWriter();
 	readonly Commands __commands;
 
+	//! A start of the program: signed out of Facebook, the log kept.
 	public App()
 	{
+		Facebook.Unity.FB.LogOut();
+		Console.SetOut(__log);
 		MainScene.build();
 		__commands = new Commands(__output);
 		run("wait 1");
@@ -27,6 +32,9 @@ public class App
 		__commands.run("show");
 		return __output.ToString();
 	}
+
+	//! What the program wrote to the console since it started.
+	public string log { get { return __log.ToString(); } }
 
 	public static YRJourneyApp journey { get { return YRJourneyApp.Instance; } }
 }

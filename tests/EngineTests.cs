@@ -8,7 +8,6 @@ using Xunit;
 //! A wave ridden from YRLauncher.startPlaying in the player's scene, the engine set up as YRGamePlayController sets it up
 public class EngineTests
 {
-	ISSurfEngine plugin = new ISSurfEngine();
 	YRLauncher launcher;
 	YREngineRunScore score = new YREngineRunScore();
 	YRGameInputSource_ui inputUI = new YRGameInputSource_ui();
@@ -16,24 +15,25 @@ public class EngineTests
 
 	public EngineTests()
 	{
+		new App();		// the app loads the surf engine plug-in's data
+		YRJourneyApp app = App.journey;
 		EngineLoop.reset();
-		PluginFixture.Load(plugin);
 		launcher = EngineScene.build();
 		launcher.init();
 		launcher.initCameras(false);
-		launcher.setTricks(plugin.getTricks(), plugin.getTurns());
-		launcher.setRiderPhysics(plugin.getCalibration());
+		launcher.setTricks(app.getEngineTricks(), app.getEngineTurns());
+		launcher.setRiderPhysics(app.getEngineCalibration());
 		YRGameInputSource_keyboard keys = new YRGameInputSource_keyboard();
-		keys.setTricksKeys(plugin.getEngineTricksKeyConfig());
-		keys.setTurnsKeys(plugin.getEngineTurnsKeyConfig());
+		keys.setTricksKeys(app.getEngineTricksKeyConfig());
+		keys.setTurnsKeys(app.getEngineTurnsKeyConfig());
 		launcher.addInputSource(keys);
-		inputUI.setTricksSwipe(plugin.getEngineTricksSwipeConfig());
+		inputUI.setTricksSwipe(app.getEngineTricksSwipeConfig());
 		launcher.addInputSource(inputUI);
 		launcher.setCallback(_fallType => fallType = _fallType);
 		launcher.addRunListener(score);
 		launcher.addRunListener(new YRVoiceOverController(score));
 		launcher.setRiderDisplay(launcher.GetComponentInChildren<YRRiderDisplay>(true));
-		launcher.setAvailableTricks(plugin.getTricks().Keys.ToList());
+		launcher.setAvailableTricks(app.getEngineTricks().Keys.ToList());
 		launcher.startPlaying("wave_1");
 		launcher.showEngine();
 	}

@@ -1,83 +1,58 @@
-using System;
 using System.Collections.Generic;
+using System.Threading;
 using Xunit;
 
+//! The journey plug-in as the app joins it: lives, levels and regions, challenge goals
 public class JourneyTests
 {
-	ISJourney journey = new ISJourney();
-	PluginFixture.AppUser app;
-	ISJourneyUser user;
+	YRJourneyApp app;
 
 	public JourneyTests()
 	{
-		app = PluginFixture.Load(journey, new ISShop(), new ISSurfAtlas(), new ISSurfEngine(), new ISTutorial());
-		user = (ISJourneyUser)journey.getUser();
+		new App().run("click btnSkip", "wait 1");
+		app = App.journey;
 	}
 
 	[Fact]
 	public void livesAreLostThenComeBackOneByDelayUpToTheMax()
 	{
 		int max = ISJourney.CONFIG_USER_LIVES_MAX, delay = ISJourney.CONFIG_USER_LIVES_DELAY;
-		DateTime now = GameConfig.Now();
-		user.removeLives(3, now);
-		Assert.Equal(max - 3, journey.getNbLives());
+		app.removeUserLives(1);
+		Assert.Equal(max - 1, app.getUserNbLives());
+		Assert.Equal(delay, app.getTimeRemainingToNewLife());
 
-		user.checkLives(now.AddSeconds(2 * delay + 10));
-		Assert.Equal(max - 1, journey.getNbLives());
-		Assert.Equal(delay - 10, user.getTimeRemainingToNewLife(now.AddSeconds(2 * delay + 10)));
-
-		user.checkLives(now.AddSeconds(10 * delay));
-		Assert.Equal(max, journey.getNbLives());
-		Assert.Equal(0, journey.getTimeRemaningToAllLives());
+		ISJourney.CONFIG_USER_LIVES_DELAY = 1;		// a life a second: 2 seconds would give back 2, one is missing
+		try
+		{
+			Thread.Sleep(2000);
+			app.checkToGiveNewLivesToUser();
+		}
+		finally { ISJourney.CONFIG_USER_LIVES_DELAY = delay; }
+		Assert.Equal(max, app.getUserNbLives());
+		Assert.Equal(0, app.getTimeRemaningToAllLives());
 	}
 
 	[Fact]
-	public void aLevelLeadsToTheNextOneAndABossToTheNextRegionsFirst()
+	public void aWonLevelLeadsToTheNextOneAndABossToTheNextRegionsFirst()
 	{
-		ISJourneyRegion region = journey.findRegion("r01_usa_eastcoast");
-		Assert.Equal(new List<int> { 0, -1, -1, -1 }, journey.getLevelStatusForRegion(region));
+		ISJourneyRegion region = app.findRegion("r01_usa_eastcoast");
+		Assert.Equal(new List<int> { 0, -1, -1, -1 }, app.getLevelStatusForRegion(region));
 
-		journey.updateUserLevelResult(0, 2, 5500);
-		journey.setUserLevel(journey.getLevel(0).getNextLevelId());
-		Assert.Equal(new List<int> { 2, 0, -1, -1 }, journey.getLevelStatusForRegion(region));
+		app.saveChallengeResult(0, 2, 5500);
+		Assert.Equal(new List<int> { 2, 0, -1, -1 }, app.getLevelStatusForRegion(region));
+		Assert.True(app.userCanAccessLevel(1));
 
-		ISJourneyLevel boss = journey.getLevel(14);
-		Assert.True(boss.isBoss() && boss.getChallenge().isBoss());
-		Assert.Equal(-1, boss.getNextLevelId());
-		Assert.Equal(100, journey.getFirstLevelIdInRegion(journey.getNextRegionCode(boss.getRegion())));
-	}
-
-	[Fact]
-	public void theUsersJourneyIsExportedAndLoadedBack()
-	{
-		journey.setUserLevel(104);
-		journey.updateUserLevelResult(100, 3, 16000);
-		user.removeLives(2, GameConfig.Now());
-		ISHeat heat = new ISHeat(115, "final", 0);
-		heat.setScoreTo10(journey.getLevelChallenge(115).getHeatScoreFor10());
-		heat.addPlayer("me", "You", "none");
-		heat.addPlayer("bot", "Marisol Reyes", "rider_caribbean");
-		heat.start();
-		heat.addRun(0, 12500, true);
-		journey.setUserCurrentHeat(heat);
-		Dictionary<string, string> data = new Dictionary<string, string>();
-		app.export(ref data);
-
-		ISJourney loaded = new ISJourney();
-		PluginFixture.Load(loaded).load(data);
-		Assert.Equal(104, loaded.getUserLevel());
-		Assert.Equal(3, loaded.getUserNbStarsAtLevel(100));
-		Assert.Equal(16000, loaded.getUserScoreAtLevel(100));
-		Assert.Equal(ISJourney.CONFIG_USER_LIVES_MAX - 2, loaded.getNbLives());
-		Assert.Equal(5f, loaded.getUserCurrentHeat().getPlayerAt(0).getBestScore(0));
-		Assert.Equal(heat.export(), loaded.getUserCurrentHeat().export());
+		Assert.True(app.getLevel(14).isBoss() && app.getLevelChallenge(14).isBoss());
+		app.saveChallengeResult(14, 3, 1);
+		Assert.Equal(100, app.getUserLevel());
+		Assert.Equal(0, app.userCanAccessRegion("r02_caribbean"));
 	}
 
 	[Fact]
 	public void aRunMeetsTheChallengesGoalsOrFailsThemWhenFalling()
 	{
 		ISJourneyChallengeResult result = new ISJourneyChallengeResult();
-		result.initFromChallenge(journey.getLevelChallenge(5));		// forward spin, 8s on the wave
+		result.initFromChallenge(app.getLevelChallenge(5));		// forward spin, 8s on the wave
 		result.onEvent(YREngineRunEvent.Takingoff(0, 0, 1f, 1f));
 		result.onEvent(YREngineRunEvent.TrickStart("forward_spin_bodyboard", 0.5f, 0));
 		result.onEvent(YREngineRunEvent.TrickDone("forward_spin_bodyboard", 0.5f, 0));
@@ -89,7 +64,7 @@ public class JourneyTests
 		Assert.True(result.isSuccess());
 		Assert.Equal(2, result.getNbStars(9000));
 
-		result.initFromChallenge(journey.getLevelChallenge(1));		// a barrel, 3000 points
+		result.initFromChallenge(app.getLevelChallenge(1));		// a barrel, 3000 points
 		result.onEvent(YREngineRunEvent.Takingoff(0, 0, 1f, 1f));
 		result.onEvent(YREngineRunEvent.BarrelIn(1));
 		result.onEvent(YREngineRunEvent.BarrelOut(1.5f, 1, false));

@@ -1,52 +1,59 @@
-using System.Collections.Generic;
+using System.Threading;
 using Xunit;
 
+//! The permission plug-in as the app joins it: regions' access, the shop's purchases with YRC, the YRC ledger
 public class PermissionTests
 {
-	ISPermission permission = new ISPermission();
-	PluginFixture.AppUser app;
+	const string BOARD = "bodyboard_nomad_bodyboard_bat_tail", TEE = "wetsuit_pride_tshirt_tshirt";
 
-	public PermissionTests()
+	static int buy(YRJourneyApp _app, string _itemId)
 	{
-		new App();
-		app = PluginFixture.Load(permission, new ISShop());
+		int result = 1;
+		_app.buyShopItem(_itemId, r => result = r);
+		return result;
 	}
 
 	[Fact]
 	public void aRegionOpensAtItsLevelAndAtItsDate()
 	{
-		Assert.Equal(0, permission.userCanAccessItemStatus("locationregion", "r01_usa_eastcoast"));
-		Assert.Equal(-2, permission.userCanAccessItemStatus("locationregion", "r02_caribbean"));
-		permission.setUserLevel(100);
-		Assert.Equal(0, permission.userCanAccessItemStatus("locationregion", "r02_caribbean"));
-		permission.setUserLevel(300);
-		Assert.Equal(-3, permission.userCanAccessItemStatus("locationregion", "r04_usa_socal"));
+		new App().run("click btnSkip", "wait 1");
+		YRJourneyApp app = App.journey;
+		Assert.Equal(0, app.userCanAccessRegion("r01_usa_eastcoast"));
+		Assert.Equal(-2, app.userCanAccessRegion("r02_caribbean"));
+		app.giveRewardToUser("level", "100");
+		Assert.Equal(0, app.userCanAccessRegion("r02_caribbean"));
+		app.giveRewardToUser("level", "300");
+		Assert.Equal(-3, app.userCanAccessRegion("r04_usa_socal"));
 	}
 
 	[Fact]
 	public void anItemIsBoughtOnceWithEnoughYRC()
 	{
-		int yrc = ISPermission.CONFIG_USER_YRC_DEFAULT;
-		Assert.Equal(-2, permission.buyItem("shopitem", "bodyboard_pride_bodyboard_crescent_tail"));
-		Assert.Equal(0, permission.buyItem("shopitem", "bodyboard_nomad_bodyboard_bat_tail"));
-		Assert.Equal(-3, permission.buyItem("shopitem", "bodyboard_nomad_bodyboard_bat_tail"));
-		Assert.Equal(yrc - 300, permission.getUserYRC());
-		Assert.True(permission.isUserOwnsItem("shopitem", "bodyboard_nomad_bodyboard_bat_tail"));
+		new App().run("click btnSkip", "wait 1");
+		YRJourneyApp app = App.journey;
+		Assert.Equal(-2, buy(app, "bodyboard_pride_bodyboard_crescent_tail"));
+		Assert.Equal(0, buy(app, BOARD));
+		Assert.Equal(-1, buy(app, BOARD));
+		Assert.Equal(ISPermission.CONFIG_USER_YRC_DEFAULT - 300, app.getUserYRCash());
+		Assert.True(app.isUserOwnsItem("shopitem", BOARD));
 	}
 
+	//! Two devices of one account buy meanwhile: the second to sync merges the ledgers (syncs wait for a change to be a second old).
 	[Fact]
 	public void theYRCBalanceIsRebuiltFromTheMergedLedger()
 	{
-		Dictionary<string, string> data = new Dictionary<string, string>();
-		app.export(ref data);
-		ISPermission other = new ISPermission();		// the same account on another device buys a tee
-		PluginFixture.Load(other).load(data);
-		other.buyItem("shopitem", "wetsuit_pride_tshirt_tshirt");
-		Dictionary<string, string> remote = new Dictionary<string, string>();
-		other.getUser().export(ref remote);
+		App device = new App().run("click btnSignin", "wait 1");
+		YRJourneyApp other = App.journey;
+		Thread.Sleep(1000);
+		device.run("wait 0.1");
 
-		permission.buyItem("shopitem", "bodyboard_nomad_bodyboard_bat_tail");
-		app.mergeConflict("pm_trans", remote["pm_trans"]);
-		Assert.Equal(ISPermission.CONFIG_USER_YRC_DEFAULT - 300 - 120, permission.getUserYRC());
+		device = new App().run("click btnSignin", "wait 1");
+		int yrc = App.journey.getUserYRCash();
+		buy(other, TEE);
+		buy(App.journey, BOARD);
+		Thread.Sleep(1000);
+		other.tryToSyncChanges();
+		device.run("wait 0.1");
+		Assert.Equal(yrc - 120 - 300, App.journey.getUserYRCash());
 	}
 }
