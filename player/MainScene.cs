@@ -85,6 +85,8 @@ public static class MainScene
         };
     }
 
+    //! A button's text, its child.
+
     //! The objects the code loads from Resources or instantiates.
     static void prefabs()
     {
