@@ -45,6 +45,7 @@ public static class MainScene
             SceneBuilder.fill(framework, 0);
             mapInterface(ui, framework);
             livesScreens(root, framework);
+            tutorialSteps(framework);
             foreach (var f in typeof(UIController).GetFields())
                 if (f.GetValue(framework) is UIScreen s) s.gameObject.SetActive(false);
         });
@@ -268,5 +269,32 @@ public static class MainScene
         UIButtonMessage m = button.gameObject.AddComponent<UIButtonMessage>();
         m.target = target.gameObject;
         m.functionName = function;
+    }
+
+    //! Beside the one-step sequences: the region map's welcome goes on with the first spot highlighted (tapping it moves on),
+    //! the lives tutorial highlights the lives widget over the maps, a message after the first challenge's result.
+    static void tutorialSteps(UIController framework)
+    {
+        Transform manager = UnityEngine.Object.FindObjectOfType<TutorialManager>().transform;
+        step<TutorialStepWithSpotHighlight>(manager.Find("region_welcome").GetComponent<TutorialSequence>(), "region_welcome_txt_2").SpotIdToHighlight = 0;
+        foreach (string key in new[] { "challenge_success", "challenge_fail" })
+            sequence(manager, key);
+        DeepLinkHighlight lives = (DeepLinkHighlight)SceneBuilder.child(framework.m_WorldMapInterface.transform, "LivesHighlight", typeof(DeepLinkHighlight));
+        lives.gameObject.AddComponent<UISprite>();
+        sequence(manager, "region_lives").Highlights.Add(lives);
+    }
+
+    //! A sequence of one message step (returned).
+    static TutorialStep sequence(Transform manager, string key)
+    {
+        TutorialSequence s = SceneBuilder.build<TutorialSequence>(key, manager, q => q.TutorialSequenceId = key);
+        return step<TutorialStep>(s, key + "_txt_1");
+    }
+
+    static T step<T>(TutorialSequence s, string messageKey) where T : TutorialStep
+    {
+        T t = SceneBuilder.build<T>("step", s.transform, x => x.TutorialMessageKey = messageKey);
+        s.TutorialSteps.Add(t);
+        return t;
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using Xunit;
 
 //! The journey plug-in as the app joins it: lives, levels and regions, challenge goals
@@ -24,7 +23,7 @@ public class JourneyTests
 		ISJourney.CONFIG_USER_LIVES_DELAY = 1;		// a life a second: 2 seconds would give back 2, one is missing
 		try
 		{
-			Thread.Sleep(2000);
+			UnityEngine.EngineLoop.run(2f);		// the device clock (GameConfig.Now) goes on with the frames
 			app.checkToGiveNewLivesToUser();
 		}
 		finally { ISJourney.CONFIG_USER_LIVES_DELAY = delay; }

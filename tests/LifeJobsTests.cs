@@ -54,4 +54,63 @@ public class LifeJobsTests
 		var saved = new DynamoDBContextBuilder().WithDynamoDBClient(() => db).Build().QueryAsync<YRBankTransaction>(App.journey.getUserId()).GetRemainingAsync().GetAwaiter().GetResult();
 		Assert.Equal(300, saved.Single().reward);
 	}
+
+	[Fact]
+	public void tutorialsStartWithTheirScreensHighlightTheirStepAndAreStoredDone()
+	{
+		App app = worldMap().run("click region_1/Overlay", "wait 1");
+		Assert.Contains("Label - Text: region_welcome_txt_1", app.show());
+		string screen = app.run("click TOP RIGHT/Button - OK", "click btnUserWarning").show();
+		Assert.Contains("spot_1: LblNumber: 1 {StarBackground WaveIcon Highlight}", screen);
+		Assert.DoesNotContain("[Popup]", screen);
+		app.run("click spot_1", "wait 1");
+		Assert.True(App.journey.isTutorialDoneByUser("region_welcome"));
+
+		App.journey.removeUserLives(1);
+		screen = app.run("click TOP RIGHT/Button - OK", "click btnClose", "wait 1").show();
+		Assert.Contains("Label - Text: region_lives_txt_1", screen);
+		Assert.Contains("LivesHighlight", screen);
+		Assert.DoesNotContain("LivesHighlight", app.run("click TOP RIGHT/Button - OK").show());
+		Assert.True(App.journey.isTutorialDoneByUser("region_lives"));
+	}
+
+	//! On the first level's infos, its tutorials done, then a run left to its end: the result.
+	static App runResult()
+	{
+		return worldMap().run("click region_1/Overlay", "wait 1", "click TOP RIGHT/Button - OK", "click spot_1", "wait 1", "click TOP RIGHT/Button - OK",
+			"click btnPlay", "wait 2", "click TOP RIGHT/Button - OK", "wait 1", "click startLeft", "wait 2", "click TOP RIGHT/Button - OK", "wait 40");
+	}
+
+	[Fact]
+	public void watchingTheReplayOnThisDeviceAsksToEnableItThenSaysItIsNotSupported()
+	{
+		App app = runResult();
+		string screen = app.run("click TOP RIGHT/Button - OK", "click btnReplay").show();
+		Assert.Contains("content: challenge_replay_error_content_disable", screen);
+		screen = app.run("click btnYes", "click btnReplay").show();
+		Assert.Contains("content: challenge_replay_error_content_notsupported", screen);
+		Assert.Contains("(btnOk)", screen);
+	}
+
+	//! The run's sounds (the rider's paddling), voice-over and button sounds, on or off
+	static void assertSounds(bool _on)
+	{
+		Assert.Equal(_on, YRSoundManager.Instance.isActivated());
+		Assert.Equal(_on, YRVoiceOverManager.Instance.isActivated());
+		Assert.Equal(_on, YRSoundManager.GetEmitter("rider").isPlaying);
+		Assert.Equal(_on, SoundManager.Instance.GetComponent<UnityEngine.AudioSource>().isPlaying);
+	}
+
+	[Fact]
+	public void theSoundFlagsSwitchTheRunsSoundVoiceOverAndButtonSounds()
+	{
+		App app = runResult();
+		GameManager settings = UnityEngine.Object.FindObjectOfType<GameManager>();
+		app.run("click TOP RIGHT/Button - OK", "click btnPlay");
+		assertSounds(true);
+
+		settings.SoundEffectsActivated = settings.AmbianceAndMusicActivated = false;
+		app.run("wait 40", "click TOP RIGHT/Button - OK", "click btnPlay");
+		assertSounds(false);
+	}
 }

@@ -107,12 +107,13 @@ public class UIScreenLocationChallenge : UIScreen
         m_highscore.text = _highscore.ToString();
     }
 
+    //! The replay button shows after a run, a video or not (watching says why not).
     public void initForResult(bool _success, int _score, int _highscore, bool _videoAvailable)
     {
         m_result.SetActive(true);
         m_success.SetActive(_success);
         m_failure.SetActive(!_success);
-        m_btnReplay.gameObject.SetActive(_videoAvailable);
+        m_btnReplay.gameObject.SetActive(true);
         m_score.text = _score.ToString();
         m_highscore.text = _highscore.ToString();
     }
