@@ -48,12 +48,15 @@ public class Commands
         return !Application.isQuitting;
     }
 
-    //! An active object by name or by the end of its path ("Home/Play").
+    //! An active object by name or by the end of its path ("Home/Play"), else what answers a click under a shown label of that text ("Pride Pro").
     public static GameObject find(string path)
     {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
-            .FirstOrDefault(go => ("/" + pathOf(go.transform)).EndsWith("/" + path));
+        var objects = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToList();
+        return objects.FirstOrDefault(go => ("/" + pathOf(go.transform)).EndsWith("/" + path))
+            ?? objects.Where(go => text(go.transform) == path).Select(go => touchable(go.transform)).FirstOrDefault(go => go != null);
     }
+
+    static GameObject touchable(Transform t) { return t == null ? null : clickable(t) ? t.gameObject : touchable(t.parent); }
 
     static string pathOf(Transform t) { return t.parent == null ? t.name : pathOf(t.parent) + "/" + t.name; }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 //! The main scene, built in code as the editor's scene holds it: the host's services, the engine, the UI root with
@@ -28,8 +29,8 @@ public static class MainScene
             ui.m_ScreenWorldMap = screen<YRWorldMapView>("WorldMap", root);
             ui.m_ScreenRegionMap = screen<YRRegionMapView>("RegionMap", root, regionMap);
             ui.m_ScreenLevelInfos = screen<YRLevelInfosView>("LevelInfos", root);
-            ui.m_ScreenLevelBoss = screen<YRLevelBossView>("LevelBoss", root);
-            ui.m_ScreenTricks = screen<YRTricksView>("Tricks", root);
+            ui.m_ScreenLevelBoss = screen<YRLevelBossView>("LevelBoss", root, null, typeof(UIScreenCompetitionHeat));
+            ui.m_ScreenTricks = screen<YRTricksView>("Tricks", root, null, typeof(UIScreenTricks));
             ui.m_ScreenGameplay = screen<YRGamePlayView>("Gameplay", root, v =>
             {
                 v.m_engine = engine;
@@ -41,6 +42,7 @@ public static class MainScene
             framework.m_BuyLivesScreen = packs<SB_BuyLivesPack>("BuyLives", root, (b, i) => { b.packId = new[] { "lives_1", "lives_10", "lives_25", "lives_100" }[i]; });
             framework.m_BuyYRDScreen = packs<SB_BuyYRDPack>("BuyYRC", root, (b, i) => { b.ProductId = "yrc_pack_" + (i + 1); });
             comingSoon(framework);
+            nest(framework, "SkipBotWaveScreen", "SkipBotWavePrice", "SkipBotWaveButton");
             SceneBuilder.fill(framework, 0);
             mapInterface(ui, framework);
             foreach (var f in typeof(UIController).GetFields())
@@ -49,10 +51,10 @@ public static class MainScene
         return SceneBuilder.build<YRJourneyAppLauncher>("App");
     }
 
-    //! A screen: its view, with a UIScreen and a UIPanel on the same object.
-    static GameObject screen<V>(string name, Transform parent, Action<V> setup = null) where V : Component
+    //! A screen: its view, with a UIScreen (or the screen's own kind) and a UIPanel on the same object.
+    static GameObject screen<V>(string name, Transform parent, Action<V> setup = null, Type kind = null) where V : Component
     {
-        return SceneBuilder.build<V>(name, parent, setup, typeof(UIPanel), typeof(UIScreen)).gameObject;
+        return SceneBuilder.build<V>(name, parent, setup, typeof(UIPanel), kind ?? typeof(UIScreen)).gameObject;
     }
 
     //! A shop screen of four pack buttons, each with its Active/Inactive/Selected looks.
@@ -91,11 +93,14 @@ public static class MainScene
     static void prefabs()
     {
         journeyParts();
+        shopParts();
         SceneBuilder.prefab<YRRegionMapSpotWidget>("RegionMapSpotWidget", "Prefabs/WorldMap/RegionMapSpotWidget");
         SceneBuilder.prefab<YRWorldMapRegionWidget>("WorldMapRegionWidget", "Prefabs/WorldMap/WorldMapRegionWidget");
         SceneBuilder.prefab<ShopItem>("Shop Item Prefab", "Shop Item Prefab").gameObject.AddComponent<UIDragPanelContents>();
         SceneBuilder.prefab<UILabel>("Shop Delimiter", "Shop Delimiter");
         SceneBuilder.prefab<TrickItem>("Trick Item Prefab", "Trick Item Prefab");
+        foreach (string model in "bodyboard/crescent_tail bodyboard/bat_tail bodyboard_fins/delta_shape bodyboard_fins/msviper_shape bodyboard_fins/ally_shape wetsuit/boardshort wetsuit/wetsuit tshirt/tshirt".Split(' '))
+            SceneBuilder.prefab<MeshRenderer>(model, YRMaterialFactory.PATH_SHOP_PREFAB + "/" + model).gameObject.AddComponent<MeshFilter>();
         UIChallenge challenge = SceneBuilder.prefab<UIChallenge>("Challenge", "Challenge");
         SceneBuilder.child(challenge.transform, "SUCCESS");
         SceneBuilder.child(challenge.transform, "FAILURE");
@@ -174,6 +179,50 @@ public static class MainScene
             nest(c, "result", "success", "failure", "score");
             nest(c, "specialEvent", "btnEventMoreInfos");
         };
+    }
+
+    //! The shop item's name, its price label in its price look; the tricks screen's control and locked looks with their labels; the boss
+    //! heat's scores and preparation pages with their parts, a score table's labels in it, one label or icon a player.
+    static void shopParts()
+    {
+        SceneBuilder.parts[typeof(ShopItem)] = c =>
+        {
+            field(c, "name", c.transform);
+            nest(c, "price", "priceLbl");
+        };
+        SceneBuilder.parts[typeof(UIScreenTricks)] = c =>
+        {
+            nest(c, "control", "controlType", "controlSwipe");
+            nest(c, "locked", "lockedRegion");
+        };
+        SceneBuilder.parts[typeof(UIScreenCompetitionHeat)] = c =>
+        {
+            players(c, c.transform, "headerImgPlayer");
+            players(c, c.transform, "headerRankPlayer", 4);
+            nest(c, "endEvent", "endEventTimer");
+            Transform scores = field(c, "scores", c.transform);
+            foreach (string f in "scoreHeaderName scoreHeaderRunNumber scoreHeaderImg scoreTotal".Split(' ')) players(c, scores, f);
+            foreach (string t in new[] { "Best1", "Best2", "Last" }) players(c, field(c, "table" + t, scores), "score" + t);
+            foreach (string f in "success failure btnScoreNext btnScoreExtra btnScoreFinish".Split(' ')) field(c, f, scores);
+            field(c, "nextWaveTimer", field(c, "btnNextWave", scores));
+            Transform prepa = field(c, "prepa", c.transform);
+            foreach (string f in "prepaTargetTxt prepaTargetNeedScore prepaTargetNeedTxt1 prepaTargetNeedTxt2 btnPreparationPrevious btnPlayRun".Split(' ')) field(c, f, prepa);
+            SceneBuilder.fill(field(c, "prepaCost", prepa).GetComponent<UIBoosterCostWidget>(), 1);
+        };
+    }
+
+    //! An array field (m_NAME) set with children of its element type under the parent: NAME1, NAME2... (one a player by default).
+    static void players(Component c, Transform parent, string name, int count = UIScreenCompetitionHeat.NB_PLAYERS)
+    {
+        FieldInfo f = c.GetType().GetField("m_" + name);
+        Type type = f.FieldType.GetElementType();
+        Array items = Array.CreateInstance(type, count);
+        for (int i = 0; i < count; i++)
+        {
+            Component child = SceneBuilder.child(parent, name + (i + 1), type == typeof(GameObject) ? null : type);
+            items.SetValue(type == typeof(GameObject) ? (object)child.gameObject : child, i);
+        }
+        f.SetValue(c, items);
     }
 
     //! The inspector fields (m_NAME or NAME) set with children of their type under the holder (itself a field), as the prefab nests them.

@@ -20,7 +20,7 @@ public static class SceneBuilder
         var go = new GameObject(name);
         go.SetActive(false);
         if (parent != null) go.transform.SetParent(parent, false);
-        foreach (Type w in with) go.AddComponent(w);
+        foreach (Type w in with) add(go, w);
         T c = (T)add(go, typeof(T));
         setup?.Invoke(c);
         fill(c, 0);

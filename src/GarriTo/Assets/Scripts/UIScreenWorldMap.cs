@@ -1,8 +1,11 @@
 using UnityEngine;
 
-//! The interface over the world and region maps: the user account buttons (incognito warning or exit) and the sale badge on the shop button.
+//! The interface over the world and region maps: the quiver shop and tricks buttons, the user account buttons (incognito warning or exit)
+//! and the sale badge on the shop button.
 public class UIScreenWorldMap : UIScreen
 {
+    public SimpleButton m_btnShop = null;
+    public SimpleButton m_btnTricks = null;
     public SimpleButton m_btnUserWarning = null;
     public SimpleButton m_btnUserExit = null;
     public GameObject m_shopSpecial = null;
@@ -11,6 +14,8 @@ public class UIScreenWorldMap : UIScreen
     {
         m_btnUserWarning.setCallback(_userWarning);
         m_btnUserExit.setCallback(_userExit);
+        m_btnShop.setCallback(() => YRUIController.Instance.showScreen_Shop());
+        m_btnTricks.setCallback(() => YRUIController.Instance.showScreen_Tricks());
     }
 
     public void showSpecialOnShop(bool _show)

@@ -1,0 +1,74 @@
+using Xunit;
+
+//! J8, J9, J10 from the world map's interface, as the player clicks them
+public class ShopJobsTests
+{
+	//! Signed in (skip), on the world map; the first visit's tutorial message is dismissed when the user is new.
+	static App worldMap(int _levelWon = -1)
+	{
+		App app = new App().run("click btnSkip", "wait 2");
+		if (_levelWon >= 0) App.journey.saveChallengeResult(_levelWon, 3, 15000);
+		return app.run("click btnPlay", "wait 1", "click Button - OK", "wait 1");
+	}
+
+	static void inOrder(string _screen, params string[] _texts)
+	{
+		for (int i = 1; i < _texts.Length; i++)
+			Assert.InRange(_screen.IndexOf(_texts[i - 1]), 0, _screen.IndexOf(_texts[i]));
+	}
+
+	[Fact]
+	public void aBossHeatRiddenToItsEndAgainstTheSkippedBotIsLostForALife()
+	{
+		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
+		int yrc = App.journey.getUserYRCash(), lives = App.journey.getUserNbLives();
+		for (int i = 0; i < 3; i++)
+			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "wait 2", "key Y", "wait 4", "click btnNextWave", "click SkipBotWaveButton");
+		string screen = app.show();
+		Assert.Contains("scoreHeaderRunNumber1: 3/3", screen);
+		Assert.Contains("scoreHeaderRunNumber2: 3/3", screen);
+		Assert.Contains("failure}", screen);
+		Assert.Equal(yrc - 3 * GameConfig.GetPriceBossSkipWave(), App.journey.getUserYRCash());
+
+		app.run("click btnScoreFinish", "click btnNo", "wait 1");
+		Assert.Null(App.journey.getCurrentJourneyBossHeat());
+		Assert.Equal(lives - 1, App.journey.getUserNbLives());
+		Assert.Equal(14, App.journey.getUserLevel());
+		Assert.Contains("[RegionMap]", app.show());
+	}
+
+	[Fact]
+	public void aQuiverItemBoughtWithYRCIsEquippedAndOneTooDearLeadsToTheBuyYRCScreen()
+	{
+		App app = worldMap().run("click btnShop", "wait 1", "click Button - OK");
+		inOrder(app.show(), "name: Pride Pro", "name: Bat", "name: Crescent");
+		int yrc = App.journey.getUserYRCash();
+
+		app.run("click Bat", "click btnBuy", "wait 1");
+		Assert.True(App.journey.isShopItemUsed("bodyboard_nomad_bodyboard_bat_tail"));
+		Assert.Equal(yrc - 300, App.journey.getUserYRCash());
+		string screen = app.show();
+		Assert.Contains("{txtEquipped}", screen);
+		Assert.Contains("name: Bat | txtOwned: shop_item_txt_equipped", screen);
+
+		app.run("click Pride Pro", "click btnBuy", "wait 1", "click btnYes", "wait 1");
+		Assert.False(App.journey.isUserOwnsItem("shopitem", "bodyboard_pride_bodyboard_crescent_tail"));
+		Assert.Contains("[BuyYRC]", app.show());
+	}
+
+	[Fact]
+	public void theTricksAreListedByUnlockLevelALockedOneNamingItsRegion()
+	{
+		App app = worldMap(1).run("click btnTricks", "wait 1", "click Button - OK");
+		string screen = app.show();
+		inOrder(screen, "name: Forward Spin", "name: El Rollo", "name: Reverse Spin", "name: Invert Air", "name: Backflip");
+
+		screen = app.run("click Invert Air").show();
+		Assert.Contains("lockedRegion: worldmap_region_r02_caribbean", screen);
+		Assert.DoesNotContain("controlSwipe:", screen);
+
+		screen = app.run("click El Rollo").show();
+		Assert.Contains("controlSwipe: N", screen);
+		Assert.DoesNotContain("lockedRegion:", screen);
+	}
+}
