@@ -150,12 +150,13 @@ public static class MainScene
     static void mapInterface(YRUIController ui, UIController framework)
     {
         ui.m_ScreenWorldMap.GetComponent<YRWorldMapView>().m_worldMap = ui.m_ScreenRegionMap.GetComponent<YRRegionMapView>().m_worldMap = framework.m_WorldMapInterface;
+        framework.m_RegionBackButton = framework.m_WorldMapInterface.m_btnBack.gameObject;
     }
 
     //! What the map, spot and level widgets hold: the region's clickable overlay, the icons that a state shows under one holder.
     static void journeyParts()
     {
-        SceneBuilder.empty.UnionWith(new[] { "YRWorldMapView.m_worldMap", "YRRegionMapView.m_worldMap" });
+        SceneBuilder.empty.UnionWith(new[] { "YRWorldMapView.m_worldMap", "YRRegionMapView.m_worldMap", "UIController.m_RegionBackButton" });
         SceneBuilder.parts[typeof(UILocalize)] = c => { if (c.GetComponent<UILabel>() == null) c.gameObject.AddComponent<UILabel>(); };
         SceneBuilder.parts[typeof(UIScreenPopup)] = c =>
         {

@@ -1,11 +1,12 @@
 using UnityEngine;
 
-//! The interface over the world and region maps: the quiver shop and tricks buttons, the user account buttons (incognito warning or exit)
-//! and the sale badge on the shop button.
+//! The interface over the world and region maps: the quiver shop and tricks buttons, the user account buttons (incognito warning or exit),
+//! the sale badge on the shop button and the region map's back button (UIController shows it on the region map).
 public class UIScreenWorldMap : UIScreen
 {
     public SimpleButton m_btnShop = null;
     public SimpleButton m_btnTricks = null;
+    public SimpleButton m_btnBack = null;
     public SimpleButton m_btnUserWarning = null;
     public SimpleButton m_btnUserExit = null;
     public GameObject m_shopSpecial = null;
@@ -16,6 +17,7 @@ public class UIScreenWorldMap : UIScreen
         m_btnUserExit.setCallback(_userExit);
         m_btnShop.setCallback(() => YRUIController.Instance.showScreen_Shop());
         m_btnTricks.setCallback(() => YRUIController.Instance.showScreen_Tricks());
+        m_btnBack.setCallback(() => YRUIController.Instance.showScreen_WorldMap());
     }
 
     public void showSpecialOnShop(bool _show)
