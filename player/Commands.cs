@@ -78,7 +78,7 @@ public class Commands
     //! labels with text and icons (shown sprites and marker objects), a line for each widget in it; then its buttons (objects answering a click).
     void show()
     {
-        var screens = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => isA(c, "UIScreen") || c is TutorialGUIManager && c.GetComponentInChildren<UILabel>() != null).ToList();
+        var screens = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => isA(c, "UIScreen") && c.GetComponent<UIScreenFadeOut>() == null || c is TutorialGUIManager && c.GetComponentInChildren<UILabel>() != null).ToList();
         foreach (Component screen in screens.Where(s => !screens.Any(o => o.transform != s.transform && s.transform.IsChildOf(o.transform))))
         {
             m_out.WriteLine("[" + screen.name + "]");

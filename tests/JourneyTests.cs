@@ -59,18 +59,18 @@ public class JourneyTests
 		Assert.Equal(4, result.getGoals()[0].getStatus());
 		Assert.Equal(1, result.getGoals()[1].getStatus());
 		result.onUpdate(3f);
-		result.updateScore(9000);
+		result.updateScore(3000);
 		Assert.True(result.isSuccess());
-		Assert.Equal(2, result.getNbStars(9000));
+		Assert.Equal(2, result.getNbStars(3000));
 
-		result.initFromChallenge(app.getLevelChallenge(1));		// a barrel, 3000 points
+		result.initFromChallenge(app.getLevelChallenge(1));		// a barrel, 1000 points
 		result.onEvent(YREngineRunEvent.Takingoff(0, 0, 1f, 1f));
 		result.onEvent(YREngineRunEvent.BarrelIn(1));
 		result.onEvent(YREngineRunEvent.BarrelOut(1.5f, 1, false));
-		result.updateScore(1500);
+		result.updateScore(800);
 		result.onEvent(YREngineRunEvent.Fall("default"));
 		Assert.True(result.isGoalSuccess(0));
 		Assert.False(result.isSuccess());
-		Assert.Equal(" (1500)", result.getGoalDisplayedSuffix(1));
+		Assert.Equal(" (800)", result.getGoalDisplayedSuffix(1));
 	}
 }

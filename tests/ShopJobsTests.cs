@@ -38,6 +38,19 @@ public class ShopJobsTests
 	}
 
 	[Fact]
+	public void aBossHeatWonWithLongerRidesGivesThreeStarsAndTheNextRegion()
+	{
+		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
+		for (int i = 0; i < 3; i++)
+			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "key UpArrow 2", "key E", "key R", "wait 3", "key DownArrow 2", "key S 2", "wait 8", "key Y", "wait 4", "click btnNextWave", "click SkipBotWaveButton", "wait 1");
+		Assert.Contains("success}", app.show());
+		app.run("click btnScoreFinish", "wait 1");
+		Assert.Equal(100, App.journey.getUserLevel());
+		Assert.Equal(3, App.journey.getUserNbStarsAtLevel(14));
+		Assert.Contains("[WorldMap]", app.show());
+	}
+
+	[Fact]
 	public void aQuiverItemBoughtWithYRCIsEquippedAndOneTooDearLeadsToTheBuyYRCScreen()
 	{
 		App app = worldMap().run("click btnShop", "wait 1", "click Button - OK");
