@@ -78,7 +78,7 @@ public class Commands
     //! labels with text and icons (shown sprites and marker objects), a line for each widget in it; then its buttons (objects answering a click).
     void show()
     {
-        var screens = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => isA(c, "UIScreen") && c.GetComponent<UIScreenFadeOut>() == null || c is TutorialGUIManager && c.GetComponentInChildren<UILabel>() != null).ToList();
+        var screens = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(c => c is UIScreen && c.GetComponent<UIScreenFadeOut>() == null || c is TutorialGUIManager && c.GetComponentInChildren<UILabel>() != null).ToList();
         foreach (Component screen in screens.Where(s => !screens.Any(o => o.transform != s.transform && s.transform.IsChildOf(o.transform))))
         {
             m_out.WriteLine("[" + screen.name + "]");
@@ -107,7 +107,7 @@ public class Commands
     //! The widget of the screen that holds an object: its nearest parent with a component of the game's own, other than a screen or a button
     static Transform widgetOf(Transform t, Transform screen)
     {
-        for (t = t.parent; t != screen && !t.GetComponents<MonoBehaviour>().Any(c => c.GetType().Assembly.GetName().Name == "Journey" && !isA(c, "UIScreen") && !isA(c, "SimpleButton")); t = t.parent) ;
+        for (t = t.parent; t != screen && !t.GetComponents<MonoBehaviour>().Any(c => c.GetType().Assembly.GetName().Name == "Journey" && !(c is UIScreen) && !(c is SimpleButton)); t = t.parent) ;
         return t;
     }
 
@@ -124,12 +124,6 @@ public class Commands
     {
         for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             if (t.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) != null) return true;
-        return false;
-    }
-
-    static bool isA(Component c, string typeName)
-    {
-        for (Type t = c.GetType(); t != null; t = t.BaseType) if (t.Name == typeName) return true;
         return false;
     }
 }

@@ -55,10 +55,10 @@ public static class MainScene
         return SceneBuilder.build<YRJourneyAppLauncher>("App");
     }
 
-    //! A screen: its view, with a UIScreen (or the screen's own kind) and a UIPanel on the same object.
+    //! A screen: its view, with a UIScreen (or the screen's own kind, which brings its UIPanel) on the same object.
     static GameObject screen<V>(string name, Transform parent, Action<V> setup = null, Type kind = null) where V : Component
     {
-        return SceneBuilder.build<V>(name, parent, setup, typeof(UIPanel), kind ?? typeof(UIScreen)).gameObject;
+        return SceneBuilder.build<V>(name, parent, setup, kind ?? typeof(UIScreen)).gameObject;
     }
 
     //! A shop screen of four pack buttons, each with its Active/Inactive/Selected looks.
@@ -90,8 +90,6 @@ public static class MainScene
                 SceneBuilder.child(SceneBuilder.child(c.transform, look).transform, "Label", typeof(UILabel));
         };
     }
-
-    //! A button's text, its child.
 
     //! The objects the code loads from Resources or instantiates.
     static void prefabs()
@@ -141,9 +139,7 @@ public static class MainScene
     static void comingSoon(UIController framework)
     {
         nest(framework, "ComingSoonScreen", "ComingSoonDate");
-        UIButtonMessage close = (UIButtonMessage)SceneBuilder.child(framework.m_ComingSoonScreen.transform, "btnClose", typeof(UIButtonMessage));
-        close.target = framework.m_ComingSoonScreen.gameObject;
-        close.functionName = "PopScreen";
+        message(SceneBuilder.child(framework.m_ComingSoonScreen.transform, "btnClose"), framework.m_ComingSoonScreen, "PopScreen");
     }
 
     //! One interface over the world and region maps: the framework's, which the two map views share.
@@ -264,9 +260,7 @@ public static class MainScene
             {
                 Transform panel = SceneBuilder.child(g.transform, side).transform;
                 SceneBuilder.child(panel, "Label - Text", typeof(UILabel)).gameObject.AddComponent<UILocalize>();
-                UIButtonMessage ok = (UIButtonMessage)SceneBuilder.child(panel, "Button - OK", typeof(UIButtonMessage));
-                ok.target = manager.gameObject;
-                ok.functionName = "TutorialNextStep";
+                message(SceneBuilder.child(panel, "Button - OK"), manager, "TutorialNextStep");
             }
         });
     }
@@ -275,11 +269,7 @@ public static class MainScene
     static void tutorials(Transform manager)
     {
         foreach (string key in new[] { "world_welcome", "region_welcome", "region_shop", "region_boss", "challenge_welcome", "shop_welcome", "trick_welcome", "boss_welcome", "wave_welcome", "ingame_intro" })
-            SceneBuilder.build<TutorialSequence>(key, manager, s =>
-            {
-                s.TutorialSequenceId = key;
-                s.TutorialSteps = new System.Collections.Generic.List<TutorialStep> { SceneBuilder.build<TutorialStep>("step", s.transform, t => t.TutorialMessageKey = key + "_txt_1") };
-            });
+            sequence(manager, key);
     }
 
     //! The lives widget (count and timer) with its labels.
