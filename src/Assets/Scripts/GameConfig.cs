@@ -60,7 +60,6 @@ public static class GameConfig
 	}
 
 	public static string GetRealStoreName() { return __storeName; }
-	public static bool IsAmazonUnderground() { return __storeName == "amazon_underground"; }
 
 	//! DynamoDB end point: YR_AWS_ENDPOINT, dynalite on this machine by default
 	public static string GetAWSEndPoint()
@@ -84,20 +83,6 @@ public static class GameConfig
 		return IsIOS() ? "https://itunes.apple.com/app/" + Application.identifier : "https://play.google.com/store/apps/details?id=" + Application.identifier;
 	}
 
-	//! culture of the device language, for dates
-	public static string GetTRCode()
-	{
-		switch (Application.systemLanguage)
-		{
-			case SystemLanguage.French: return "fr-FR";
-			case SystemLanguage.German: return "de-DE";
-			case SystemLanguage.Spanish: return "es-ES";
-			case SystemLanguage.Japanese: return "ja-JP";
-			default: return "en-US";
-		}
-	}
-
-	public static string GetCountryCode() { return System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName.ToLower(); }
 	public static string GetVersionNumber() { return Application.version; }
 
 	//! the legacy user file

@@ -80,10 +80,4 @@ public class ISTutorial : ISPluginInterface
 	{
 		getUser().addTutorialDone(_code);
 	}
-
-	//-- the first lesson not done yet for this screen and levels
-	public ISTutorialLesson findLessonForScreenAndLevel(string _screen, int _userLevel, int _openLevel, string _condFeatType)
-	{
-		return getModel().getLessons().Find(l => l.isFor(_screen, _userLevel, _openLevel, _condFeatType) && !isTutorialDoneByUser(l.getCode()));
-	}
 }

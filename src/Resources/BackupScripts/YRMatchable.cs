@@ -202,7 +202,7 @@ public class YRMatchableMgr : MonoBehaviour
 				}
 				
 			}
-			ISEventProcessor.QueueEvent(() => _callback(action));
+			ISEventProcessor.QueueEvent(_callback, action);
 		}));
 #endif
     }

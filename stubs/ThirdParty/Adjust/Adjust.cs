@@ -1,5 +1,4 @@
-// Adjust SDK stand-in: records and logs the tracked events, sends nothing.
-using System.Collections.Generic;
+// Adjust SDK stand-in: logs the tracked events, sends nothing.
 using UnityEngine;
 
 namespace com.adjust.sdk
@@ -15,10 +14,8 @@ namespace com.adjust.sdk
 
     public class Adjust
     {
-        public static readonly List<AdjustEvent> TrackedEvents = new List<AdjustEvent>();
         public static void trackEvent(AdjustEvent adjustEvent)
         {
-            TrackedEvents.Add(adjustEvent);
             Debug.Log("[Adjust] event " + adjustEvent.eventToken + (adjustEvent.revenue == null ? "" : " revenue " + adjustEvent.revenue + " " + adjustEvent.currency) + (adjustEvent.transactionId == null ? "" : " transaction " + adjustEvent.transactionId));
         }
     }

@@ -1,12 +1,9 @@
-// Google Analytics V4 plug-in stand-in: records and logs the hits, sends nothing.
-using System.Collections.Generic;
+// Google Analytics V4 plug-in stand-in: logs the hits, sends nothing.
 using UnityEngine;
 
 public class GoogleAnalyticsV4 : MonoBehaviour
 {
-    public readonly List<string> Hits = new List<string>();
-
-    void hit(string text) { Hits.Add(text); Debug.Log("[GA] " + text); }
+    void hit(string text) { Debug.Log("[GA] " + text); }
 
     public void StartSession() { hit("session start"); }
     public void LogScreen(string title) { hit("screen " + title); }

@@ -1,8 +1,7 @@
-// Matchable SDK stand-in (player actions and the advisor's recommended action): records and logs the actions,
-// sends nothing; with no Matchable server here, every answer is an empty response (no advice).
+// Matchable SDK stand-in (player actions and the advisor's recommended action): logs the actions, sends nothing;
+// with no Matchable server here, every answer is an empty response (no advice).
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace MatchableSDK
@@ -23,11 +22,9 @@ namespace MatchableSDK
 
     public static class Matchable
     {
-        public static readonly List<KeyValuePair<string, Hashtable>> SentActions = new List<KeyValuePair<string, Hashtable>>();
-        public static void Init() { SentActions.Clear(); }
+        public static void Init() { }
         public static IEnumerator SendAction(string type, Hashtable parameters, Action<MatchableResponse> callback)
         {
-            SentActions.Add(new KeyValuePair<string, Hashtable>(type, parameters));
             Debug.Log("[Matchable] action " + type + " player " + MatchableSettings.PlayerId);
             yield return null;
             callback(new MatchableResponse());

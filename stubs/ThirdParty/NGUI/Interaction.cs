@@ -1,5 +1,5 @@
 // Stand-in for NGUI's touch handling (UICamera) and button scripts (UIButton, UIButtonMessage): the start touches an object by
-// UICamera.Click / UICamera.Drag, which sends it NGUI's OnPress, OnClick and OnDrag messages.
+// UICamera.Click, which sends it NGUI's OnPress and OnClick messages.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -11,16 +11,6 @@ public class UICamera : MonoBehaviour
         Notify(go, "OnPress", true);
         Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
-        return true;
-    }
-
-    //! A drag by delta (screen pixels): OnPress(true), OnDrag(delta), OnPress(false); no OnClick, as NGUI after a drag.
-    public static bool Drag(GameObject go, Vector2 delta)
-    {
-        if (!touchable(go)) return false;
-        Notify(go, "OnPress", true);
-        Notify(go, "OnDrag", delta);
-        Notify(go, "OnPress", false);
         return true;
     }
 

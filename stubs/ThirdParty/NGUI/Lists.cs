@@ -1,4 +1,4 @@
-// Stand-in for NGUI's lists (UITable, UIDraggablePanel, UIDragPanelContents): the table lays its children out, the panel moves when its contents are dragged.
+// Stand-in for NGUI's lists (UITable, UIDraggablePanel, UIDragPanelContents): the table lays its children out; nothing drags the panel, so it stays at the top.
 using UnityEngine;
 
 public class UITable : MonoBehaviour
@@ -44,22 +44,10 @@ public class UITable : MonoBehaviour
 
 public class UIDraggablePanel : MonoBehaviour
 {
-    public Vector3 scale = new Vector3(0f, 1f, 0f);     //!< the drag's effect on each axis (vertical list by default)
-    Vector3? mRest;
-
-    public void MoveRelative(Vector3 relative)
-    {
-        if (mRest == null) mRest = transform.localPosition;
-        transform.localPosition += relative;
-    }
-
-    //! Back to the top of the list: where the panel was before the first drag.
-    public void ResetPosition() { if (mRest != null) transform.localPosition = mRest.Value; }
+    public void ResetPosition() { }
 }
 
 public class UIDragPanelContents : MonoBehaviour
 {
     public UIDraggablePanel draggablePanel;
-
-    void OnDrag(Vector2 delta) { if (enabled && draggablePanel != null) draggablePanel.MoveRelative(Vector3.Scale(delta, draggablePanel.scale)); }
 }

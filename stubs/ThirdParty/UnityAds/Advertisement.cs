@@ -10,9 +10,8 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool isSupported { get { return true; } }
-        public static bool isInitialized { get; private set; }
 
-        public static void Initialize(string appId) { isInitialized = true; Debug.Log("[UnityAds] initialised " + appId); }
+        public static void Initialize(string appId) { Debug.Log("[UnityAds] initialised " + appId); }
         public static bool IsReady() { return false; }
         public static void Show(string placementId, ShowOptions options) { options?.resultCallback?.Invoke(ShowResult.Skipped); }
     }

@@ -1,4 +1,4 @@
-// Unity engine stand-in: coroutines and what they can yield (null, WaitForSeconds, WaitForEndOfFrame, another routine...).
+// Unity engine stand-in: coroutines and what they can yield (null, WaitForSeconds, another routine).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,45 +12,18 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting { get { return !m_predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting { get { return m_predicate(); } }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour m_owner;
         readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator routine;
-        internal string methodName;
         internal bool done;
         float m_resumeAt = -1f;
         int m_stepFrame;
         Coroutine m_waitFor;
-        internal bool atEndOfFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_owner = owner;
-            this.routine = routine;
             m_stack.Push(routine);
         }
 
@@ -61,7 +34,7 @@ namespace UnityEngine
         //! Runs the routine until its next yield and records what it waits for.
         internal void step()
         {
-            m_resumeAt = -1f; m_waitFor = null; atEndOfFrame = false; m_stepFrame = Time.frameCount;
+            m_resumeAt = -1f; m_waitFor = null; m_stepFrame = Time.frameCount;
             while (!done)
             {
                 IEnumerator top = m_stack.Peek();
@@ -78,7 +51,6 @@ namespace UnityEngine
                 if (current is IEnumerator nested) { m_stack.Push(nested); continue; }
                 if (current is Coroutine other) { if (!other.done) { m_waitFor = other; return; } continue; }
                 if (current is WaitForSeconds w) m_resumeAt = Time.time + w.seconds;
-                else if (current is WaitForEndOfFrame) atEndOfFrame = true;
                 return;
             }
         }

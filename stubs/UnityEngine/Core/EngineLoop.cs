@@ -1,5 +1,5 @@
 // Unity engine stand-in: the player loop. Not part of Unity's API: the start (the player) and the tests call step()
-// to run one frame: time advances by a fixed delta, then Start, FixedUpdate (every 0.02 s of game time), Invoke, Update, coroutines, LateUpdate, end of frame, destroys.
+// to run one frame: time advances by a fixed delta, then Start, FixedUpdate (every 0.02 s of game time), Invoke, Update, coroutines, LateUpdate, destroys.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -38,9 +38,8 @@ namespace UnityEngine
                     if (!b.callMessage(i.method)) Debug.LogError("Invoke: no method " + i.method + " on " + b.GetType().Name);
                 }
             foreach (MonoBehaviour b in scripts) if (b.m_started && b.isActiveAndEnabled && !b.m_destroyed) b.callMessage("Update");
-            runCoroutines(false);
+            runCoroutines();
             foreach (MonoBehaviour b in scripts) if (b.m_started && b.isActiveAndEnabled && !b.m_destroyed) b.callMessage("LateUpdate");
-            runCoroutines(true);
             foreach (var d in s_toDestroy.Where(d => d.at <= Time.time).ToList()) { s_toDestroy.Remove(d); destroyNow(d.obj); }
             Input.endFrame();
         }
@@ -52,11 +51,11 @@ namespace UnityEngine
             while (Time.time + FRAME_DELTA / 2 < end) step();
         }
 
-        static void runCoroutines(bool endOfFrame)
+        static void runCoroutines()
         {
             foreach (MonoBehaviour b in behaviours.OfType<MonoBehaviour>().Where(b => b.coroutines.Count > 0).ToList())
                 foreach (Coroutine c in b.coroutines.ToList())
-                    if (c.atEndOfFrame == endOfFrame && c.ready && !b.m_destroyed) c.step();
+                    if (c.ready && !b.m_destroyed) c.step();
         }
 
         internal static void destroyLater(Object obj, float delay) { s_toDestroy.Add((obj, Time.time + delay)); }

@@ -1,5 +1,5 @@
 // Unity engine stand-in: Input. Nothing is read from a device: the start (the player) and the tests set keys,
-// mouse and touches with PressKey/ReleaseKey/SetMouseButton/SetTouches, and the "down"/"up" states last one frame.
+// mouse and touches with PressKey/ReleaseKey/SetTouches, and the "down"/"up" states last one frame.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -23,14 +22,10 @@ namespace UnityEngine
         static Touch[] s_touches = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
-        public static Vector3 acceleration { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-        public static bool anyKey { get { return s_held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_down.Count > 0; } }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
@@ -40,11 +35,6 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) { if (s_held.Add(key)) s_down.Add(key); }
         public static void ReleaseKey(KeyCode key) { if (s_held.Remove(key)) s_up.Add(key); }
-        public static void SetMouseButton(int button, bool pressed, Vector3 position)
-        {
-            mousePosition = position;
-            if (pressed) PressKey(KeyCode.Mouse0 + button); else ReleaseKey(KeyCode.Mouse0 + button);
-        }
         public static void SetTouches(params Touch[] touches) { s_touches = touches; }
 
         internal static void endFrame() { s_down.Clear(); s_up.Clear(); }

@@ -10,9 +10,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<EngineLoop.PendingInvoke> invokes = new List<EngineLoop.PendingInvoke>();
 
-        public bool useGUILayout { get; set; } = true;
-        public static void print(object message) { Debug.Log(message); }
-
         //! Runs the routine at once up to its first yield, then from the player loop.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -21,24 +18,12 @@ namespace UnityEngine
             c.step();
             return c;
         }
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var m = findMethod(GetType(), methodName);
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            var c = StartCoroutine(routine);
-            c.methodName = methodName;
-            return c;
-        }
-        public void StopCoroutine(Coroutine routine) { routine?.stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) c.stop(); }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) c.stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) c.stop(); }
 
         public void Invoke(string methodName, float time) { invokes.Add(new EngineLoop.PendingInvoke(methodName, Time.time + time, -1f)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new EngineLoop.PendingInvoke(methodName, Time.time + time, repeatRate)); }
         public void CancelInvoke() { invokes.Clear(); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking() { return invokes.Count > 0; }
         public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
 
         internal void stopEverything(bool destroyed)

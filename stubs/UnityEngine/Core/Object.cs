@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_name; } set { m_name = value; } }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_instanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         static bool isNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }

@@ -10,17 +10,12 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public TextAsset() { }
-        public TextAsset(string text) { this.text = text; bytes = System.Text.Encoding.UTF8.GetBytes(text); }
+        public TextAsset(string text) { this.text = text; }
         public string text { get; private set; } = "";
-        public byte[] bytes { get; private set; } = new byte[0];
         public override string ToString() { return text; }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-    }
+    public class ScriptableObject : Object { }
 
     public static class Resources
     {
@@ -45,12 +40,6 @@ namespace UnityEngine
             if (asset != null) s_assets[path] = asset;
             return asset;
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return s_assets.Where(a => a.Key.StartsWith(path) && a.Value is T).Select(a => (T)a.Value).ToArray();
-        }
-        public static void UnloadUnusedAssets() { }
-        public static void UnloadAsset(Object asset) { }
 
         static Object placeholder(Type type, string path)
         {

@@ -7,12 +7,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float fixedTime { get { return time; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
 
         internal static void advance(float delta)
@@ -20,10 +17,10 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = delta;
             unscaledTime += delta;
-            deltaTime = delta * timeScale;
+            deltaTime = delta;
             time += deltaTime;
         }
 
-        internal static void reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = 0f; frameCount = 0; timeScale = 1f; }
+        internal static void reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = 0f; frameCount = 0; }
     }
 }

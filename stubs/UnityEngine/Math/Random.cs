@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random s_Rng = new System.Random(0);
 
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
-
         // [0, 1] inclusive.
         public static float value => s_Rng.Next(0, 16777217) / 16777216f;
 

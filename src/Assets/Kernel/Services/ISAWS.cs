@@ -299,21 +299,4 @@ public class ISAWS
 		return l_keys;
 	}
 
-	// ------------------------------------------------------- //
-	// JSON
-	// ------------------------------------------------------- //
-
-	public static string GetValueFromJSON(JSONObject _json, string _key, string _default)
-	{
-		_json.GetField(ref _default, _key);
-
-		return _default;
-	}
-
-	public static int GetValueFromJSONToInt(JSONObject _json, string _key, int _default)
-	{
-		_json.GetField(ref _default, _key);
-
-		return _default;
-	}
 }

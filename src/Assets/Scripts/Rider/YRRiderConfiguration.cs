@@ -64,11 +64,6 @@ public class YRRiderConfiguration
 		return false;
 	}
 
-	public static bool CanTakeoffItemOfSubType(string _subType)
-	{
-		return _subType == SUBTYPE_TSHIRT;
-	}
-
 	public bool isSubtypeObjectSelected(string _type, string _subType)
 	{
 		return getSubType(_type) == _subType;

@@ -63,7 +63,7 @@ public class YRRiderTrail : MonoBehaviour {
 			if (__ptsLines[i] > 28.0f)
 				__ptsLines[i] = 28.0f;
 			
-			Vector3 v = m_waveMesh.GetVerticePosition((int)columnIndex, (int)__ptsLines[i]);
+			Vector3 v = m_waveMesh.getVertice(columnIndex, __ptsLines[i]);
 			if (v == Vector3.zero)
 				break;
 			

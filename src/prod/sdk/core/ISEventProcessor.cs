@@ -19,6 +19,11 @@ public class ISEventProcessor : MonoBehaviour
         }
     }
 
+    public static void QueueEvent<T>(Action<T> _action, T _param)
+    {
+        QueueEvent(() => _action(_param));
+    }
+
     public void queueEvent(Action _action)
     {
         lock (__queueLock)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public class ISUnityUtils
 {
@@ -34,15 +33,6 @@ public class ISUnityUtils
 		foreach (Transform child in _go.transform)
 		{
 			SetLayer(child.gameObject, _layer, true);
-		}
-	}
-
-	//! hides (alpha 0) or shows the graphics of an object and its children
-	public static void SetObjectTransparent(GameObject _go, bool _transparent)
-	{
-		foreach (Graphic g in _go.GetComponentsInChildren<Graphic>(true))
-		{
-			g.color = SetAlpha(g.color, _transparent ? 0f : 1f);
 		}
 	}
 

@@ -66,6 +66,16 @@ public class YRWaveMeshCtrl : MonoBehaviour
 		return __vertices[_numColumn*__nbLines+_numBone].z;
 	}
 
+	//! the mesh's point between columns and lines (bilinear, in the mesh's space); zero off the mesh
+	public Vector3 getVertice(float _column, float _line)
+	{
+		int c = Mathf.FloorToInt(_column), l = Mathf.FloorToInt(_line);
+		if (c < 0 || l < 0 || c+1 >= __nbColumns || l+1 >= __nbLines) return Vector3.zero;
+		Vector3 a = Vector3.Lerp(__vertices[c*__nbLines+l], __vertices[c*__nbLines+l+1], _line-l);
+		Vector3 b = Vector3.Lerp(__vertices[(c+1)*__nbLines+l], __vertices[(c+1)*__nbLines+l+1], _line-l);
+		return Vector3.Lerp(a, b, _column-c);
+	}
+
 	protected void createVerticesWithPlane()
 	{
 		__vertices = new Vector3[__nbColumns*__nbLines];

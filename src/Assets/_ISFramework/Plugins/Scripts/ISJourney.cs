@@ -9,7 +9,6 @@ public class ISJourney : ISPluginInterface
 
 	public static int CONFIG_USER_LIVES_MAX = 5;
 	public static int CONFIG_USER_LIVES_DELAY = 1200;	//! seconds to get one life back
-	public static int CONFIG_USER_PRACTICE_MAX = 5;
 
 	public ISJourney()
 	{
