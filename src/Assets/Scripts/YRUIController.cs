@@ -34,6 +34,9 @@ public class YRUIController : Singleton<YRUIController>
 	public GameObject	m_ScreenGameplay;
 	public GameObject	m_ScreenTricks;
 	public AudioListener	m_audio;
+	public Camera	m_camera;		//!< the Unity-UI camera
+	public YRUISoundController	m_sound;
+	public YRWebviewController	m_webView;
 
 	#region Screen Controllers
 	protected YRHomeController		__homeCtrl;
@@ -698,6 +701,35 @@ public class YRUIController : Singleton<YRUIController>
 	public void showPopupInformation( String _titleCode, String _contentCode, Action _actionOk = null )
 	{
 		UIScreenPopup.ShowPopupInformation( _titleCode, _contentCode, "common_main_btn_ok", _actionOk );
+	}
+	
+	//! hides the open Unity-UI popups
+	public void closePopup( bool _doCleanup )
+	{
+		foreach( YRPopupViewInterface popup in FindObjectsOfType<YRPopupViewInterface>() )
+		{
+			popup.hideScreen( _doCleanup );
+		}
+	}
+	
+	public void hideWebView()
+	{
+		m_webView.hide();
+	}
+	
+	public void sound_menu_selectionNone()
+	{
+		m_sound.playMenu_selectionNone();
+	}
+	
+	public void sound_menu_selection1()
+	{
+		m_sound.playMenu_selection1();
+	}
+	
+	public void sound_menu_selection2()
+	{
+		m_sound.playMenu_selection2();
 	}
 	
 	public void openBuyLives()

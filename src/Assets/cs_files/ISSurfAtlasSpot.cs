@@ -163,6 +163,12 @@ public class ISSurfAtlasSpot
 	}
   
 	//--
+	public string getLocation()
+	{
+		return __location;
+	}
+
+	//--
 	public string getLocalRider()
 	{
 		return __localRider;

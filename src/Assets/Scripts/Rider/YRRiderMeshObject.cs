@@ -44,4 +44,12 @@ public class YRRiderMeshObject : MonoBehaviour
             }
         }
     }
+
+    //! the shop's item: kept when it is of that type and sub type, with that texture
+    public void init(string _type, string _subType, string _textureName)
+    {
+        YRRiderConfiguration item = new YRRiderConfiguration();
+        item.SetProductIDForProductType(_type, _subType, _textureName);
+        init(item);
+    }
 }

@@ -343,6 +343,12 @@ public class YRJourneyApp: ISApplication
 	{
 		return __userMgr.getUserId();	
 	}
+
+	//! the user's identity on AWS (Cognito)
+	public string getUserAWSId()
+	{
+		return __aws.getIdentity();
+	}
 	
 
 	public void playJourney()

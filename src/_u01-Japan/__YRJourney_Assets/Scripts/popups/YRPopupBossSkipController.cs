@@ -29,14 +29,14 @@ public class YRPopupBossSkipController : YRPopupControllerInterface
 	{
 		__uiCtrl.closePopup (false);
 		//show ad
-		__app.playVideoAd("boss_bot_wave", 0);
+		__app.playVideoAd("boss_bot_wave");
 	}
 
 	public void onBuy()
 	{
 		__uiCtrl.closePopup (false);
 
-		__app.buySkipHeatBossRun (false);
+		__app.buySkipHeatBossRun ();
 	}
 
 }
