@@ -83,6 +83,19 @@ public static class GameConfig
 		return IsIOS() ? "https://itunes.apple.com/app/" + Application.identifier : "https://play.google.com/store/apps/details?id=" + Application.identifier;
 	}
 
+	//! culture of the device language, for dates
+	public static string GetTRCode()
+	{
+		switch (Application.systemLanguage)
+		{
+			case SystemLanguage.French: return "fr-FR";
+			case SystemLanguage.German: return "de-DE";
+			case SystemLanguage.Spanish: return "es-ES";
+			case SystemLanguage.Japanese: return "ja-JP";
+			default: return "en-US";
+		}
+	}
+
 	public static string GetVersionNumber() { return Application.version; }
 
 	//! the legacy user file

@@ -152,7 +152,7 @@ public class YRWebviewController : MonoBehaviour {
 		Debug.Log("[YRWebviewController] Message received:" + _message.rawMessage);
 		if (string.Equals(_message.path, "close"))
 		{
-			ISEventProcessor.QueueEvent(() => close(false));
+			ISEventProcessor.QueueEvent(new System.Action<bool>(close), false);
 		}
 	}
 
