@@ -1,6 +1,7 @@
 using System;
+using UnityEngine;
 
-//! The start: builds the main scene, then reads commands on standard input, one a line, until the end or "quit".
+//! The start: builds the main scene, then reads commands on standard input, one a line, until the end or "quit"; on quit, Unity writes PlayerPrefs.
 public static class Program
 {
     public static int Main(string[] args)
@@ -10,6 +11,7 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
             if (!player.run(line)) break;
+        PlayerPrefs.Save();
         return 0;
     }
 }

@@ -1,6 +1,11 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
+using Xunit.Sdk;
+
+[assembly: App.OwnDataFolder]
 
 //! The program as the player starts it: the main scene built in code, frames run, commands given as a user would.
 public class App
@@ -37,4 +42,25 @@ public class App
 	public string log { get { return __log.ToString(); } }
 
 	public static YRJourneyApp journey { get { return YRJourneyApp.Instance; } }
+
+	//! Each test starts from an empty data folder of its own (YR_DATA_DIR: the device's storage and the game's server), made when first used
+	//! and removed after the test; a test class's constructor runs in it too.
+	static string s_dataFolder;
+
+	[ModuleInitializer]
+	internal static void newDataFolder()
+	{
+		s_dataFolder = Path.Combine(Path.GetTempPath(), "journey-test-" + Guid.NewGuid());
+		Environment.SetEnvironmentVariable("YR_DATA_DIR", s_dataFolder);
+	}
+
+	[AttributeUsage(AttributeTargets.Assembly)]
+	public class OwnDataFolder : BeforeAfterTestAttribute
+	{
+		public override void After(MethodInfo _test)
+		{
+			if (Directory.Exists(s_dataFolder)) Directory.Delete(s_dataFolder, true);
+			newDataFolder();
+		}
+	}
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Facebook.Unity;
 using Xunit;
@@ -80,12 +82,14 @@ public class StartTests
 		Assert.Contains("(btnExit)", app.show());
 	}
 
-	//! J17: each change exports the plug-ins' data to the dataset, synced once the change is a second old
+	//! J17: each change exports the plug-ins' data to the dataset, synced once the change is a second old. The device's storage and the
+	//! server are the data folder's: a start from another folder finds a new user, the next start from the first folder finds all back.
 	[Fact]
 	public void theUsersChangesAreSyncedToTheDatasetThatTheNextStartLoads()
 	{
 		App app = signedIn();
 		YRJourneyApp journey = App.journey;
+		Singleton<YRUIController>.Instance.activateRecording();
 		journey.addYRCToUser(50, "test");
 		journey.saveChallengeResult(100, 3, 16000);
 		journey.removeUserLives(2);
@@ -95,8 +99,16 @@ public class StartTests
 		string heat = journey.getCurrentJourneyBossHeat().export();
 		Thread.Sleep(1000);
 		app.run("wait 0.1");
+		string folder = Environment.GetEnvironmentVariable("YR_DATA_DIR");
 
-		signedIn();
+		Environment.SetEnvironmentVariable("YR_DATA_DIR", Path.Combine(folder, "other"));
+		App other = signedIn();
+		Assert.Equal(0, App.journey.getUserNbStarsAtLevel(100));
+		Singleton<YRUIController>.Instance.watchRecording();
+		Assert.Contains("content: challenge_replay_error_content_disable", other.show());
+		Environment.SetEnvironmentVariable("YR_DATA_DIR", folder);
+
+		app = signedIn();
 		journey = App.journey;
 		Assert.Equal(yrc, journey.getUserYRCash());
 		Assert.Equal(level, journey.getUserLevel());
@@ -104,6 +116,30 @@ public class StartTests
 		Assert.Equal(16000, journey.getUserScoreAtLevel(100));
 		Assert.Equal(lives, journey.getUserNbLives());
 		Assert.Equal(heat, journey.getCurrentJourneyBossHeat().export());
+		Singleton<YRUIController>.Instance.watchRecording();
+		Assert.Contains("content: challenge_replay_error_content_notsupported", app.show());
+	}
+
+	//! J17: a new user gets the legacy XML user put on the device (User.cs: the data folder's device/files/user.xml) before the start,
+	//! with its spots' results and its current heat
+	[Fact]
+	public void aLegacyXMLUserIsImportedForANewUserWithItsResultsAndHeat()
+	{
+		ISHeat heat = new ISHeat(115, "final", 0);
+		heat.addPlayer("me", "You", "none");
+		heat.start();
+		string files = Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("YR_DATA_DIR"), "device", "files")).FullName;
+		File.WriteAllText(Path.Combine(files, "user.xml"), "<User id='1' version='1' last_modified='2015-06-01 10:00:00' date_first_session='2015-05-01 10:00:00'"
+			+ " date_last_session='2015-06-01 10:00:00' nb_sessions='12' lifetime='3600' nb_lives='4' time_since_last_life='2015-06-01 09:00:00'"
+			+ " nb_yrcash='750' nb_yrc_orders='1'><UserCustomization /><QuiverItems><ArrayOfString /></QuiverItems>"
+			+ "<UserProgressionData><LastSpotUnlocked>1</LastSpotUnlocked><SpotResults><SpotResult spot_unique_id='0' score='15000' nb_stars='3' /></SpotResults>"
+			+ "<TutorialsDone /></UserProgressionData>"
+			+ "<Transactions><UserTransaction Date='2015-05-01T10:00:00' Amount='750' Type='1' ProductId='init' /></Transactions><Heat><ISHeat>" + heat.export() + "</ISHeat></Heat></User>");
+
+		new App().run("click btnSkip", "wait 1");
+		Assert.Equal(3, App.journey.getUserNbStarsAtLevel(0));
+		Assert.Equal(15000, App.journey.getUserScoreAtLevel(0));
+		Assert.Equal(heat.export(), App.journey.getCurrentJourneyBossHeat().export());
 	}
 
 	// ---- social media, rewards and deep links
@@ -149,7 +185,7 @@ public class StartTests
 		player.admin_msg = new List<Dictionary<string, string>> { new Dictionary<string, string> { { "reward_type", "yrc" }, { "reward_p1", "100" }, { "comment", "welcome back" } } };
 		community().saveGamePlayer(player);
 
-		app.run("click btnExit", "click btnYes", "click btnSignin", "wait 1");
+		app = signedIn();
 		Assert.Equal(yrc + 100, App.journey.getUserYRCash());
 		Assert.Contains("content: welcome back", app.show());
 		Assert.Empty(gamePlayer(App.journey.getUserId()).admin_msg);

@@ -1,8 +1,17 @@
-// iOS keychain plug-in stand-in (KeyChainBinding): the keychain is an in-memory store for the process's life.
+// iOS keychain plug-in stand-in (KeyChainBinding): the keychain is the data folder's device/keychain.json (DataFolder), kept across starts.
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
+
 public static class KeyChainBinding
 {
-    static string s_userId, s_uuid;
+    static string file() { return Path.Combine(DataFolder.get("device"), "keychain.json"); }
 
-    public static void GetKeyChainData(out string userId, out string uuid) { userId = s_userId; uuid = s_uuid; }
-    public static void SetKeyChainData(string userId, string uuid) { s_userId = userId; s_uuid = uuid; }
+    public static void GetKeyChainData(out string userId, out string uuid)
+    {
+        string[] data = File.Exists(file()) ? JsonSerializer.Deserialize<string[]>(File.ReadAllText(file())) : new string[2];
+        userId = data[0]; uuid = data[1];
+    }
+
+    public static void SetKeyChainData(string userId, string uuid) { File.WriteAllText(file(), JsonSerializer.Serialize(new[] { userId, uuid })); }
 }

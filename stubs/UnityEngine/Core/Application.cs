@@ -1,4 +1,5 @@
-// Unity engine stand-in: Application (an Android device), Screen and SystemInfo with fixed plain values; OpenURL only logs the address.
+// Unity engine stand-in: Application (an Android device), Screen and SystemInfo with fixed plain values; OpenURL only logs the address;
+// persistentDataPath is the device's files folder in the data folder (DataFolder), kept across starts.
 using System;
 using System.IO;
 
@@ -25,7 +26,7 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string persistentDataPath { get; } = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "journey-" + Environment.ProcessId)).FullName;
+        public static string persistentDataPath { get { return DataFolder.get(Path.Combine("device", "files")); } }
         public static string temporaryCachePath { get { return persistentDataPath; } }
         public static bool isQuitting { get; private set; }
 

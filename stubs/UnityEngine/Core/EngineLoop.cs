@@ -96,9 +96,10 @@ namespace UnityEngine
             c.m_destroyed = true;
         }
 
-        //! Destroys every object and resets time and input: a new scene for the next test or start.
+        //! Destroys every object and resets time and input: a new scene for the next test or start, which reads PlayerPrefs again.
         public static void reset()
         {
+            PlayerPrefs.reload();
             foreach (GameObject go in gameObjects.Where(g => g.transform.parent == null).ToList()) destroyNow(go);
             gameObjects.Clear(); behaviours.Clear(); s_toDestroy.Clear(); s_fixedTime = 0f;
             Time.reset();

@@ -1,21 +1,40 @@
-// Unity engine stand-in: PlayerPrefs, kept in memory for the run.
+// Unity engine stand-in: PlayerPrefs, read at the start from the data folder's device/prefs.json (DataFolder) and written there on Save and on quit.
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+        static Dictionary<string, string> s_values;     //! key -> "i:5", "f:0.5" or "s:text", as in the file
 
-        public static void SetInt(string key, int value) { s_values[key] = value; }
-        public static void SetFloat(string key, float value) { s_values[key] = value; }
-        public static void SetString(string key, string value) { s_values[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return s_values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_values.Remove(key); }
-        public static void DeleteAll() { s_values.Clear(); }
-        public static void Save() { }
+        public static void SetInt(string key, int value) { values()[key] = "i:" + value; }
+        public static void SetFloat(string key, float value) { values()[key] = "f:" + value.ToString(CultureInfo.InvariantCulture); }
+        public static void SetString(string key, string value) { values()[key] = "s:" + value; }
+        public static int GetInt(string key, int defaultValue = 0) { return get(key, "i:", out string v) ? int.Parse(v) : defaultValue; }
+        public static float GetFloat(string key, float defaultValue = 0f) { return get(key, "f:", out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { return get(key, "s:", out string v) ? v : defaultValue; }
+        public static bool HasKey(string key) { return values().ContainsKey(key); }
+        public static void DeleteKey(string key) { values().Remove(key); }
+        public static void DeleteAll() { values().Clear(); }
+        public static void Save() { File.WriteAllText(file(), JsonSerializer.Serialize(values())); }
+
+        //! A new start: the values are read again from the file.
+        internal static void reload() { s_values = null; }
+
+        static bool get(string key, string type, out string value)
+        {
+            value = values().TryGetValue(key, out string v) && v.StartsWith(type) ? v.Substring(2) : null;
+            return value != null;
+        }
+
+        static Dictionary<string, string> values()
+        {
+            return s_values ??= File.Exists(file()) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file())) : new Dictionary<string, string>();
+        }
+
+        static string file() { return Path.Combine(DataFolder.get("device"), "prefs.json"); }
     }
 }

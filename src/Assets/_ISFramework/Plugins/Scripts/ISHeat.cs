@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
 using UnityEngine;
 
 //! A heat: each player rides NB_RUNS_MAX waves, the two best scores (out of 10) make the total; a bot rides one wave every BOT_WAVE_DELAY seconds
-public class ISHeat
+public class ISHeat : IXmlSerializable
 {
 	public const int NB_RUNS_MAX = 3;
 	public static int DURATION = 86400;		//! seconds the heat lasts once started
@@ -28,7 +31,17 @@ public class ISHeat
 		__roundNumber = _roundNumber;
 	}
 
+	//! for an XmlSerializer (the legacy XML user, User.cs), which then calls ReadXml
+	public ISHeat()
+	{
+	}
+
 	public ISHeat(string _data)
+	{
+		import(_data);
+	}
+
+	protected void import(string _data)
 	{
 		string[] tab = _data.Split('|');
 		__id = int.Parse(tab[0]);
@@ -57,6 +70,22 @@ public class ISHeat
 			tab.Add(player.export());
 		}
 		return string.Join("|", tab);
+	}
+
+	//! XML: the element's text is the heat's export()
+	public XmlSchema GetSchema()
+	{
+		return null;
+	}
+
+	public void ReadXml(XmlReader _reader)
+	{
+		import(_reader.ReadElementContentAsString());
+	}
+
+	public void WriteXml(XmlWriter _writer)
+	{
+		_writer.WriteString(export());
 	}
 
 	// SETUP
