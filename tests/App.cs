@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -37,4 +38,27 @@ public class App
 	public string log { get { return __log.ToString(); } }
 
 	public static YRJourneyApp journey { get { return YRJourneyApp.Instance; } }
+
+	//! Signed in (skip), on the world map, its welcome tutorial done; _levelWon: a level won (3 stars) before.
+	public static App worldMap(int _levelWon = -1)
+	{
+		App app = new App().run("click btnSkip", "wait 2");
+		if (_levelWon >= 0) journey.saveChallengeResult(_levelWon, 3, 15000);
+		return app.run("click btnPlay", "wait 1", "click Button - OK", "wait 1");
+	}
+
+	//! On the first level's infos, from the first region's map, their tutorials done.
+	public static App levelInfos()
+	{
+		return worldMap().run("click region_1/Overlay", "wait 1", "click Button - OK", "click spot_1", "wait 1", "click Button - OK");
+	}
+
+	//! The game's AWS on this machine: DynamoDB is dynalite at GameConfig.GetAWSEndPoint() (YR_AWS_ENDPOINT), started by .ci/run.
+	public class AWS : ISAWS
+	{
+		public AWS() { init("test_pool", GameConfig.GetAWSEndPoint()); }
+
+		//! The items of a hash key.
+		public List<T> query<T>(object _hashKey) { return dbContext().QueryAsync<T>(_hashKey).GetRemainingAsync().GetAwaiter().GetResult(); }
+	}
 }

@@ -3,42 +3,39 @@ using Xunit;
 //! J4-J7 from the player's start, through the screens' buttons and the keyboard
 public class JourneyJobsTests
 {
-	//! Signed in incognito, on the world map, its tutorial message dismissed
-	static App worldMap()
-	{
-		return new App().run("click btnSkip", "wait 2", "click btnPlay", "wait 1", "click Button - OK");
-	}
-
-	//! On the first level's infos, from the first region's map
-	static App levelInfos()
-	{
-		return worldMap().run("click region_1/Overlay", "wait 1", "click Button - OK", "click spot_1", "wait 1", "click Button - OK");
-	}
-
 	[Fact]
-	public void aRegionTappedTwiceOpensItsMapOrItsLockedPopup()
+	public void aRegionTappedTwiceOpensItsMapOrItsLockedComingSoonOrNeedsUpdatePopup()
 	{
-		App app = worldMap().run("click region_2/Overlay", "wait 1");
+		App app = App.worldMap().run("click region_2/Overlay", "wait 1");
 		Assert.DoesNotContain("[Popup]", app.show());
 		app.run("click region_2/Overlay", "wait 1");
 		Assert.Contains("content: worldmap_popup_locked_text", app.show());
+		app.run("click btnOk", "click region_3/Overlay", "click region_3/Overlay", "wait 1");
+		Assert.Contains("ComingSoonDate: 01/01/2099", app.show());
+		app.run("click btnClose", "wait 1", "click region_4/Overlay", "click region_4/Overlay", "wait 1");
+		Assert.Contains("content: regionmap_popup_update_content", app.show());
+		Assert.Contains("Application.OpenURL " + GameConfig.GetAppUrl(), app.run("click btnOk").log);
 
-		string screen = app.run("click btnOk", "click region_1/Overlay", "click region_1/Overlay", "wait 1").show();
+		string screen = app.run("click region_1/Overlay", "click region_1/Overlay", "wait 1").show();
 		Assert.Contains("[RegionMap]", screen);
 		Assert.Contains("spot_2: LblNumber: 2 {StatusLocked}", screen);
 	}
 
 	[Fact]
-	public void aSpotOpensItsLevelWhosePlayBuysTheBoostersAndStartsTheRun()
+	public void aSpotOpensItsLevelWhosePlayNeedsALifeAndBuysTheBoostersWithEnoughYRC()
 	{
-		App app = levelInfos();
+		App app = App.levelInfos();
 		string screen = app.show();
 		Assert.Contains("spotName: Outer Banks", screen);
 		Assert.Contains("ingame_challenge_wave_score_location_infos", screen);
-		int yrc = App.journey.getUserYRCash();
+		App.journey.removeUserLives(App.journey.getUserNbLives());
+		Assert.Contains("[NoMoreLivesScreen]", app.run("click btnPlay", "wait 1").show());
 
-		screen = app.run("click Tube", "click btnPlay", "wait 1").show();
-		Assert.Equal(yrc - 50, App.journey.getUserYRCash());
+		App.journey.buyLives("lives_25");
+		App.journey.buyLives("lives_10");		// 500 - 300 - 150: 50 YRC left, the tube booster's price
+		Assert.Contains("content: popup_buylives_needcash_content", app.run("click btnClose", "wait 1", "click Tube", "click Trick", "click btnPlay", "wait 1").show());
+		screen = app.run("click btnNo", "click Trick", "click Trick", "click btnPlay", "wait 1").show();		// the trick booster's third click takes it off
+		Assert.Equal(0, App.journey.getUserYRCash());
 		Assert.Contains("[Gameplay]", screen);
 		Assert.Contains("(startLeft)", screen);
 	}
@@ -46,7 +43,7 @@ public class JourneyJobsTests
 	[Fact]
 	public void aRunRiddenWithKeysIsWonAndUnlocksTheNextLevel()
 	{
-		App app = levelInfos().run("click btnPlay", "wait 2", "click Button - OK", "wait 1", "key LeftArrow", "wait 1.5", "click Button - OK",
+		App app = App.levelInfos().run("click btnPlay", "wait 2", "click Button - OK", "wait 1", "key LeftArrow", "wait 1.5", "click Button - OK",
 			"key UpArrow 1", "key DownArrow 1", "wait 10", "key Y", "wait 3");
 		string screen = app.show();
 		Assert.Contains("{success star1}", screen);

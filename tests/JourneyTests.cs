@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-//! The journey plug-in as the app joins it: lives, levels and regions, challenge goals
+//! The journey plug-in as the app joins it: levels and regions, challenge goals
 public class JourneyTests
 {
 	YRJourneyApp app;
@@ -10,25 +10,6 @@ public class JourneyTests
 	{
 		new App().run("click btnSkip", "wait 1");
 		app = App.journey;
-	}
-
-	[Fact]
-	public void livesAreLostThenComeBackOneByDelayUpToTheMax()
-	{
-		int max = ISJourney.CONFIG_USER_LIVES_MAX, delay = ISJourney.CONFIG_USER_LIVES_DELAY;
-		app.removeUserLives(1);
-		Assert.Equal(max - 1, app.getUserNbLives());
-		Assert.Equal(delay, app.getTimeRemainingToNewLife());
-
-		ISJourney.CONFIG_USER_LIVES_DELAY = 1;		// a life a second: 2 seconds would give back 2, one is missing
-		try
-		{
-			UnityEngine.EngineLoop.run(2f);		// the device clock (GameConfig.Now) goes on with the frames
-			app.checkToGiveNewLivesToUser();
-		}
-		finally { ISJourney.CONFIG_USER_LIVES_DELAY = delay; }
-		Assert.Equal(max, app.getUserNbLives());
-		Assert.Equal(0, app.getTimeRemaningToAllLives());
 	}
 
 	[Fact]

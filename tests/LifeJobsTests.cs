@@ -1,23 +1,14 @@
 using System.Linq;
-using Amazon.DynamoDBv2;
-using Amazon.DynamoDBv2.DataModel;
-using Amazon.Runtime;
 using Xunit;
 
 //! J11, J12, J14, J15, J16 from the player's start: lives, YRC bought with real money, tutorials, replay, sound
 [Collection("scene")]
 public class LifeJobsTests
 {
-	//! Signed in (skip), on the world map, its welcome tutorial done.
-	static App worldMap()
-	{
-		return new App().run("click btnSkip", "wait 2", "click btnPlay", "wait 1", "click TOP RIGHT/Button - OK");
-	}
-
 	[Fact]
 	public void aLivesPackBoughtWithYRCAddsLivesThatComeBackOverTime()
 	{
-		App app = worldMap().run("click WorldMapInterface/Lives", "click BuyLives/Pack2", "wait 1");
+		App app = App.worldMap().run("click WorldMapInterface/Lives", "click BuyLives/Pack2", "wait 1");
 		Assert.Equal(5 + 10, App.journey.getUserNbLives());
 		Assert.Equal(500 - 150, App.journey.getUserYRCash());
 
@@ -39,7 +30,7 @@ public class LifeJobsTests
 	[Fact]
 	public void yrcBoughtWithRealMoneyOnlyWhenTheStoreAnswersPaid()
 	{
-		App app = worldMap().run("click btnBuyYRC", "click BuyYRC/Pack2", "wait 1");
+		App app = App.worldMap().run("click btnBuyYRC", "click BuyYRC/Pack2", "wait 1");
 		Assert.Equal(500, App.journey.getUserYRCash());
 
 		BillingStandIn.AnswersPaid = true;
@@ -50,15 +41,13 @@ public class LifeJobsTests
 		Assert.Contains("content: popup_getmoreyrc_confirmation_content", app.show());
 		Assert.Contains(SwrveComponent.Instance.SDK.Events, e => e.StartsWith("iap_google_play yrc_pack_2"));
 
-		var db = new AmazonDynamoDBClient(new BasicAWSCredentials("local", "local"), new AmazonDynamoDBConfig { ServiceURL = GameConfig.GetAWSEndPoint(), AuthenticationRegion = "us-east-1" });
-		var saved = new DynamoDBContextBuilder().WithDynamoDBClient(() => db).Build().QueryAsync<YRBankTransaction>(App.journey.getUserId()).GetRemainingAsync().GetAwaiter().GetResult();
-		Assert.Equal(300, saved.Single().reward);
+		Assert.Equal(300, new App.AWS().query<YRBankTransaction>(App.journey.getUserId()).Single().reward);
 	}
 
 	[Fact]
 	public void tutorialsStartWithTheirScreensHighlightTheirStepAndAreStoredDone()
 	{
-		App app = worldMap().run("click region_1/Overlay", "wait 1");
+		App app = App.worldMap().run("click region_1/Overlay", "wait 1");
 		Assert.Contains("Label - Text: region_welcome_txt_1", app.show());
 		string screen = app.run("click TOP RIGHT/Button - OK", "click btnUserWarning").show();
 		Assert.Contains("spot_1: LblNumber: 1 {StarBackground WaveIcon Highlight}", screen);
@@ -77,8 +66,7 @@ public class LifeJobsTests
 	//! On the first level's infos, its tutorials done, then a run left to its end: the result.
 	static App runResult()
 	{
-		return worldMap().run("click region_1/Overlay", "wait 1", "click TOP RIGHT/Button - OK", "click spot_1", "wait 1", "click TOP RIGHT/Button - OK",
-			"click btnPlay", "wait 2", "click TOP RIGHT/Button - OK", "wait 1", "click startLeft", "wait 2", "click TOP RIGHT/Button - OK", "wait 40");
+		return App.levelInfos().run("click btnPlay", "wait 2", "click TOP RIGHT/Button - OK", "wait 1", "click startLeft", "wait 2", "click TOP RIGHT/Button - OK", "wait 40");
 	}
 
 	[Fact]

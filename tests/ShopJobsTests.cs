@@ -3,14 +3,6 @@ using Xunit;
 //! J8, J9, J10 from the world map's interface, as the player clicks them
 public class ShopJobsTests
 {
-	//! Signed in (skip), on the world map; the first visit's tutorial message is dismissed when the user is new.
-	static App worldMap(int _levelWon = -1)
-	{
-		App app = new App().run("click btnSkip", "wait 2");
-		if (_levelWon >= 0) App.journey.saveChallengeResult(_levelWon, 3, 15000);
-		return app.run("click btnPlay", "wait 1", "click Button - OK", "wait 1");
-	}
-
 	static void inOrder(string _screen, params string[] _texts)
 	{
 		for (int i = 1; i < _texts.Length; i++)
@@ -20,7 +12,7 @@ public class ShopJobsTests
 	[Fact]
 	public void aBossHeatRiddenToItsEndAgainstTheSkippedBotIsLostForALife()
 	{
-		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
+		App app = App.worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
 		int yrc = App.journey.getUserYRCash(), lives = App.journey.getUserNbLives();
 		for (int i = 0; i < 3; i++)
 			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "wait 2", "key Y", "wait 4", "click btnNextWave", "click SkipBotWaveButton");
@@ -40,7 +32,7 @@ public class ShopJobsTests
 	[Fact]
 	public void aBossHeatWonWithLongerRidesGivesThreeStarsAndTheNextRegion()
 	{
-		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
+		App app = App.worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
 		for (int i = 0; i < 3; i++)
 			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "key UpArrow 2", "key E", "key R", "wait 3", "key DownArrow 2", "key S 2", "wait 8", "key Y", "wait 4", "click btnNextWave", "click SkipBotWaveButton", "wait 1");
 		Assert.Contains("success}", app.show());
@@ -51,9 +43,9 @@ public class ShopJobsTests
 	}
 
 	[Fact]
-	public void aQuiverItemBoughtWithYRCIsEquippedAndOneTooDearLeadsToTheBuyYRCScreen()
+	public void aQuiverItemBoughtWithYRCIsEquippedATeeTakenOffAndOneTooDearLeadsToBuyYRC()
 	{
-		App app = worldMap().run("click btnShop", "wait 1", "click Button - OK");
+		App app = App.worldMap().run("click btnShop", "wait 1", "click Button - OK");
 		inOrder(app.show(), "name: Pride Pro", "name: Bat", "name: Crescent");
 		int yrc = App.journey.getUserYRCash();
 
@@ -64,7 +56,11 @@ public class ShopJobsTests
 		Assert.Contains("{txtEquipped}", screen);
 		Assert.Contains("name: Bat | txtOwned: shop_item_txt_equipped", screen);
 
-		app.run("click Pride Pro", "click btnBuy", "wait 1", "click btnYes", "wait 1");
+		screen = app.run("click btnAvatarTShirt", "click Tee", "click btnEquip", "click btnTakeoff").show();
+		Assert.False(App.journey.isShopItemUsed("wetsuit_zalnonor_yr_tshirt_tshirt"));
+		Assert.Contains("name: Tee | txtOwned: shop_item_txt_owned", screen);
+
+		app.run("click btnAvatarBoard", "click Pride Pro", "click btnBuy", "wait 1", "click btnYes", "wait 1");
 		Assert.False(App.journey.isUserOwnsItem("shopitem", "bodyboard_pride_bodyboard_crescent_tail"));
 		Assert.Contains("[BuyYRC]", app.show());
 	}
@@ -72,7 +68,7 @@ public class ShopJobsTests
 	[Fact]
 	public void theTricksAreListedByUnlockLevelALockedOneNamingItsRegion()
 	{
-		App app = worldMap(1).run("click btnTricks", "wait 1", "click Button - OK");
+		App app = App.worldMap(1).run("click btnTricks", "wait 1", "click Button - OK");
 		string screen = app.show();
 		inOrder(screen, "name: Forward Spin", "name: El Rollo", "name: Reverse Spin", "name: Invert Air", "name: Backflip");
 

@@ -6,13 +6,8 @@ using Xunit;
 //! J1, J2, J13, J17: the start to Home, the account's paths from Home's buttons, rewards and deep links, the user's save
 public class StartTests
 {
-	//! The community's tables as the game reads them (dynalite at GameConfig.GetAWSEndPoint()).
-	static ISCommunity community()
-	{
-		ISAWS aws = new ISAWS();
-		aws.init("test_pool", GameConfig.GetAWSEndPoint());
-		return new ISCommunity(aws, false);
-	}
+	//! The community's tables as the game reads them.
+	static ISCommunity community() { return new ISCommunity(new App.AWS(), false); }
 
 	static YRGamePlayer gamePlayer(string _yrId)
 	{

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-//! The NGUI-era screen framework: the screen stack, the popup, SimpleButton, a tutorial sequence
+//! The NGUI-era screen framework: the screen stack, the popup
 [Collection("scene")]
 public class UIFrameworkTests : IDisposable
 {
@@ -15,13 +15,6 @@ public class UIFrameworkTests : IDisposable
         T s = SceneBuilder.build<T>(_name, null, null, typeof(UIPanel));
         s.gameObject.SetActive(false);
         return s;
-    }
-
-    static T child<T>(Component _parent, string _name) where T : Component
-    {
-        GameObject go = new GameObject(_name);
-        go.transform.parent = _parent.transform;
-        return go.AddComponent<T>();
     }
 
     //! The fades end at once, then a frame runs.
@@ -79,72 +72,5 @@ public class UIFrameworkTests : IDisposable
         UICamera.Click(popup.m_btnOk.gameObject);
         Assert.Equal("ok", answer);
         Assert.Same(home, UIController.Instance.GetCurrentScreen());
-    }
-
-    [Fact]
-    public void simpleButtonClickRunsItsCallback()
-    {
-        SimpleButton b = new GameObject("Button").AddComponent<SimpleButton>();
-        int clicks = 0;
-        b.setCallback(() => clicks++);
-
-        UICamera.Click(b.gameObject);
-        Assert.Equal(1, clicks);
-    }
-
-    //! The app with its plug-ins only: the tutorial plug-in keeps the tutorials done.
-    class TutorialApp : YRJourneyApp
-    {
-        public TutorialApp() { initPlugins(); }
-    }
-
-    static TutorialStep step(Component _sequence, string _messageKey, params SimpleButton[] _buttons)
-    {
-        TutorialStep s = child<TutorialStep>(_sequence, "Step");
-        s.TutorialMessageKey = _messageKey;
-        s.Highlights = new System.Collections.Generic.List<DeepLinkHighlight>();
-        s.Buttons = new System.Collections.Generic.List<SimpleButton>(_buttons);
-        return s;
-    }
-
-    [Fact]
-    public void tutorialSequenceStepsToItsEndAndStoresItsKey()
-    {
-        new TutorialApp();
-        AnalyticsManager analytics = new GameObject("Analytics").AddComponent<AnalyticsManager>();
-        analytics.googleAnalytics = analytics.gameObject.AddComponent<GoogleAnalyticsV4>();
-        new GameObject("Swrve").AddComponent<SwrveComponent>();
-        TutorialGUIManager gui = new GameObject("Tutorial GUI").AddComponent<TutorialGUIManager>();
-        gui.m_camera = new GameObject("Camera").AddComponent<Camera>();
-        foreach (string side in new[] { "TOP RIGHT", "TOP LEFT" })
-        {
-            GameObject panel = child<Transform>(gui, side).gameObject;
-            child<UILocalize>(panel.transform, "Label - Text");
-            child<Transform>(panel.transform, "Button - OK");
-        }
-        SimpleButton play = new GameObject("Play").AddComponent<SimpleButton>();
-        SimpleButton shop = new GameObject("Shop").AddComponent<SimpleButton>();
-        int plays = 0, shops = 0;
-        play.setCallback(() => plays++);
-        shop.setCallback(() => shops++);
-        TutorialSequence sequence = child<TutorialSequence>(new GameObject("Tutorials").AddComponent<TutorialManager>(), "Sequence");
-        sequence.TutorialSequenceId = "challenge_welcome";
-        sequence.TutorialSteps = new System.Collections.Generic.List<TutorialStep> { step(sequence, "tuto_play", play), step(sequence, "tuto_ok") };
-        EngineLoop.step();
-
-        TutorialManager.StartTutorialSequence("challenge_welcome");
-        Assert.True(TutorialManager.InTutorial());
-        UICamera.Click(shop.gameObject);
-        UICamera.Click(play.gameObject);
-        Assert.Equal(0, shops);
-        Assert.Equal(1, plays);
-
-        TutorialManager.TutorialNextStep();
-        Assert.True(gui.OKButtonRight.activeSelf);
-        TutorialManager.TutorialNextStep();
-        Assert.False(TutorialManager.InTutorial());
-        Assert.True(YRJourneyApp.Instance.isTutorialDoneByUser("challenge_welcome"));
-        UICamera.Click(shop.gameObject);
-        Assert.Equal(1, shops);
     }
 }
