@@ -1,14 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 
 //! The player's commands, standing in for the touch screen and the keyboard; "show" prints what the screen shows.
 public class Commands
 {
     readonly TextWriter m_out;
+    readonly bool m_wallClock;
 
-    public Commands(TextWriter output) { m_out = output; }
+    //! wallClock: frames that take time (wait, a held key or button) are paced to the wall clock, as on a device; tests run them at full speed.
+    public Commands(TextWriter output, bool wallClock = false) { m_out = output; m_wallClock = wallClock; }
 
     //! Runs one command line; false when the player should stop.
     public bool run(string line)
@@ -18,7 +23,7 @@ public class Commands
         string arg = words.Length > 1 ? words[1] : "";
         switch (words[0])
         {
-            case "wait": EngineLoop.run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "wait": frames(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "click":
                 arg = string.Join(" ", words.Skip(1));
                 GameObject target = find(arg);
@@ -29,23 +34,42 @@ public class Commands
                 GameObject button = find(words.Length > 1 ? words[1] : "");
                 if (button == null) { m_out.WriteLine("nothing to press: " + arg); break; }
                 UICamera.Notify(button, "OnPress", true);
-                EngineLoop.run(words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : EngineLoop.FRAME_DELTA);
+                frames(words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : EngineLoop.FRAME_DELTA);
                 UICamera.Notify(button, "OnPress", false);
                 EngineLoop.step();
                 break;
             case "key":
                 KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
                 Input.PressKey(key);
-                EngineLoop.run(words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : EngineLoop.FRAME_DELTA);
+                frames(words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : EngineLoop.FRAME_DELTA);
                 Input.ReleaseKey(key);
                 EngineLoop.step();
                 break;
             case "swipe": swipe((YRSwipeDirection)Enum.Parse(typeof(YRSwipeDirection), arg, true)); break;
+            case "push":
+                var payload = new Dictionary<string, object>();
+                for (int i = 2; i < Math.Min(words.Length, 5); i++) payload[i == 2 ? "action" : "param_" + (i - 2)] = words[i];
+                SwrveComponent.Instance.SDK.DeliverPush(payload, arg == "opened");
+                EngineLoop.step();
+                break;
+            case "button": SwrveComponent.Instance.SDK.DeliverCustomButtonAction(arg); EngineLoop.step(); break;
             case "show": show(); break;
             case "quit": return false;
-            default: m_out.WriteLine("commands: wait SECONDS | click OBJECT | press OBJECT [SECONDS] | key KEYCODE [SECONDS] | swipe DIRECTION | show | quit"); break;
+            default: m_out.WriteLine("commands: wait SECONDS | click OBJECT | press OBJECT [SECONDS] | key KEYCODE [SECONDS] | swipe DIRECTION | push opened|received ACTION [PARAM_1 [PARAM_2]] | button ACTION | show | quit"); break;
         }
         return !Application.isQuitting;
+    }
+
+    //! Runs frames for that game time; on the wall clock each frame of 1/30 s waits for its time to come.
+    void frames(float seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        for (int i = 1; i <= Math.Round(seconds / EngineLoop.FRAME_DELTA); i++)
+        {
+            EngineLoop.step();
+            TimeSpan early = TimeSpan.FromSeconds(i * EngineLoop.FRAME_DELTA) - clock.Elapsed;
+            if (m_wallClock && early > TimeSpan.Zero) Thread.Sleep(early);
+        }
     }
 
     //! An active object by name or by the end of its path ("Home/Play"), else what answers a click under a shown label of that text ("Pride Pro").

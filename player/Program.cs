@@ -1,12 +1,13 @@
 using System;
 
-//! The start: builds the main scene, then reads commands on standard input, one a line, until the end or "quit".
+//! The start: builds the main scene and runs its first frame, then reads commands on standard input, one a line, until the end or "quit".
 public static class Program
 {
     public static int Main(string[] args)
     {
         MainScene.build();
-        var player = new Commands(Console.Out);
+        UnityEngine.EngineLoop.step();
+        var player = new Commands(Console.Out, true);
         string line;
         while ((line = Console.ReadLine()) != null)
             if (!player.run(line)) break;

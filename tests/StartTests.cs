@@ -121,12 +121,11 @@ public class StartTests
 	{
 		App app = new App().run("click btnSkip", "wait 1");
 		int yrc = App.journey.getUserYRCash(), lives = App.journey.getUserNbLives();
-		SwrveComponent.Instance.SDK.DeliverCustomButtonAction("reward?param_1=yrc&param_2=100");
+		app.run("button reward?param_1=yrc&param_2=100");
 		Assert.Equal(yrc + 100, App.journey.getUserYRCash());
 		Assert.Contains("title: common_reward_title", app.show());
 
-		SwrveComponent.Instance.SDK.DeliverPush(new Dictionary<string, object> { { "action", "reward" }, { "param_1", "lives" }, { "param_2", "2" } }, true);
-		app.run("click btnOk", "click btnPlay", "wait 1");
+		app.run("push opened reward lives 2", "click btnOk", "click btnPlay", "wait 1");
 		Assert.Equal(lives + 2, App.journey.getUserNbLives());
 	}
 
