@@ -57,7 +57,7 @@ public class Commands
             case "quit": return false;
             default: m_out.WriteLine("commands: wait SECONDS | click OBJECT | press OBJECT [SECONDS] | key KEYCODE [SECONDS] | swipe DIRECTION | push opened|received ACTION [PARAM_1 [PARAM_2]] | button ACTION | show | quit"); break;
         }
-        return !Application.isQuitting;
+        return true;
     }
 
     //! Runs frames for that game time; on the wall clock each frame of 1/30 s waits for its time to come.

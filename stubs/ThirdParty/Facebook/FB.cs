@@ -18,10 +18,9 @@ namespace Facebook.Unity
         public const string TEST_USER_TOKEN = "EAATestUserToken100000000000001";
         static readonly Dictionary<string, object> TestUser = new Dictionary<string, object> { { "id", TEST_USER_ID }, { "name", "Test User" }, { "email", "test.user@example.com" } };
 
-        public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
-        public static void Init(Action onInitComplete) { IsInitialized = true; onInitComplete(); }
+        public static void Init(Action onInitComplete) { onInitComplete(); }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action callback)
         {

@@ -16,9 +16,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { return get(key, "i:", out string v) ? int.Parse(v) : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return get(key, "f:", out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return get(key, "s:", out string v) ? v : defaultValue; }
-        public static bool HasKey(string key) { return values().ContainsKey(key); }
-        public static void DeleteKey(string key) { values().Remove(key); }
-        public static void DeleteAll() { values().Clear(); }
         public static void Save() { File.WriteAllText(file(), JsonSerializer.Serialize(values())); }
 
         //! A new start: the values are read again from the file.
