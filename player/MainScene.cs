@@ -179,6 +179,7 @@ public static class MainScene
         {
             nest(c, "result", "success", "failure", "score");
             nest(c, "specialEvent", "btnEventMoreInfos");
+            nest(c, "btnReplay", "videoAvailable");
         };
     }
 
@@ -265,10 +266,21 @@ public static class MainScene
         });
     }
 
-    //! One sequence of one step for each tutorial the main screens start.
+    //! One sequence of one step for each tutorial the code starts: maps, shop, tricks, boss, level infos, gameplay.
     static void tutorials(Transform manager)
     {
-        foreach (string key in new[] { "world_welcome", "region_welcome", "region_shop", "region_boss", "challenge_welcome", "shop_welcome", "trick_welcome", "boss_welcome", "wave_welcome", "ingame_intro" })
+        string keys = "world_welcome worldmap_unlock region_welcome region_shop region_lastspot region_end region_welcome2 region_boss "
+            + "worldmap_trick worldmap_trick_elrollo worldmap_trick_airreverse worldmap_trick_reversespin worldmap_trick_ars worldmap_trick_invert_air "
+            + "region_lives shop_welcome trick_welcome boss_welcome boss_welcome2 boss_play boss_success boss_fail "
+            + "challenge_welcome challenge_star challenge_speedcheck challenge_combo challenge_speedcheck2 challenge_cutback challenge_barrel "
+            + "challenge_barrel_combo challenge_barrel_deep challenge_barrel_superdeep challenge_duration challenge_claim challenge_forwardspin "
+            + "challenge_spin_combo challenge_timing_good challenge_timing_amazing challenge_spin_barrel challenge_freeride challenge_elrollo "
+            + "challenge_airreverse challenge_reversespin challenge_ars challenge_invert_air challenge_success challenge_fail challenge_boostbarrel "
+            + "challenge_boostspin wedge_welcome elgringo_welcome itacotiara_welcome elfronton_welcome mundaka_welcome annaelle_welcome saint_leu_welcome "
+            + "wave_welcome wave_different wave_direction wave_speedcheck wave_cutback wave_takeoffbottom wave_barrel wave_forwardspin wave_elrollo "
+            + "wave_airreverse wave_reversespin wave_ars wave_invert_air ingame_intro ingame_speedcheck ingame_cutback ingame_stall ingame_camera "
+            + "ingame_claim ingame_forwardspin ingame_elrollo ingame_airreverse ingame_reversespin ingame_ars ingame_invert_air";
+        foreach (string key in keys.Split(' '))
             sequence(manager, key);
     }
 
@@ -312,16 +324,14 @@ public static class MainScene
     }
 
     //! Beside the one-step sequences: the region map's welcome goes on with the first spot highlighted (tapping it moves on),
-    //! the lives tutorial highlights the lives widget over the maps, a message after the first challenge's result.
+    //! the lives tutorial highlights the lives widget over the maps.
     static void tutorialSteps(UIController framework)
     {
         Transform manager = UnityEngine.Object.FindObjectOfType<TutorialManager>().transform;
         step<TutorialStepWithSpotHighlight>(manager.Find("region_welcome").GetComponent<TutorialSequence>(), "region_welcome_txt_2").SpotIdToHighlight = 0;
-        foreach (string key in new[] { "challenge_success", "challenge_fail" })
-            sequence(manager, key);
         DeepLinkHighlight lives = (DeepLinkHighlight)SceneBuilder.child(framework.m_WorldMapInterface.transform, "LivesHighlight", typeof(DeepLinkHighlight));
         lives.gameObject.AddComponent<UISprite>();
-        sequence(manager, "region_lives").Highlights.Add(lives);
+        manager.Find("region_lives/step").GetComponent<TutorialStep>().Highlights.Add(lives);
     }
 
     //! A sequence of one message step (returned).

@@ -21,7 +21,7 @@ public class JourneyJobsTests
 		App app = worldMap().run("click region_2/Overlay", "wait 1");
 		Assert.DoesNotContain("[Popup]", app.show());
 		app.run("click region_2/Overlay", "wait 1");
-		Assert.Contains("content: worldmap_popup_locked_text", app.show());
+		Assert.Contains("content: Finish the regions before this one first.", app.show());
 
 		string screen = app.run("click btnOk", "click region_1/Overlay", "click region_1/Overlay", "wait 1").show();
 		Assert.Contains("[RegionMap]", screen);
@@ -34,7 +34,7 @@ public class JourneyJobsTests
 		App app = levelInfos();
 		string screen = app.show();
 		Assert.Contains("spotName: Outer Banks", screen);
-		Assert.Contains("ingame_challenge_wave_score_location_infos", screen);
+		Assert.Contains("Label - Challenge Text: Score " + App.journey.getLevelChallenge(0).getGoals()[0].getThreshold() + " points", screen);
 		int yrc = App.journey.getUserYRCash();
 
 		screen = app.run("click Tube", "click btnPlay", "wait 1").show();

@@ -47,7 +47,7 @@ public class LifeJobsTests
 		finally { BillingStandIn.AnswersPaid = false; }
 		Assert.Equal(500 + 300, App.journey.getUserYRCash());
 		Assert.Equal(5 + 1, App.journey.getUserNbLives());
-		Assert.Contains("content: popup_getmoreyrc_confirmation_content", app.show());
+		Assert.Contains("content: Your YRC are added.", app.show());
 		Assert.Contains(SwrveComponent.Instance.SDK.Events, e => e.StartsWith("iap_google_play yrc_pack_2"));
 
 		var db = new AmazonDynamoDBClient(new BasicAWSCredentials("local", "local"), new AmazonDynamoDBConfig { ServiceURL = GameConfig.GetAWSEndPoint(), AuthenticationRegion = "us-east-1" });
@@ -59,7 +59,7 @@ public class LifeJobsTests
 	public void tutorialsStartWithTheirScreensHighlightTheirStepAndAreStoredDone()
 	{
 		App app = worldMap().run("click region_1/Overlay", "wait 1");
-		Assert.Contains("Label - Text: region_welcome_txt_1", app.show());
+		Assert.Contains("Label - Text: Each pin is a spot.", app.show());
 		string screen = app.run("click TOP RIGHT/Button - OK", "click btnUserWarning").show();
 		Assert.Contains("spot_1: LblNumber: 1 {StarBackground WaveIcon Highlight}", screen);
 		Assert.DoesNotContain("[Popup]", screen);
@@ -68,7 +68,7 @@ public class LifeJobsTests
 
 		App.journey.removeUserLives(1);
 		screen = app.run("click TOP RIGHT/Button - OK", "click btnClose", "wait 1").show();
-		Assert.Contains("Label - Text: region_lives_txt_1", screen);
+		Assert.Contains("Label - Text: A lost challenge costs a life.", screen);
 		Assert.Contains("LivesHighlight", screen);
 		Assert.DoesNotContain("LivesHighlight", app.run("click TOP RIGHT/Button - OK").show());
 		Assert.True(App.journey.isTutorialDoneByUser("region_lives"));
@@ -82,14 +82,20 @@ public class LifeJobsTests
 	}
 
 	[Fact]
-	public void watchingTheReplayOnThisDeviceAsksToEnableItThenSaysItIsNotSupported()
+	public void replayAsksToBeEnabledThenHasNoRecordingThenPlaysTheNextRunsRecording()
 	{
+		UnityEngine.PlayerPrefs.DeleteKey("VideoReplayActivated");
 		App app = runResult();
 		string screen = app.run("click TOP RIGHT/Button - OK", "click btnReplay").show();
-		Assert.Contains("content: challenge_replay_error_content_disable", screen);
+		Assert.Contains("content: Replay recording is off. Turn it on?", screen);
 		screen = app.run("click btnYes", "click btnReplay").show();
-		Assert.Contains("content: challenge_replay_error_content_notsupported", screen);
-		Assert.Contains("(btnOk)", screen);
+		Assert.Contains("content: No recording of this run.", screen);
+		Assert.DoesNotContain("videoAvailable", screen);
+
+		screen = app.run("click btnOk", "click btnPlay", "wait 40", "click TOP RIGHT/Button - OK").show();
+		Assert.Contains("videoAvailable", screen);
+		app.run("click btnReplay");
+		Assert.Matches(@"\[Everyplay\] playing the last recording: [1-9][0-9.]* s, .*level_id=0", app.log);
 	}
 
 	//! The run's sounds (the rider's paddling), voice-over and button sounds, on or off

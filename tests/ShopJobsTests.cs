@@ -20,7 +20,7 @@ public class ShopJobsTests
 	[Fact]
 	public void aBossHeatRiddenToItsEndAgainstTheSkippedBotIsLostForALife()
 	{
-		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
+		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click Button - OK", "click spot_4", "wait 1");
 		int yrc = App.journey.getUserYRCash(), lives = App.journey.getUserNbLives();
 		for (int i = 0; i < 3; i++)
 			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "wait 2", "key Y", "wait 4", "click btnNextWave", "click SkipBotWaveButton");
@@ -40,7 +40,7 @@ public class ShopJobsTests
 	[Fact]
 	public void aBossHeatWonWithLongerRidesGivesThreeStarsAndTheNextRegion()
 	{
-		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click spot_4", "wait 1");
+		App app = worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click Button - OK", "click spot_4", "wait 1");
 		for (int i = 0; i < 3; i++)
 			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "key UpArrow 2", "key E", "key R", "wait 3", "key DownArrow 2", "key S 2", "wait 8", "key Y", "wait 4", "click btnNextWave", "click SkipBotWaveButton", "wait 1");
 		Assert.Contains("success}", app.show());
@@ -62,7 +62,7 @@ public class ShopJobsTests
 		Assert.Equal(yrc - 300, App.journey.getUserYRCash());
 		string screen = app.show();
 		Assert.Contains("{txtEquipped}", screen);
-		Assert.Contains("name: Bat | txtOwned: shop_item_txt_equipped", screen);
+		Assert.Contains("name: Bat | txtOwned: Equipped", screen);
 
 		app.run("click Pride Pro", "click btnBuy", "wait 1", "click btnYes", "wait 1");
 		Assert.False(App.journey.isUserOwnsItem("shopitem", "bodyboard_pride_bodyboard_crescent_tail"));
@@ -77,7 +77,7 @@ public class ShopJobsTests
 		inOrder(screen, "name: Forward Spin", "name: El Rollo", "name: Reverse Spin", "name: Invert Air", "name: Backflip");
 
 		screen = app.run("click Invert Air").show();
-		Assert.Contains("lockedRegion: worldmap_region_r02_caribbean", screen);
+		Assert.Contains("lockedRegion: Caribbean", screen);
 		Assert.DoesNotContain("controlSwipe:", screen);
 
 		screen = app.run("click El Rollo").show();

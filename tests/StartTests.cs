@@ -113,7 +113,7 @@ public class StartTests
 	{
 		App app = new App().run("click btnSocialYoutube", "click btnQuestion");
 		Assert.Contains("Application.OpenURL " + GameConfig.GetSocialMediaLink("youtube"), app.log);
-		Assert.Contains("content: login_popup_signin_content", app.show());
+		Assert.Contains("content: Sign in with Facebook to keep your progress on all your devices.", app.show());
 	}
 
 	[Fact]
@@ -123,7 +123,7 @@ public class StartTests
 		int yrc = App.journey.getUserYRCash(), lives = App.journey.getUserNbLives();
 		SwrveComponent.Instance.SDK.DeliverCustomButtonAction("reward?param_1=yrc&param_2=100");
 		Assert.Equal(yrc + 100, App.journey.getUserYRCash());
-		Assert.Contains("title: common_reward_title", app.show());
+		Assert.Contains("content: You get 100 YRC.", app.show());
 
 		SwrveComponent.Instance.SDK.DeliverPush(new Dictionary<string, object> { { "action", "reward" }, { "param_1", "lives" }, { "param_2", "2" } }, true);
 		app.run("click btnOk", "click btnPlay", "wait 1");

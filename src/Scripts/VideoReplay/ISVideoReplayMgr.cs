@@ -16,9 +16,12 @@ public class ISVideoReplayMgr
 		__replay.init(_uploadCallback);
 	}
 
+	//! Kept here (read back for analytics) and given to the recorder (Everyplay keeps it with its recording).
 	public void setMetadata(string _key, object _value)
 	{
 		__metadata[_key] = _value;
+		if (__replay is ISVideoReplayEveryplay)
+			Everyplay.SetMetadata(_key, _value);
 	}
 
 	public string getMetadataToString(string _key)

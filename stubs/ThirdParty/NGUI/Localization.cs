@@ -1,11 +1,29 @@
-// Stand-in for NGUI's Localization and UILocalize. The game ships no language file, so Localization has no text and reads every key as itself (NGUI's answer for a key it has no text for).
+// Stand-in for NGUI's Localization (2.x, Localization.instance) and UILocalize. As NGUI does, the texts are read from the language
+// file: the text asset in Resources named after the language (English), one "key = value" a line ("//" comments, "\n" a new line);
+// a key the file lacks reads as itself.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class Localization
 {
-    public static Localization instance { get; } = new Localization();
+    static Localization mInstance;
+    readonly Dictionary<string, string> mDictionary = new Dictionary<string, string>();
 
-    public string Get(string key) { return key; }
+    public static Localization instance { get { return mInstance ?? (mInstance = new Localization("English")); } }
+
+    Localization(string language)
+    {
+        TextAsset asset = Resources.Load(language, typeof(TextAsset)) as TextAsset;
+        if (asset == null) return;
+        foreach (string line in asset.text.Split('\n'))
+        {
+            string[] split = line.Split(new[] { '=' }, 2);
+            if (split.Length == 2 && !line.StartsWith("//"))
+                mDictionary[split[0].Trim()] = split[1].Trim().Replace("\\n", "\n");
+        }
+    }
+
+    public string Get(string key) { string val; return mDictionary.TryGetValue(key, out val) ? val : key; }
 
     public static string Localize(string key) { return instance.Get(key); }
 }

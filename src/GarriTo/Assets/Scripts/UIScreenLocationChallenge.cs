@@ -11,6 +11,7 @@ public class UIScreenLocationChallenge : UIScreen
     public SimpleButton m_btnTip = null;
     public SimpleButton m_btnNext = null;
     public SimpleButton m_btnReplay = null;
+    public GameObject m_videoAvailable = null;
     public SimpleButton m_btnEventMoreInfos = null;
     public SimpleButton m_btnClose = null;
     public UILabel m_spotName = null;
@@ -107,13 +108,14 @@ public class UIScreenLocationChallenge : UIScreen
         m_highscore.text = _highscore.ToString();
     }
 
-    //! The replay button shows after a run, a video or not (watching says why not).
+    //! The replay button shows after a run, marked when the run's video can be watched (without one, watching says why not).
     public void initForResult(bool _success, int _score, int _highscore, bool _videoAvailable)
     {
         m_result.SetActive(true);
         m_success.SetActive(_success);
         m_failure.SetActive(!_success);
         m_btnReplay.gameObject.SetActive(true);
+        m_videoAvailable.SetActive(_videoAvailable);
         m_score.text = _score.ToString();
         m_highscore.text = _highscore.ToString();
     }
