@@ -85,17 +85,21 @@ public class LifeJobsTests
 	public void replayAsksToBeEnabledThenHasNoRecordingThenPlaysTheNextRunsRecording()
 	{
 		UnityEngine.PlayerPrefs.DeleteKey("VideoReplayActivated");
-		App app = runResult();
-		string screen = app.run("click TOP RIGHT/Button - OK", "click btnReplay").show();
-		Assert.Contains("content: Replay recording is off. Turn it on?", screen);
-		screen = app.run("click btnYes", "click btnReplay").show();
-		Assert.Contains("content: No recording of this run.", screen);
-		Assert.DoesNotContain("videoAvailable", screen);
+		try
+		{
+			App app = runResult();
+			string screen = app.run("click TOP RIGHT/Button - OK", "click btnReplay").show();
+			Assert.Contains("content: Replay recording is off. Turn it on?", screen);
+			screen = app.run("click btnYes", "click btnReplay").show();
+			Assert.Contains("content: No recording of this run.", screen);
+			Assert.DoesNotContain("videoAvailable", screen);
 
-		screen = app.run("click btnOk", "click btnPlay", "wait 40", "click TOP RIGHT/Button - OK").show();
-		Assert.Contains("videoAvailable", screen);
-		app.run("click btnReplay");
-		Assert.Matches(@"\[Everyplay\] playing the last recording: [1-9][0-9.]* s, .*level_id=0", app.log);
+			screen = app.run("click btnOk", "click btnPlay", "wait 40", "click TOP RIGHT/Button - OK").show();
+			Assert.Contains("videoAvailable", screen);
+			app.run("click btnReplay");
+			Assert.Matches(@"\[Everyplay\] playing the last recording: [1-9][0-9.]* s, .*level_id=0", app.log);
+		}
+		finally { UnityEngine.PlayerPrefs.DeleteKey("VideoReplayActivated"); }
 	}
 
 	//! The run's sounds (the rider's paddling), voice-over and button sounds, on or off
