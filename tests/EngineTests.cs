@@ -10,7 +10,7 @@ public class EngineTests
 	//! Its play pressed, then a take-off to the left and a second's ride.
 	static App takenOff()
 	{
-		return App.worldMap(1).run("click region_1/Overlay", "wait 1", "click region_1/Overlay", "wait 1", "click Button - OK", "click spot_3", "wait 1",
+		return App.worldMap(1).run("click region_1/Overlay", "wait 1", "click region_1/Overlay", "wait 1", "click Button - OK", "click spot_3", "wait 1", "click Button - OK",
 			"click btnPlay", "wait 1", "key LeftArrow", "wait 1");
 	}
 
@@ -19,7 +19,7 @@ public class EngineTests
 	{
 		string screen = takenOff().run("swipe E", "wait 2").show();
 		Assert.Contains("actionAlert: Label - Title: Forward Spin", screen);
-		Assert.Contains("trick_number_location_infos {SUCCESS", screen);
+		Assert.Contains("Do 1 Forward Spin {SUCCESS", screen);
 		Assert.StartsWith("maneuver_done", YRVoiceOverManager.Instance.GetComponent<AudioSource>().clip.name);
 	}
 

@@ -100,7 +100,7 @@ public class StartTests
 		App other = signedIn();
 		Assert.Equal(0, App.journey.getUserNbStarsAtLevel(100));
 		Singleton<YRUIController>.Instance.watchRecording();
-		Assert.Contains("content: challenge_replay_error_content_disable", other.show());
+		Assert.Contains("content: Replay recording is off. Turn it on?", other.show());
 		Environment.SetEnvironmentVariable("YR_DATA_DIR", folder);
 
 		app = signedIn();
@@ -112,7 +112,7 @@ public class StartTests
 		Assert.Equal(lives, journey.getUserNbLives());
 		Assert.Equal(heat, journey.getCurrentJourneyBossHeat().export());
 		Singleton<YRUIController>.Instance.watchRecording();
-		Assert.Contains("content: challenge_replay_error_content_notsupported", app.show());
+		Assert.Contains("content: No recording of this run.", app.show());
 	}
 
 	//! J17: a new user gets the legacy XML user put on the device (User.cs: the data folder's device/files/user.xml) before the start,
@@ -144,7 +144,7 @@ public class StartTests
 	{
 		App app = new App().run("click btnSocialYoutube", "click btnQuestion");
 		Assert.Contains("Application.OpenURL " + GameConfig.GetSocialMediaLink("youtube"), app.log);
-		Assert.Contains("content: login_popup_signin_content", app.show());
+		Assert.Contains("content: Sign in with Facebook to keep your progress on all your devices.", app.show());
 	}
 
 	[Fact]
@@ -154,7 +154,7 @@ public class StartTests
 		int yrc = App.journey.getUserYRCash(), lives = App.journey.getUserNbLives();
 		app.run("button reward?param_1=yrc&param_2=100");
 		Assert.Equal(yrc + 100, App.journey.getUserYRCash());
-		Assert.Contains("title: common_reward_title", app.show());
+		Assert.Contains("content: You get 100 YRC.", app.show());
 
 		app.run("push opened reward lives 2", "click btnOk", "click btnPlay", "wait 1");
 		Assert.Equal(lives + 2, App.journey.getUserNbLives());
