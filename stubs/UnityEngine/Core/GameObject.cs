@@ -82,8 +82,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             attach(c);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (needed != null && GetComponent(needed) == null) AddComponent(needed);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             if (c is Behaviour b && activeInHierarchy) b.wake();
             return c;
         }
