@@ -38,7 +38,7 @@ public static class CognitoServer
         lock (s_lock)
         {
             var records = read<Dictionary<string, Dictionary<string, Record>>>("datasets.json").GetValueOrDefault(identity + "/" + dataset) ?? new Dictionary<string, Record>();
-            syncCount = records.Count == 0 ? 0 : records.Values.Max(r => r.syncCount);
+            syncCount = countOf(records);
             return records.Where(r => r.Value.syncCount > since).ToDictionary(r => r.Key, r => r.Value.value);
         }
     }
@@ -48,16 +48,18 @@ public static class CognitoServer
     {
         lock (s_lock)
         {
-            Pull(identity, dataset, long.MaxValue, out long syncCount);
-            if (changes.Count == 0) return syncCount;
             var datasets = read<Dictionary<string, Dictionary<string, Record>>>("datasets.json");
             string key = identity + "/" + dataset;
             if (!datasets.ContainsKey(key)) datasets[key] = new Dictionary<string, Record>();
+            long syncCount = countOf(datasets[key]);
+            if (changes.Count == 0) return syncCount;
             foreach (var change in changes) datasets[key][change.Key] = new Record(change.Value, syncCount + 1);
             write("datasets.json", datasets);
             return syncCount + 1;
         }
     }
+
+    static long countOf(Dictionary<string, Record> records) { return records.Count == 0 ? 0 : records.Values.Max(r => r.syncCount); }
 
     static T read<T>(string name) where T : new()
     {
