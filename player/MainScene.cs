@@ -44,6 +44,7 @@ public static class MainScene
             livesParts();
             comingSoon(framework);
             nest(framework, "SkipBotWaveScreen", "SkipBotWavePrice", "SkipBotWaveButton");
+            message(SceneBuilder.child(framework.m_SkipBotWaveScreen.transform, "btnClose"), framework.m_SkipBotWaveScreen, "PopScreen");
             SceneBuilder.fill(framework, 0);
             mapInterface(ui, framework);
             livesScreens(root, framework);

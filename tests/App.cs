@@ -15,10 +15,9 @@ public class App
 	readonly StringWriter __log = new StringWriter();
 	readonly Commands __commands;
 
-	//! A start of the program: signed out of Facebook, the log kept.
+	//! A start of the program, the log kept.
 	public App()
 	{
-		Facebook.Unity.FB.LogOut();
 		Console.SetOut(__log);
 		MainScene.build();
 		__commands = new Commands(__output);

@@ -15,7 +15,12 @@ public class ShopJobsTests
 		App app = App.worldMap(5).run("click Overlay", "wait 1", "click Overlay", "wait 1", "click Button - OK", "click spot_4", "wait 1");
 		int yrc = App.journey.getUserYRCash(), lives = App.journey.getUserNbLives();
 		for (int i = 0; i < 3; i++)
-			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "wait 2", "key Y", "wait 4", "click btnNextWave", "click SkipBotWaveButton");
+		{
+			app.run("click btnScoreNext", "click btnPlayRun", "wait 1", "key LeftArrow", "wait 2", "key Y", "wait 4", "click btnNextWave");
+			Assert.Contains("[SkipBotWaveScreen]", app.show());
+			Assert.DoesNotContain("[SkipBotWaveScreen]", app.run("click SkipBotWaveScreen/btnClose").show());		// closed without paying
+			app.run("click btnNextWave", "click SkipBotWaveButton");
+		}
 		string screen = app.show();
 		Assert.Contains("scoreHeaderRunNumber1: 3/3", screen);
 		Assert.Contains("scoreHeaderRunNumber2: 3/3", screen);

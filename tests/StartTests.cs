@@ -47,16 +47,20 @@ public class StartTests
 	[Fact]
 	public void signInWritesTheRowsThatASecondStartReadsBack()
 	{
-		Assert.Contains("(btnExit)", signedIn().show());
+		App app = signedIn();
+		Assert.Contains("(btnExit)", app.show());
 		string yrId = App.journey.getUserId();
 		string fbYrId = null;
 		community().getUserYRIdFromFBId(FB.TEST_USER_ID, id => fbYrId = id);
 		Assert.Equal(yrId, fbYrId);
-		string awsId = gamePlayer(yrId).awsid;
+		YRGamePlayer first = gamePlayer(yrId);
+		Thread.Sleep(1000);
+		app.run("wait 0.1");		// the session synced
 
-		signedIn();
+		Assert.Contains("(btnExit)", new App().show());		// the Facebook login and the identity kept: signed in with no button
 		Assert.Equal(yrId, App.journey.getUserId());
-		Assert.Equal(awsId, gamePlayer(yrId).awsid);
+		Assert.Equal(first.awsid, gamePlayer(yrId).awsid);
+		Assert.Equal(first.session_count + 1, gamePlayer(yrId).session_count);
 	}
 
 	[Fact]
@@ -66,6 +70,7 @@ public class StartTests
 		Assert.False(App.journey.isUserSignedIn());
 		Assert.Equal(0, App.journey.getUserYRCash());
 		Assert.Contains("(btnSignin)", app.show());
+		Assert.Contains("(btnSignin)", new App().show());
 	}
 
 	[Fact]
@@ -78,11 +83,12 @@ public class StartTests
 	}
 
 	//! J17: each change exports the plug-ins' data to the dataset, synced once the change is a second old. The device's storage and the
-	//! server are the data folder's: a start from another folder finds a new user, the next start from the first folder finds all back.
+	//! server are the data folder's: a start from another folder finds a new user, the next start from the first folder finds all back
+	//! with no button pressed (J1: the skipped user's identity kept on the device).
 	[Fact]
 	public void theUsersChangesAreSyncedToTheDatasetThatTheNextStartLoads()
 	{
-		App app = signedIn();
+		App app = new App().run("click btnSkip", "wait 1");
 		YRJourneyApp journey = App.journey;
 		Singleton<YRUIController>.Instance.activateRecording();
 		journey.addYRCToUser(50, "test");
@@ -103,7 +109,7 @@ public class StartTests
 		Assert.Contains("content: Replay recording is off. Turn it on?", other.show());
 		Environment.SetEnvironmentVariable("YR_DATA_DIR", folder);
 
-		app = signedIn();
+		app = new App();
 		journey = App.journey;
 		Assert.Equal(yrc, journey.getUserYRCash());
 		Assert.Equal(level, journey.getUserLevel());
@@ -179,7 +185,7 @@ public class StartTests
 		player.admin_msg = new List<Dictionary<string, string>> { new Dictionary<string, string> { { "reward_type", "yrc" }, { "reward_p1", "100" }, { "comment", "welcome back" } } };
 		community().saveGamePlayer(player);
 
-		app = signedIn();
+		app = new App();
 		Assert.Equal(yrc + 100, App.journey.getUserYRCash());
 		Assert.Contains("content: welcome back", app.show());
 		Assert.Empty(gamePlayer(App.journey.getUserId()).admin_msg);

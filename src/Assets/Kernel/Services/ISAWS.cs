@@ -17,6 +17,8 @@ public class ISAWS
 {
 	//! the DynamoDB tables' schema, in Resources
 	public const string TABLES_PATH = "Data/dynamodb_tables";
+	//! the identity is kept on the device between starts under the pool id and this key, as the Cognito SDK does, until signOut
+	public const string IDENTITY_KEY = ".identityId";
 
 	protected string __poolId;
 	protected AmazonDynamoDBClient __dbClient;
@@ -38,6 +40,7 @@ public class ISAWS
 	public void init(string _poolId, string _endPoint)
 	{
 		__poolId = _poolId;
+		__identity = PlayerPrefs.GetString(__poolId + IDENTITY_KEY);
 		__dbClient = new AmazonDynamoDBClient(new BasicAWSCredentials("local", "local"), new AmazonDynamoDBConfig { ServiceURL = _endPoint, AuthenticationRegion = "us-east-1" });
 	}
 
@@ -48,6 +51,7 @@ public class ISAWS
 
 		__newIdentity = __identity != string.Empty && l_identity != __identity;
 		__identity = l_identity;
+		PlayerPrefs.SetString(__poolId + IDENTITY_KEY, __identity);
 
 		_callback();
 	}
@@ -71,6 +75,7 @@ public class ISAWS
 	public void signOut()
 	{
 		__identity = string.Empty;
+		PlayerPrefs.SetString(__poolId + IDENTITY_KEY, __identity);
 		__newIdentity = false;
 		__dataset.Clear();
 		__datasetChanges.Clear();
