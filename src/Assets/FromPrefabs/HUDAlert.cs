@@ -41,10 +41,12 @@ public class HUDAlert : MonoBehaviour
     public void ShowAlertDirectText(string _title, string _subtitle, Color _color)
     {
         m_TitleLabel.text = _title;
-        m_SubTitleLabel.text = _subtitle;
+        if (m_SubTitleLabel != null)
+            m_SubTitleLabel.text = _subtitle;
 
         m_TitleLabel.color = _color;
-        m_SubTitleLabel.color = _color;
+        if (m_SubTitleLabel != null)
+            m_SubTitleLabel.color = _color;
 
         gameObject.SetActive(true);
 
