@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 
 /*
@@ -98,15 +99,15 @@ public class YRWaveModel
 			tmpPoints[i] = new YRKeyPoint(__random, 0, 0, 0, 0, 0);
 			
 
-			tmpPoints[i].x = float.Parse(attributes.GetNamedItem("x").InnerText);
-			tmpPoints[i].y = float.Parse(attributes.GetNamedItem("y").InnerText)+HACK_OFFSET_Y;
+			tmpPoints[i].x = float.Parse(attributes.GetNamedItem("x").InnerText, CultureInfo.InvariantCulture);
+			tmpPoints[i].y = float.Parse(attributes.GetNamedItem("y").InnerText, CultureInfo.InvariantCulture)+HACK_OFFSET_Y;
 			
 			if(tmpPoints[i].y > __yMax)
 			{
 				__yMax = tmpPoints[i].y;
 			}
 			
-			tmpPoints[i].height = float.Parse(attributes.GetNamedItem("h").InnerText);
+			tmpPoints[i].height = float.Parse(attributes.GetNamedItem("h").InnerText, CultureInfo.InvariantCulture);
 			if(tmpPoints[i].height < WAVE_MIN_HEIGHT)
 			{
 				tmpPoints[i].height = WAVE_MIN_HEIGHT;
@@ -116,11 +117,11 @@ public class YRWaveModel
 			{
 				__maxHeight = tmpPoints[i].height;
 			}
-			tmpPoints[i].hollow = float.Parse(attributes.GetNamedItem("hollow").InnerText);
+			tmpPoints[i].hollow = float.Parse(attributes.GetNamedItem("hollow").InnerText, CultureInfo.InvariantCulture);
 			tmpPoints[i].lipThickness = 1f;
 			if(attributes.GetNamedItem("lip") != null)
 			{
-				tmpPoints[i].lipThickness = float.Parse(attributes.GetNamedItem("lip").InnerText);
+				tmpPoints[i].lipThickness = float.Parse(attributes.GetNamedItem("lip").InnerText, CultureInfo.InvariantCulture);
 			}
 			int isStart = int.Parse(attributes.GetNamedItem("is_start").InnerText);
 			if(isStart == 1)
