@@ -148,7 +148,8 @@ public class ISRankingModel : ISPluginModelInterface
     //-----------------------------------------------------------
     protected List<ISRankingPlayerInfos> createPlayerInfosFromJSON(JSONObject _json, int _startRank)
     {
-        List<JSONObject> listPlayers = _json.GetField(RANKING_LAMBDA_FIELD_PLAYERS).list;
+        JSONObject playersJson = _json.GetField(RANKING_LAMBDA_FIELD_PLAYERS);
+        List<JSONObject> listPlayers = (playersJson != null && playersJson.list != null) ? playersJson.list : new List<JSONObject>();
         List<ISRankingPlayerInfos> list = new List<ISRankingPlayerInfos>();
         int rank = _startRank;
         
