@@ -7,6 +7,8 @@ using UnityEngine.UI;
 /******************************************************************/
 public class YRImgTileWidget : Image
 {
+	private Material m_ownMaterial;
+
 	/***** PUBLIC FUNCTIONS *****/
     /* set image from tile */
 	public void setImage( ISImgTilesItem _image, string _path="" )
@@ -15,8 +17,17 @@ public class YRImgTileWidget : Image
         { 
             sprite = YRMaterialFactory.Instance.getSpriteFromTileset( _path, _image.getTileName(), _image.getTileIndex() ); 
             if( material !=null )
-            { material.SetInt( "_Channel", _image.getChannel() ); }
+            {
+                if( m_ownMaterial == null ) { m_ownMaterial = new Material( material ); material = m_ownMaterial; }
+                material.SetInt( "_Channel", _image.getChannel() );
+            }
         }
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		if( m_ownMaterial != null ) { Destroy( m_ownMaterial ); }
 	}
 	
 }
