@@ -140,6 +140,7 @@ public class YRVoiceOverController : YREngineRunListener
 
     protected void barrelOut(YREngineRunEvent _event)
     {
+        __barrelWaiting = false;
         int score = __scoreMgr.getLastBarrelTotalPts();
         if(score>=TUBE_OUT_AMAZING_MIN_SCORE)
         {
