@@ -17,9 +17,9 @@ public class YRGerbesManager
 
     protected float __totalTime;
 
-    protected static float SPEED_Y = 2.5f;
-    protected static float SPEED_Z = -4f;
-    protected static float SPEED_X;
+    protected float SPEED_Y = 2.5f;
+    protected float SPEED_Z = -4f;
+    protected float SPEED_X;
 
     public YRGerbesManager(GameObject _firstObject, int _nbEmitters, float _lifetime, float _speedX, float _speedY, float _speedZ)
     {
