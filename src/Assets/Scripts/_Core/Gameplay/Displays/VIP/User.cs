@@ -177,6 +177,7 @@ public class User : IXmlSerializable
         UserTransaction transactionInfo = null;
         XmlSerializer transactionSerializer = new XmlSerializer(typeof(UserTransaction));
 
+        bool transactionsEmpty = _reader.IsEmptyElement;
         _reader.ReadStartElement("Transactions");
 
         while(_reader.IsStartElement("UserTransaction")) 
@@ -185,7 +186,8 @@ public class User : IXmlSerializable
             __transactions.Add(transactionInfo);
         }
 
-        _reader.ReadEndElement();
+        if (!transactionsEmpty)
+            _reader.ReadEndElement();
 
 
         if (_reader.IsStartElement("Competition"))
