@@ -90,7 +90,7 @@ public class RiderInteractionManager : MonoBehaviour
 		TargetZ = Mathf.Clamp(TargetZ, CameraZmin, CameraZmax);
 
 		TargetY = ClampCameraY(TargetY);
-		m_MainCameraTransform.position = new Vector3(m_MainCameraTransform.position.x, Mathf.Lerp(m_MainCameraTransform.position.y, TargetY,Time.deltaTime * zoomSpeed) , Mathf.Lerp( camZ,TargetZ,Time.deltaTime * zoomSpeed));
+		m_MainCameraTransform.position = new Vector3(m_MainCameraTransform.position.x, Mathf.Lerp(m_MainCameraTransform.position.y, TargetY,Time.deltaTime * zoomSpeed) , Mathf.Lerp( m_MainCameraTransform.position.z,TargetZ,Time.deltaTime * zoomSpeed));
 	}
 
 	private float ClampCameraY (float y) {
