@@ -592,7 +592,7 @@ public class YRWaveCtrl
 	{
 		if ( __viewX * __currentResol <= __wave.getXForYMax() ) 
 		{
-			if ( __currentResol*(__viewX+YRWaveData.NB_COLUMNS) <= __wave.getXForYMax() ) 
+			if ( __currentResol*(__viewX+YRWaveData.NB_COLUMNS) >= __wave.getXForYMax() ) 
 			{
 				return 1; // oui, il est déjà visible
 			}
