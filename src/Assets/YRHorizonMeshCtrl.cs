@@ -359,7 +359,7 @@ public class YRHorizonMeshCtrl : MonoBehaviour {
 	}
 	
 	public int getTriangleId(ref Vector2 _triangle) {
-		return (int) (_triangle.x * __nbLines*2f + _triangle.y);
+		return (int) (_triangle.x * (__nbLines-1)*2f + _triangle.y);
 	}
 	
 	public void getTriangleNormal(Vector2 _triangle, ref Vector3 _normal) {
@@ -369,8 +369,8 @@ public class YRHorizonMeshCtrl : MonoBehaviour {
 			int ver = __triangles[triangle * 3];
 			
 			Vector3 normal1 = __mesh.normals[ver];
-			Vector3 normal2 = __mesh.normals[ver+1];
-			Vector3 normal3 = __mesh.normals[ver+2];
+			Vector3 normal2 = __mesh.normals[__triangles[triangle * 3 + 1]];
+			Vector3 normal3 = __mesh.normals[__triangles[triangle * 3 + 2]];
 			
 			_normal.x = normal1.x + normal2.x + normal3.x;
 			_normal.y = normal1.y + normal2.y + normal3.y;
