@@ -490,6 +490,7 @@ public class YRCameraCtrl
 		
 		__camMain.enabled = false;
 		__audioMain.enabled = false;
+		__audioGoPro.enabled = true;
 		
 		
 		__camGoProGO.GetComponent<Camera>().enabled = true;
@@ -539,6 +540,7 @@ public class YRCameraCtrl
 		
 		__camGoProGO.GetComponent<Camera>().enabled = false;
 		__audioGoPro.enabled = false;
+		__audioMain.enabled = true;
 		Camera[] cams = __camGoProGO.transform.GetComponentsInChildren<Camera>(true);
 		foreach(Camera cam in cams)
 		{
