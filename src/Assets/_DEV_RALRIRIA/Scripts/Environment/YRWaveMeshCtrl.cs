@@ -202,14 +202,14 @@ public class YRWaveMeshCtrl : MonoBehaviour
 		
 		if(wave_relative_pos_x >= 0)
 		{
-			if (__vertices.Length < __nbLines * j)
+			if (j < 0 || __vertices.Length <= __nbLines * j)
 			{
 				Debug.LogError("[YRWaveMeshCtrl] About to look in an empty space in array. Returning 0.");
 				return 0;
 			}
 			
 			var vertice_x = __vertices[__nbLines*j].x * cachedTransform.localScale.x;
-			while(vertice_x < wave_relative_pos_x && i <= __nbLines)
+			while(vertice_x < wave_relative_pos_x && i < __nbLines - 1)
 			{
 				++i;
 				vertice_x = __vertices[j * __nbLines + i].x * cachedTransform.localScale.x;
@@ -234,7 +234,7 @@ public class YRWaveMeshCtrl : MonoBehaviour
 		                                      0,
 		                                      __nbColumns * cachedTransform.localScale.z + cachedTransform.position.z);
 		
-		int j = Mathf.Clamp(Mathf.FloorToInt(((-(worldPosition.z) + wave_def_world_orig.z) / 1) / cachedTransform.localScale.z), 0, __vertices.Length);
+		int j = Mathf.Clamp(Mathf.FloorToInt(((-(worldPosition.z) + wave_def_world_orig.z) / 1) / cachedTransform.localScale.z), 0, __nbColumns - 1);
 		if(j < 0)
 			j=0;
 		
