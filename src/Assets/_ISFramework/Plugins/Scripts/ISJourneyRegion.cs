@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -47,7 +48,7 @@ public class ISJourneyRegion
 	public static Vector3 ParseVector3(string _value)
 	{
 		string[] tab = _value.Split(',');
-		return new Vector3(float.Parse(tab[0]), float.Parse(tab[1]), float.Parse(tab[2]));
+		return new Vector3(float.Parse(tab[0], CultureInfo.InvariantCulture), float.Parse(tab[1], CultureInfo.InvariantCulture), float.Parse(tab[2], CultureInfo.InvariantCulture));
 	}
 
 	public string getCode() { return __code; }
