@@ -60,6 +60,7 @@ public class YRWaveShaderPilot : MonoBehaviour {
 	public void SetWaveTexScale(Vector2 scale)
 	{
 		calmChoppyTexScale = scale;
+		UpdateWaveTexScale();
 	}
 	#endregion
 	#region calmvsChppy
