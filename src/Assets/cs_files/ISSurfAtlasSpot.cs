@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ISSurfAtlasSpot
 {
@@ -44,8 +45,8 @@ public class ISSurfAtlasSpot
     __id = Int32.Parse((string)_node.Attributes["id"].Value);
     __name = (string)_node.Attributes["name"].Value;
     __location = (string)_node.Attributes["location"].Value;
-    __lat = float.Parse((string)_node.Attributes["lat"].Value);
-    __lon = float.Parse((string)_node.Attributes["lon"].Value);
+    __lat = float.Parse((string)_node.Attributes["lat"].Value, CultureInfo.InvariantCulture);
+    __lon = float.Parse((string)_node.Attributes["lon"].Value, CultureInfo.InvariantCulture);
 
     __breakingWay = Int32.Parse((string)_node.Attributes["breaking_way"].Value);
     __bottom = Int32.Parse((string)_node.Attributes["bottom"].Value);
