@@ -186,7 +186,7 @@ public class YRSummerSound : MonoBehaviour
         
 		float volumeRiderSpeedNormal = getEventVolume("rider_speednormal") + 0.15f * (1 - riderNormal);
         YRSoundManager.GetEmitter("rider_speednormal").volume = volumeRiderSpeedNormal;
-		__permanentEmitters["rider_speednormal"].emitter.volume = volumeRiderSpeedNormal;
+		__permanentEmitters["rider_speednormal"].volume = volumeRiderSpeedNormal;
 
         // Update sound volume
         updateSoundVolume();
