@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class YREnvironment : MonoBehaviour {
 
@@ -170,9 +171,9 @@ public class YREnvironment : MonoBehaviour {
 		{
 			XmlNode l_waveColor = l_xmlWaveColorNodeList[i];
 			if(l_waveColor.Attributes["name"].Value.Equals("_calmVSchoppy"))
-			{l_calmChoppy = float.Parse(l_waveColor.Attributes["value"].Value);}
+			{l_calmChoppy = float.Parse(l_waveColor.Attributes["value"].Value, CultureInfo.InvariantCulture);}
 			else if(l_waveColor.Attributes["name"].Value.Equals("_Shininess"))
-			{l_shininess = float.Parse(l_waveColor.Attributes["value"].Value);}
+			{l_shininess = float.Parse(l_waveColor.Attributes["value"].Value, CultureInfo.InvariantCulture);}
 		}
 
 		if(l_calmChoppy > -1.0f)
@@ -196,7 +197,7 @@ public class YREnvironment : MonoBehaviour {
 				}
 				if(l_xmlWaveSunNode.Attributes["intensity"] != null)
 				{
-					Instance.sun.SetSunIntensity(float.Parse(l_xmlWaveSunNode.Attributes["intensity"].Value));
+					Instance.sun.SetSunIntensity(float.Parse(l_xmlWaveSunNode.Attributes["intensity"].Value, CultureInfo.InvariantCulture));
 				}
 				if(l_xmlWaveSunNode.Attributes["orientation"] != null)
 				{
@@ -204,7 +205,7 @@ public class YREnvironment : MonoBehaviour {
 					string[] l_splittedOrientation = l_xmlWaveSunNode.Attributes["orientation"].Value.Replace("(",string.Empty).Replace(")",string.Empty).Split(l_separator);
 					if(l_splittedOrientation != null && l_splittedOrientation.Length >= 3)
 					{
-						Instance.sun.SetSunOrientation(new Vector3(float.Parse(l_splittedOrientation[0]), float.Parse(l_splittedOrientation[1]), float.Parse(l_splittedOrientation[2])));
+						Instance.sun.SetSunOrientation(new Vector3(float.Parse(l_splittedOrientation[0], CultureInfo.InvariantCulture), float.Parse(l_splittedOrientation[1], CultureInfo.InvariantCulture), float.Parse(l_splittedOrientation[2], CultureInfo.InvariantCulture)));
 					}
 				}
 				if(l_xmlWaveSunNode.Attributes["skybox"] != null)
@@ -214,7 +215,7 @@ public class YREnvironment : MonoBehaviour {
 				
 				if(l_xmlWaveSunNode.Attributes["skyOrientation"] != null)
 				{
-					Instance.sky.SetSkyOrientation(float.Parse(l_xmlWaveSunNode.Attributes["skyOrientation"].Value));
+					Instance.sky.SetSkyOrientation(float.Parse(l_xmlWaveSunNode.Attributes["skyOrientation"].Value, CultureInfo.InvariantCulture));
 				}
 			}
 			catch
