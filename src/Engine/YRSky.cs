@@ -75,6 +75,8 @@ public class YRSky : MonoBehaviour {
 	public void InitSky() {
 		skyPosition = initialPosition;
 		skyOrientation = 0;
+		skyPositionNeedsUpdate = true;
+		skyOrientationNeedsUpdate = true;
 
 		InitParams();
 
