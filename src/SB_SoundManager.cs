@@ -69,10 +69,7 @@ public class SoundManager : MonoBehaviour {
         {
             if (MenuSoundAudioSource != null && clip != null)
             {
-                float originalVolume = MenuSoundAudioSource.volume;
-                MenuSoundAudioSource.volume = volume;
-                MenuSoundAudioSource.PlayOneShot(clip);
-                MenuSoundAudioSource.volume = originalVolume;
+                MenuSoundAudioSource.PlayOneShot(clip, volume);
             }
         }
         else

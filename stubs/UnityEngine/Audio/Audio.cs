@@ -40,7 +40,7 @@ namespace UnityEngine
 
         public void Play() { playing = true; startedAt = Time.time; }
         public void Stop() { playing = false; startTime = oneShotEnd = 0f; }
-        public void PlayOneShot(AudioClip clip) { if (clip != null) oneShotEnd = Mathf.Max(oneShotEnd, Time.time + clip.length); }
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { if (clip != null) oneShotEnd = Mathf.Max(oneShotEnd, Time.time + clip.length); }
     }
 
     public class AudioListener : Behaviour {}
