@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 public class ISJourneyChallenge
@@ -19,9 +20,9 @@ public class ISJourneyChallenge
 		__score3 = int.Parse(_node.Attributes["score_3"].Value);
 		if (__boss)
 		{
-			__bossScoreMin = float.Parse(_node.Attributes["boss_score_min"].Value);
-			__bossScoreMax = float.Parse(_node.Attributes["boss_score_max"].Value);
-			__heatScoreFor10 = float.Parse(_node.Attributes["heat_score_10"].Value);
+			__bossScoreMin = float.Parse(_node.Attributes["boss_score_min"].Value, CultureInfo.InvariantCulture);
+			__bossScoreMax = float.Parse(_node.Attributes["boss_score_max"].Value, CultureInfo.InvariantCulture);
+			__heatScoreFor10 = float.Parse(_node.Attributes["heat_score_10"].Value, CultureInfo.InvariantCulture);
 		}
 		foreach (XmlNode goalNode in _node.SelectNodes("goal"))
 		{
