@@ -684,7 +684,7 @@ public class YRManeuverCtrl  {
             
             // Try to launch next maneuver: trick months.
             YRManeuver nextManeuver = __currentManeuver.getActiveChild(__activeManeuvers);
-            if (nextManeuver != null) {
+            if (nextManeuver != null && canDoManeuver(nextManeuver)) {
                 launchManeuver(nextManeuver);
                 tryToStartManeuver(_dt);
             }
