@@ -152,8 +152,11 @@ public class YRShopController
 
         // select first item
         resetCustomization();
-        string code2 = sortedItems[0].getCode();
-        selectItem(code2);
+        if (sortedItems.Count > 0)
+        {
+            string code2 = sortedItems[0].getCode();
+            selectItem(code2);
+        }
     }
 
     protected static string GetEquippedItemForCategory(string _category, YRRiderConfiguration _config)
