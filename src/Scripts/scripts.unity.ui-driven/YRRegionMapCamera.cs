@@ -54,10 +54,10 @@ public class YRRegionMapCamera : MonoBehaviour {
             if (Input.touchCount == 2)
             {
                 Touch t1 = Input.GetTouch(0);
-                if (t1.phase == TouchPhase.Began)
+                if (t1.phase != TouchPhase.Began)
                 {
                     Touch t2 = Input.GetTouch(1);
-                    if (t2.phase == TouchPhase.Began)
+                    if (t2.phase != TouchPhase.Began)
                     {
                         
                         Vector2 diff = Input.GetTouch(0).position - Input.GetTouch(1).position;
