@@ -68,6 +68,7 @@ public class YRFriendsController : YRScreenControllerInterface
 	{
 		if(!isViewInit())
 		{
+			__isRefreshing = false;
 			return;
 		}
 		
