@@ -66,6 +66,7 @@ public class YRFriendsFindFBController : YRScreenControllerInterface
 	{
 		if(!isViewInit())
 		{
+			__isRefreshing = false;
 			return;
 		}
 		
