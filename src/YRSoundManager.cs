@@ -348,6 +348,10 @@ public class YRSoundManager : MonoBehaviour
 
 	public static AudioSource PlayEvent(AudioClip _eventClip, Vector3 _position, Hashtable _parameters = null)
 	{
+		if(_eventClip==null)
+		{
+			return null;
+		}
 		GameObject emitter = new GameObject("Audio: " + _eventClip.name);
 		emitter.transform.position = _position;
 		AudioSource audioSource = emitter.AddComponent<AudioSource>();
@@ -417,6 +421,10 @@ public class YRSoundManager : MonoBehaviour
 
 	public static AudioSource PlayEvent(AudioClip _eventClip, Transform _parent, Hashtable _parameters = null)
 	{
+		if(_eventClip==null)
+		{
+			return null;
+		}
 		GameObject emitter = new GameObject("Audio: " + _eventClip.name);
 		emitter.transform.parent = _parent;
 		emitter.transform.localPosition = Vector3.zero;
@@ -496,7 +504,7 @@ public class YRSoundManager : MonoBehaviour
 	{
 		foreach(YRSoundEmitter se in soundEmitters)
 		{
-			se.emitter.mute = true;
+			if(se.emitter != null) se.emitter.mute = true;
 		}
 	}
 
@@ -504,7 +512,7 @@ public class YRSoundManager : MonoBehaviour
 	{
 		foreach(YRSoundEmitter se in soundEmitters)
 		{
-			se.emitter.mute = false;
+			if(se.emitter != null) se.emitter.mute = false;
 		}
 	}
 
