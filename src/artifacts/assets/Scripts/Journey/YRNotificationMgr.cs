@@ -322,6 +322,11 @@ public class YRNotificationMgr : MonoBehaviour
 		{
 			for(int _i = 0; _i < __notifications.Count; _i++)
 			{
+				if(__notifications[_i].getIsRead())
+				{
+					continue;
+				}
+
 				string _type = __notifications[_i].getType();
 
 				if(__notifications[_i].isReward())
