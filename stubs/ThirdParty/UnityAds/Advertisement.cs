@@ -12,7 +12,7 @@ namespace UnityEngine.Advertisements
         public static bool isSupported { get { return true; } }
 
         public static void Initialize(string appId) { Debug.Log("[UnityAds] initialised " + appId); }
-        public static bool IsReady() { return false; }
+        public static bool IsReady(string placementId) { return false; }
         public static void Show(string placementId, ShowOptions options) { options?.resultCallback?.Invoke(ShowResult.Skipped); }
     }
 }

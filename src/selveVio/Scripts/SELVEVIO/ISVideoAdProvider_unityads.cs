@@ -21,7 +21,7 @@ public class ISVideoAdProvider_unityads : ISVideoAdProvider
 
     public override bool isVideoAvailable(string _rewardId)
     {
-        return Advertisement.IsReady();
+        return Advertisement.IsReady(getPlacementCode(_rewardId));
     }
 
     public override string playVideo(string _rewardId, string _userId = "")
