@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class YRRiderCtrl
@@ -2910,15 +2911,15 @@ public class YRRiderCtrl
 		switch (_code)
 		{		
 			case "CALIBRATION_ROTATION_MAX_UP":
-				CALIBRATION_ROTATION_MAX_UP = float.Parse(_value);
+				CALIBRATION_ROTATION_MAX_UP = float.Parse(_value, CultureInfo.InvariantCulture);
 				break;
 
 			case "CALIBRATION_SPEED_MAX":
-				CALIBRATION_SPEED_MAX = float.Parse(_value);
+				CALIBRATION_SPEED_MAX = float.Parse(_value, CultureInfo.InvariantCulture);
 				break;
 
 			case "CALIBRATION_CROUCH_THRESHOLD":
-				CALIBRATION_CROUCH_THRESHOLD = float.Parse(_value);
+				CALIBRATION_CROUCH_THRESHOLD = float.Parse(_value, CultureInfo.InvariantCulture);
 				break;
 		}
 	}
