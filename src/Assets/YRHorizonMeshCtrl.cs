@@ -419,7 +419,7 @@ public class YRHorizonMeshCtrl : MonoBehaviour {
 		if (vertUnscaledX >= 0){
 			float unscaledCurrentX = __vertices[__nbLines*yPosition].x * transform.localScale.x;
 			
-			while (unscaledCurrentX < vertUnscaledX && xPosition <= __nbLines) {
+			while (unscaledCurrentX < vertUnscaledX && xPosition < __nbLines - 1) {
 				xPosition++;
 				unscaledCurrentX = __vertices[yPosition*__nbLines + xPosition].x * transform.localScale.x;
 			}
