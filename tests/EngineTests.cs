@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,19 @@ public class EngineTests
 		Assert.Contains("actionAlert: Label - Title: Forward Spin", screen);
 		Assert.Contains("Do 1 Forward Spin {SUCCESS", screen);
 		Assert.StartsWith("maneuver_done", YRVoiceOverManager.Instance.GetComponent<AudioSource>().clip.name);
+	}
+
+	//! On a device whose language writes decimals with a comma (French), the data files' decimals (plug-ins, calibration, wave) still read
+	[Fact]
+	public void aWaveIsRiddenOnADeviceWhoseLanguageWritesDecimalsWithAComma()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+		try
+		{
+			Assert.Contains("Do 1 Forward Spin {SUCCESS", takenOff().run("swipe E", "wait 2").show());
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]

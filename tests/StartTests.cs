@@ -122,9 +122,11 @@ public class StartTests
 	}
 
 	//! J17: a new user gets the legacy XML user put on the device (User.cs: the data folder's device/files/user.xml) before the start,
-	//! with its spots' results and its current heat
-	[Fact]
-	public void aLegacyXMLUserIsImportedForANewUserWithItsResultsAndHeat()
+	//! with its spots' results and its current heat, whether it holds transactions or none
+	[Theory]
+	[InlineData("<Transactions><UserTransaction Date='2015-05-01T10:00:00' Amount='750' Type='1' ProductId='init' /></Transactions>")]
+	[InlineData("<Transactions />")]
+	public void aLegacyXMLUserIsImportedForANewUserWithItsResultsAndHeat(string _transactions)
 	{
 		ISHeat heat = new ISHeat(115, "final", 0);
 		heat.addPlayer("me", "You", "none");
@@ -135,7 +137,7 @@ public class StartTests
 			+ " nb_yrcash='750' nb_yrc_orders='1'><UserCustomization /><QuiverItems><ArrayOfString /></QuiverItems>"
 			+ "<UserProgressionData><LastSpotUnlocked>1</LastSpotUnlocked><SpotResults><SpotResult spot_unique_id='0' score='15000' nb_stars='3' /></SpotResults>"
 			+ "<TutorialsDone /></UserProgressionData>"
-			+ "<Transactions><UserTransaction Date='2015-05-01T10:00:00' Amount='750' Type='1' ProductId='init' /></Transactions><Heat><ISHeat>" + heat.export() + "</ISHeat></Heat></User>");
+			+ _transactions + "<Heat><ISHeat>" + heat.export() + "</ISHeat></Heat></User>");
 
 		new App().run("click btnSkip", "wait 1");
 		Assert.Equal(3, App.journey.getUserNbStarsAtLevel(0));
