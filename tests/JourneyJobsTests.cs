@@ -1,6 +1,6 @@
 using Xunit;
 
-//! J4-J7 from the player's start, through the screens' buttons and the keyboard
+//! The world map, region maps, level infos and rides from the player's start, through the screens' buttons and the keyboard
 public class JourneyJobsTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-//! J11, J12, J14, J15, J16 from the player's start: lives, YRC bought with real money, tutorials, replay, sound
+//! From the player's start: lives, YRC bought with real money, tutorials, replay, sound
 [Collection("scene")]
 public class LifeJobsTests
 {

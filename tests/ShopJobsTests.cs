@@ -1,6 +1,6 @@
 using Xunit;
 
-//! J8, J9, J10 from the world map's interface, as the player clicks them
+//! The boss heat, the quiver shop and the tricks list from the world map's interface, as the player clicks them
 public class ShopJobsTests
 {
 	static void inOrder(string _screen, params string[] _texts)

@@ -5,7 +5,7 @@ using System.Threading;
 using Facebook.Unity;
 using Xunit;
 
-//! J1, J2, J13, J17: the start to Home, the account's paths from Home's buttons, rewards and deep links, the user's save
+//! The start to Home, the account's paths from Home's buttons, rewards and deep links, the user's save
 public class StartTests
 {
 	//! The community's tables as the game reads them.
@@ -82,9 +82,9 @@ public class StartTests
 		Assert.Contains("(btnExit)", app.show());
 	}
 
-	//! J17: each change exports the plug-ins' data to the dataset, synced once the change is a second old. The device's storage and the
+	//! Each change exports the plug-ins' data to the dataset, synced once the change is a second old. The device's storage and the
 	//! server are the data folder's: a start from another folder finds a new user, the next start from the first folder finds all back
-	//! with no button pressed (J1: the skipped user's identity kept on the device).
+	//! with no button pressed (the skipped user's identity kept on the device).
 	[Fact]
 	public void theUsersChangesAreSyncedToTheDatasetThatTheNextStartLoads()
 	{
@@ -121,7 +121,7 @@ public class StartTests
 		Assert.Contains("content: No recording of this run.", app.show());
 	}
 
-	//! J17: a new user gets the legacy XML user put on the device (User.cs: the data folder's device/files/user.xml) before the start,
+	//! A new user gets the legacy XML user put on the device (User.cs: the data folder's device/files/user.xml) before the start,
 	//! with its spots' results and its current heat, whether it holds transactions or none
 	[Theory]
 	[InlineData("<Transactions><UserTransaction Date='2015-05-01T10:00:00' Amount='750' Type='1' ProductId='init' /></Transactions>")]
