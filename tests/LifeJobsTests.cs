@@ -63,6 +63,17 @@ public class LifeJobsTests
 		Assert.True(App.journey.isTutorialDoneByUser("region_lives"));
 	}
 
+	//! A sequence that cannot start (it has no steps) is not done, and the next one starts
+	[Fact]
+	public void aTutorialThatCannotStartLetsTheNextOneStart()
+	{
+		App app = App.worldMap();
+		UnityEngine.GameObject.Find("region_welcome").GetComponent<TutorialSequence>().TutorialSteps.Clear();
+		App.journey.removeUserLives(1);
+		Assert.Contains("Label - Text: A lost challenge costs a life.", app.run("click region_1/Overlay", "wait 1").show());
+		Assert.False(App.journey.isTutorialDoneByUser("region_welcome"));
+	}
+
 	//! On the first level's infos, its tutorials done, then a run left to its end: the result.
 	static App runResult()
 	{

@@ -120,6 +120,14 @@ public class TutorialManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Call when the current sequence can not start. 
+	/// </summary>
+	public static void TutorialNotStarted()
+	{
+		CurrentSequence = null;
+	}
+
+	/// <summary>
 	/// Starts a tutorial sequence. 
 	/// </summary>
 	public static void StartTutorialSequence(string _tutorialKey)

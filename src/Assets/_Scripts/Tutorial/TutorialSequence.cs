@@ -99,12 +99,14 @@ public class TutorialSequence : MonoBehaviour {
 		if(TutorialSteps.Count == 0)
 		{
 			Debug.LogError("[TutorialSequence] This tutorial has no steps.");
+			TutorialManager.TutorialNotStarted();
 			return;
 		}
 
 		if(RequiredScreenToStart != null && UIController.Instance.GetCurrentScreen () != RequiredScreenToStart)
 		{
 			Debug.LogError("[TutorialSequence] This tutorial can not be started on this screen : " + UIController.Instance.GetCurrentScreen().name);
+			TutorialManager.TutorialNotStarted();
 			return;
 		}
 
