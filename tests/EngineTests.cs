@@ -37,6 +37,35 @@ public class EngineTests
 		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
+	//! The rider's animation: a landing calls back once, after half its clip; a late take-off waits for its landing, then for its
+	//! out clip of the riding side, and leaves the landing clip's length as it was
+	[Fact]
+	public void aLandingCallsBackOnceAndALateTakeOffWaitsForItsLanding()
+	{
+		App app = takenOff();
+		RiderAnimController anim = Object.FindObjectOfType<RiderAnimController>();
+		int landings = 0;
+		anim.Jump();
+		app.run("wait 0.1");
+		anim.Land("landing", () => landings++);
+		app.run("wait 0.6");
+		Assert.Equal(1, landings);
+
+		anim.LaunchLateTakeOff(0.5f);
+		app.run("wait 1");
+		Assert.Equal(YRRiderState.LATE_TAKE_OFF, anim.riderState);
+		anim.Land("landing", () => landings++);
+		app.run("wait 1");
+		Assert.Equal(YRRiderState.ON_WAVE, anim.riderState);
+		Assert.Equal(2, landings);
+
+		anim.Jump();
+		app.run("wait 0.1");
+		anim.Land("landing", () => landings++);
+		app.run("wait 0.3");
+		Assert.Equal(3, landings);
+	}
+
 	[Fact]
 	public void aWaveRiddenWithoutExitEndsWhenItIsTooSmallItsGoalsFailedForALife()
 	{

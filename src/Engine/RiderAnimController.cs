@@ -153,15 +153,15 @@ public class RiderAnimController : MonoBehaviour
 		if (landed)
 		{
 			PlayAnim("late_take_off_out");
-			landLength = riderAnim.GetClip("late_take_off_out").length;
-		}
-		if (Time.time - landTime > landLength * 0.8f)
-		{
-			if (LandingAction != null)
+			float l_outLength = riderAnim.GetClip(SideAnimation() + "late_take_off_out").length;
+			if (Time.time - landTime > l_outLength * 0.8f)
 			{
-				LandingAction.Invoke();
+				if (LandingAction != null)
+				{
+					LandingAction.Invoke();
+				}
+				riderState = YRRiderState.ON_WAVE;
 			}
-			riderState = YRRiderState.ON_WAVE;
 		}
 	} // function UpdateLateTakeOffState ()
 
@@ -261,6 +261,7 @@ public class RiderAnimController : MonoBehaviour
 				if (LandingAction != null)
 				{
 					LandingAction.Invoke();
+					LandingAction = null;
 				}
 				if (Time.time - landTime > landLength)
 				{
