@@ -37,10 +37,10 @@ public class CameraRatioEnforcer : MonoBehaviour {
 		if(cachedCam == null){
 			
 			Debug.Log("[CameraRatioEnforcer] - Unable to find any Camera on gameObject : " + this.gameObject.name);
+			
+			Destroy(this);
+			return;
 		}
-		
-		Destroy(this);
-		return;
 		
 	}
 	
