@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using Facebook.Unity;
@@ -85,9 +86,14 @@ public class StartTests
 	//! Each change exports the plug-ins' data to the dataset, synced once the change is a second old. The device's storage and the
 	//! server are the data folder's: a start from another folder finds a new user, the next start from the first folder finds all back
 	//! with no button pressed (the skipped user's identity kept on the device).
-	[Fact]
-	public void theUsersChangesAreSyncedToTheDatasetThatTheNextStartLoads()
+	//! The first device's language may write dates otherwise than the next one reads them (Korean on the first).
+	[Theory]
+	[InlineData("")]
+	[InlineData("ko-KR")]
+	public void theUsersChangesAreSyncedToTheDatasetThatTheNextStartLoads(string _firstDeviceCulture)
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(_firstDeviceCulture);
 		App app = new App().run("click btnSkip", "wait 1");
 		YRJourneyApp journey = App.journey;
 		Singleton<YRUIController>.Instance.activateRecording();
@@ -109,6 +115,7 @@ public class StartTests
 		Assert.Contains("content: Replay recording is off. Turn it on?", other.show());
 		Environment.SetEnvironmentVariable("YR_DATA_DIR", folder);
 
+		CultureInfo.CurrentCulture = culture;
 		app = new App();
 		journey = App.journey;
 		Assert.Equal(yrc, journey.getUserYRCash());
@@ -122,24 +129,28 @@ public class StartTests
 	}
 
 	//! A new user gets the legacy XML user put on the device (User.cs: the data folder's device/files/user.xml) before the start,
-	//! with its spots' results and its current heat, whether it holds transactions or none
+	//! with its spots' results and its current heat, whether it holds transactions or none, whatever the device's language (French:
+	//! day first)
 	[Theory]
-	[InlineData("<Transactions><UserTransaction Date='2015-05-01T10:00:00' Amount='750' Type='1' ProductId='init' /></Transactions>")]
-	[InlineData("<Transactions />")]
-	public void aLegacyXMLUserIsImportedForANewUserWithItsResultsAndHeat(string _transactions)
+	[InlineData("<Transactions><UserTransaction Date='2015-05-13T10:00:00' Amount='750' Type='1' ProductId='init' /></Transactions>", "fr-FR")]
+	[InlineData("<Transactions />", "")]
+	public void aLegacyXMLUserIsImportedForANewUserWithItsResultsAndHeat(string _transactions, string _deviceCulture)
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(_deviceCulture);
 		ISHeat heat = new ISHeat(115, "final", 0);
 		heat.addPlayer("me", "You", "none");
 		heat.start();
 		string files = Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("YR_DATA_DIR"), "device", "files")).FullName;
-		File.WriteAllText(Path.Combine(files, "user.xml"), "<User id='1' version='1' last_modified='2015-06-01 10:00:00' date_first_session='2015-05-01 10:00:00'"
-			+ " date_last_session='2015-06-01 10:00:00' nb_sessions='12' lifetime='3600' nb_lives='4' time_since_last_life='2015-06-01 09:00:00'"
+		File.WriteAllText(Path.Combine(files, "user.xml"), "<User id='1' version='1' last_modified='06/01/2015 10:00:00' date_first_session='05/13/2015 10:00:00'"
+			+ " date_last_session='06/01/2015 10:00:00' nb_sessions='12' lifetime='3600' nb_lives='4' time_since_last_life='06/01/2015 09:00:00'"
 			+ " nb_yrcash='750' nb_yrc_orders='1'><UserCustomization /><QuiverItems><ArrayOfString /></QuiverItems>"
 			+ "<UserProgressionData><LastSpotUnlocked>1</LastSpotUnlocked><SpotResults><SpotResult spot_unique_id='0' score='15000' nb_stars='3' /></SpotResults>"
 			+ "<TutorialsDone /></UserProgressionData>"
 			+ _transactions + "<Heat><ISHeat>" + heat.export() + "</ISHeat></Heat></User>");
 
-		new App().run("click btnSkip", "wait 1");
+		try { new App().run("click btnSkip", "wait 1"); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal(3, App.journey.getUserNbStarsAtLevel(0));
 		Assert.Equal(15000, App.journey.getUserScoreAtLevel(0));
 		Assert.Equal(heat.export(), App.journey.getCurrentJourneyBossHeat().export());

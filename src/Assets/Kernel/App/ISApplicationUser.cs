@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /**
@@ -153,13 +154,13 @@ public abstract class ISApplicationUser
 		// load dates
 		{
 			string _key = ISPluginUserInterface.BuildFieldName(FIELD_USER_PREFIX, FIELD_FIRST_SESSION);
-			if( _data.ContainsKey(_key) ) __dateFirstSession = DateTime.Parse(_data[_key]);
+			if( _data.ContainsKey(_key) ) __dateFirstSession = DateTime.Parse(_data[_key], CultureInfo.InvariantCulture);
 			else __dateFirstSession = DateTime.Now;
 		}
 
 		{
 			string _key = ISPluginUserInterface.BuildFieldName(FIELD_USER_PREFIX, FIELD_LAST_SESSION);
-			if( _data.ContainsKey(_key) ) __dateLastSession = DateTime.Parse(_data[_key]);
+			if( _data.ContainsKey(_key) ) __dateLastSession = DateTime.Parse(_data[_key], CultureInfo.InvariantCulture);
 			else __dateLastSession = DateTime.Now;
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /**
  *	To be extended by all plugins
@@ -59,14 +60,14 @@ public abstract class ISPluginUserInterface
 	public static void AddFieldValue(ref Dictionary<string, string> _data, string _pluginShortCode, string _fieldCode, object _value)
 	{
 		string _key = BuildFieldName(_pluginShortCode, _fieldCode);
-		_data.Add(_key, _value.ToString());
+		_data.Add(_key, Convert.ToString(_value, CultureInfo.InvariantCulture));
 	}
 
 	// instance version 
 	protected void addFieldValue(ref Dictionary<string, string> _data, string _fieldCode, object _value)
 	{
 		string _key = BuildFieldName(__plugin.getShortName(), _fieldCode);
-		_data.Add(_key, _value.ToString());
+		_data.Add(_key, Convert.ToString(_value, CultureInfo.InvariantCulture));
 	}
 
 	protected string readFieldValue(Dictionary<string, string> _data, string _fieldCode, string _default="")
@@ -86,7 +87,7 @@ public abstract class ISPluginUserInterface
 	protected DateTime readFieldValueToDate(Dictionary<string, string> _data, string _fieldCode, DateTime _default=new DateTime())
 	{
 		string _key = BuildFieldName(__plugin.getShortName(), _fieldCode);
-		if( _data.ContainsKey(_key) ) return DateTime.Parse(_data[_key]);
+		if( _data.ContainsKey(_key) ) return DateTime.Parse(_data[_key], CultureInfo.InvariantCulture);
 		else return _default;
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class ISUtils
@@ -16,9 +17,9 @@ public class ISUtils
 
 	static string merge<T>(ref T _value, string _remote, int _sign) where T : IComparable<T>
 	{
-		T remote = (T)Convert.ChangeType(_remote, typeof(T));
+		T remote = (T)Convert.ChangeType(_remote, typeof(T), CultureInfo.InvariantCulture);
 		if (remote.CompareTo(_value) * _sign > 0) _value = remote;
-		return _value.ToString();
+		return Convert.ToString(_value, CultureInfo.InvariantCulture);
 	}
 
 	public static void OpenUrl(string _url)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ISPermissionYRCTransaction
 {
@@ -61,7 +62,7 @@ public class ISPermissionYRCTransaction
         Dictionary<string, string> dict = ISString.DeserializeDictionary(_input, ']', '[');
         if (dict.ContainsKey(FIELD_DATE))
         {
-            __date = DateTime.Parse(dict[FIELD_DATE]);
+            __date = DateTime.Parse(dict[FIELD_DATE], CultureInfo.InvariantCulture);
         }
         if (dict.ContainsKey(FIELD_AMOUNT))
         {
@@ -84,7 +85,7 @@ public class ISPermissionYRCTransaction
     public string export()
     {
         Dictionary<string, string> dict = new Dictionary<string, string>();
-        dict.Add(FIELD_DATE, __date.ToString());
+        dict.Add(FIELD_DATE, __date.ToString(CultureInfo.InvariantCulture));
         dict.Add(FIELD_AMOUNT, __amount.ToString());
         dict.Add(FIELD_TYPE, __type.ToString());
         dict.Add(FIELD_PARAM1, __param1);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Schema;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 
 
@@ -149,14 +150,14 @@ public class User : IXmlSerializable
 
       	__id        = _reader.GetAttribute("id");
       	__version   = int.Parse(_reader.GetAttribute("version"));
-      	__lastModified = DateTime.Parse(_reader.GetAttribute("last_modified"));
-      	__dateFirstSession = DateTime.Parse(_reader.GetAttribute("date_first_session"));
-      	__dateLastSession = DateTime.Parse(_reader.GetAttribute("date_last_session"));
+      	__lastModified = DateTime.Parse(_reader.GetAttribute("last_modified"), CultureInfo.InvariantCulture);
+      	__dateFirstSession = DateTime.Parse(_reader.GetAttribute("date_first_session"), CultureInfo.InvariantCulture);
+      	__dateLastSession = DateTime.Parse(_reader.GetAttribute("date_last_session"), CultureInfo.InvariantCulture);
       	__nbSessions = int.Parse(_reader.GetAttribute("nb_sessions"));
       	__lifetime = int.Parse(_reader.GetAttribute("lifetime"));
 
         __nbLives = int.Parse(_reader.GetAttribute("nb_lives"));
-        __dateLastLife = DateTime.Parse(_reader.GetAttribute("time_since_last_life"));
+        __dateLastLife = DateTime.Parse(_reader.GetAttribute("time_since_last_life"), CultureInfo.InvariantCulture);
 
         __yrCash = int.Parse(_reader.GetAttribute("nb_yrcash"));
         __nbYRCOrders = int.Parse(_reader.GetAttribute("nb_yrc_orders"));
@@ -211,11 +212,11 @@ public class User : IXmlSerializable
         _writer.WriteAttributeString("version",
             __version.ToString());
         _writer.WriteAttributeString("last_modified",
-            __lastModified.ToString());
+            __lastModified.ToString(CultureInfo.InvariantCulture));
         _writer.WriteAttributeString("date_first_session",
-            __dateFirstSession.ToString());
+            __dateFirstSession.ToString(CultureInfo.InvariantCulture));
         _writer.WriteAttributeString("date_last_session",
-            __dateLastSession.ToString());
+            __dateLastSession.ToString(CultureInfo.InvariantCulture));
         _writer.WriteAttributeString("nb_sessions",
             __nbSessions.ToString());
         _writer.WriteAttributeString("lifetime",
@@ -223,7 +224,7 @@ public class User : IXmlSerializable
         _writer.WriteAttributeString("nb_lives",
             __nbLives.ToString());
         _writer.WriteAttributeString("time_since_last_life",
-            __dateLastLife.ToString());
+            __dateLastLife.ToString(CultureInfo.InvariantCulture));
         _writer.WriteAttributeString("nb_yrcash",
             __yrCash.ToString());
         _writer.WriteAttributeString("nb_yrc_orders",

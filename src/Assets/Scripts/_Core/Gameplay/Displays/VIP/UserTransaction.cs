@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 
 //! A YRC transaction of the legacy XML user (User.cs): YRC in (type 1) or spent (type 2), with the product.
@@ -14,7 +15,7 @@ public class UserTransaction
 	public string export()
 	{
 		Dictionary<string, string> dict = new Dictionary<string, string>();
-		dict.Add(ISPermissionYRCTransaction.FIELD_DATE, Date.ToString());
+		dict.Add(ISPermissionYRCTransaction.FIELD_DATE, Date.ToString(CultureInfo.InvariantCulture));
 		dict.Add(ISPermissionYRCTransaction.FIELD_AMOUNT, Amount.ToString());
 		dict.Add(ISPermissionYRCTransaction.FIELD_TYPE, Type.ToString());
 		dict.Add(ISPermissionYRCTransaction.FIELD_PARAM1, ProductId);
